@@ -154,7 +154,7 @@ namespace VECTOR
             int StepV = System.Convert.ToInt32(IncrCount)* this.incrStep; 
             if(StepV< this.MinStep) StepV = this.MinStep;
             if(StepV> this.MaxStep) StepV = this.MaxStep; 
-            if (IncrDir == IncrDirection.Plus) this.UiVal += StepV;
+            if (IncrDir == IncrDirection.Up) this.UiVal += StepV;
             else this.UiVal -= StepV;
         }
 
