@@ -378,7 +378,7 @@ namespace VECTOR
 		{
 			// In Start mode the trace grows from the left edge. TraceLength counts the valid
 			// samples, starting at zero.
-			if(PlotStartPosition==PowerPlotStarPosition.Start)
+			if(PlotStartPosition==PowerPlotStarPosition.Begin)
 			{	
 				TraceStartIndex=0;
 				TraceLength=0;
@@ -404,7 +404,7 @@ namespace VECTOR
 		/// <param name="NewMeas"></param>
 		public void AddData(double NewMeas)
 		{
-			if(PlotStartPosition==PowerPlotStarPosition.Start)
+			if(PlotStartPosition==PowerPlotStarPosition.Begin)
 			{
 				// The first sample goes to index 0 and TraceLength becomes 1.
 				if(TraceLength==0)
