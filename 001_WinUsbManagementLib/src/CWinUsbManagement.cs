@@ -68,7 +68,7 @@ namespace WinUsbManagementLib
         #region PUBLIC METHODS
 		
         /// <summary>
-        /// Enumerates devices and appends each one to the four lists. errorCode gets 0 on success,
+        /// Enumerates devices and fills the four lists anew. errorCode gets 0 on success,
         /// -1 to -4 from enumeration, or -255 if reading the device table throws. The decoded error
         /// text is refreshed on every return path.
         /// </summary>
@@ -85,6 +85,10 @@ namespace WinUsbManagementLib
             _device = usbDevice;
             _nDevices = nDevices;
             errorCode = lError;
+            _vidList.Clear();
+            _pidList.Clear();
+            _pathList.Clear();
+            _portList.Clear();
             if (usbDevice == null)
             {
                 DecodingError(lError, "");
@@ -125,8 +129,9 @@ namespace WinUsbManagementLib
 		}
 		
         /// <summary>
-        /// Only records the index and opens nothing. The valid range is 0 to _nDevices-1, so before
-        /// a successful InitializeDevice every index fails with -11.
+        /// Records the index, takes that device's VID, PID, model and message, and opens it. The
+        /// valid range is 0 to _nDevices-1, so before a successful InitializeDevice every index
+        /// fails with -11.
         /// </summary>
         public bool SetDeviceIndex(int idx, ref int errorCode) 
         {
@@ -138,11 +143,14 @@ namespace WinUsbManagementLib
                 return false; 
 			}
 
-            //set the error string comment
-            DecodingError(0, "");
-            errorCode = 0;
             _idxDevice = idx;
-            return true;
+            _deviceVid = _vidList[idx];
+            _devicePid = _pidList[idx];
+            DeviceCoding();
+            _isOpen = OpenWinUsbDevice(idx, ref errorCode);
+            //set the error string comment
+            DecodingError(errorCode, "");
+            return _isOpen;
 		}
 		
 		public int GetDeviceIndex()
@@ -753,9 +761,9 @@ namespace WinUsbManagementLib
         }
 		
          /// <summary>
-         /// Vendor request 0xA9 returns two bytes, read as one big-endian value, and only 0xCDED
-         /// gives false. Otherwise the endpoint is left set for outgoing requests with value and
-         /// index 0.
+         /// Vendor request 0xA9 returns two bytes, read as one big-endian value; a failed read or
+         /// 0xCDED gives false. Otherwise the endpoint is left set for outgoing requests with value
+         /// and index 0.
          /// </summary>
          bool CYcheckEEPROM(CWinUsbDevice usbDevice)
         {
@@ -763,10 +771,8 @@ namespace WinUsbManagementLib
             byte[] ucBuffer = new byte[2];
             usbDevice.m_ctrlEndPont.SetValue(0);
             usbDevice.m_ctrlEndPont.SetIndex(0);
-            usbDevice.DoControlRead(ucBuffer, 2);
-
             bool result; 
-            if((ucBuffer[0]<<8|ucBuffer[1])==0xCDED)
+            if (!usbDevice.DoControlRead(ucBuffer, 2) || (ucBuffer[0]<<8|ucBuffer[1])==0xCDED)
             {
                 result=false;
             }
