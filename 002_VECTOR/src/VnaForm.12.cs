@@ -627,7 +627,7 @@ namespace VECTOR
                         if ((status & 1) == 1)
                         {
                             CmdResetStatus(1);
-                            SetLblVisibleCb(lblCalibration, lValue: false);
+                            SetLblVisibleCb(lblCalibration, false);
                             UICalibMode = false;
                         }
                         SetLblText(lblOvl, "");

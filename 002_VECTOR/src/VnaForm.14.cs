@@ -411,7 +411,7 @@ namespace VECTOR
                 {
                     // If parameters fail to set, SoftClose is called but execution continues, so
                     // StartHwManagemt is still attempted.
-                    int ret = CmdSetParamsBeforeStart(this.MeasurementConfig, HwFpgaConfig, 0);
+                    int ret = CmdSetParamsBeforeStart((uint)this.MeasurementConfig, HwFpgaConfig, 0);
                     if (ret != 0)
                     {
                         MessageBox.Show("CmdSetParamsBeforeStart() failed", "Error",

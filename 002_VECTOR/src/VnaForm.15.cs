@@ -21,7 +21,7 @@ namespace VECTOR
                     this.LoadMenuFreqCb(1);      // 1=start freq (set member)
                     this.FreqMode = 0;
                     this.UpdateMkFreqIdx();
-                    this.InitPlot(cal: false);
+                    this.InitPlot(false);
                     this.ChkActiveMkFreq();
                     status = 1;
                     break;
@@ -34,7 +34,7 @@ namespace VECTOR
                     this.LoadMenuFreqCb(2);   // 2=stop freq (set member)
                     this.FreqMode = 0;
                     this.UpdateMkFreqIdx();
-                    this.InitPlot(cal: false);
+                    this.InitPlot(false);
                     this.ChkActiveMkFreq();
                     status = 1;
                     break;                
@@ -92,7 +92,7 @@ namespace VECTOR
                     }
 
                     this.LoadMenuSetupCb(1);        // 1=filter bandwidth
-                    this.InitPlot(cal: false);
+                    this.InitPlot(false);
                     status = this.FilterBwPreset[this.BwFilterIdx.UiVal];
                     break;
                 default:
@@ -571,7 +571,7 @@ namespace VECTOR
                 case 0:
                     this.OutputPower.UiVal = data;
                     this.OutputPowerAttenuation.UiVal = this.OutputPowerAtAttenuation0dB - this.OutputPower.UiVal;
-                    this.InitPlotCb(cal: false);
+                    this.InitPlotCb(false);
                     this.LoadMenuPowerCb(1);       //Power                   
                     value = this.OutputPower.UiVal.ToString();
                     status = 1;
@@ -692,7 +692,7 @@ namespace VECTOR
                     // Redraw panel
                     this.SetMeasFlag = true;
                     this.SetPlotGridType();
-                    this.InitPlotCb(cal: false);
+                    this.InitPlotCb(false);
                 }
             }
             return status;
@@ -725,7 +725,7 @@ namespace VECTOR
 
             this.LoadMenuSetupCb(2);        // 2=points
             this.UpdateMkFreqIdx();
-            this.InitPlot(cal: true);
+            this.InitPlot(true);
             
             return 1;
         }
@@ -920,7 +920,7 @@ namespace VECTOR
                     this.CheckRefLevel(p1 - 1);
                     //update
                     this.LoadMenuScaleCb(1);        // 1=refLevel (set member)
-                    this.InitPlot(cal: false);
+                    this.InitPlot(false);
                     dataout = RefLevel[MeasureCode, p1 - 1].UiVal;                    
                     status = 0;
                     break;
@@ -929,7 +929,7 @@ namespace VECTOR
                     RefPosition[MeasureCode, p1 - 1].UiVal = p3;
                     this.CheckRefPosition(p1 - 1);
                     this.LoadMenuScaleCb(2);        // 2=RefPosition (set member)
-                    this.InitPlot(cal: false);
+                    this.InitPlot(false);
                     dataout = RefPosition[MeasureCode, p1 - 1].UiVal;                    
                     status = 0;
                     break;
@@ -938,7 +938,7 @@ namespace VECTOR
                     if (this.SearchInPointPerDivArray(MeasureCode, p1 - 1, p3))
                     {
                         this.LoadMenuScaleCb(3);        // 3=point/div (set member)
-                        this.InitPlot(cal: false);
+                        this.InitPlot(false);
                     }
                     tmpVal = this.PointPerDivIdx[GetTraceMeasId(this.TraceFormatVector[p1 - 1]), p1 - 1].UiVal;
                     switch (this.TraceFormatVector[p1 - 1])
@@ -1074,7 +1074,7 @@ namespace VECTOR
             switch (p1)
             {
                 case 0:
-                    this.LoadPresetFile(dataout, silent: true);
+                    this.LoadPresetFile(dataout, true);
                     status = 0;
                     break;
                 case 1:
@@ -1083,7 +1083,7 @@ namespace VECTOR
                     {
                         break;
                     }
-                    this.SwSettingsSave(fullPathString, saveCalCoeff: false);
+                    this.SwSettingsSave(fullPathString, false);
                     status = 0;
                     break;
             }
@@ -1254,7 +1254,7 @@ namespace VECTOR
                         break;
                 }
 
-                this.InitPlotCb(cal: false);
+                this.InitPlotCb(false);
 
                 status = 1;
             }

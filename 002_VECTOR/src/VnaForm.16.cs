@@ -75,12 +75,8 @@ namespace VECTOR
         }
 
         delegate void GestBattDel(bool batt, int lev, bool charge);
-        delegate void PlotDel();
-        delegate void PlotInitDel(bool ReInitAmplVector);
-        delegate void ReloadMenuDel(int @var);
         delegate void SetLblTextDel(Label lbl, string txt);
         delegate void SetLblVisibleDel(Label lbl, bool val);
-        delegate void SetTxtDbg(string str);
         delegate void SetWebCb(int param);
         delegate void SetWebCb1(string param);
 
@@ -519,7 +515,6 @@ namespace VECTOR
             }
         }
 
-        delegate void SetParamValueDelegate(string param);
 
         private void SetParamValueCb(string param)
         {

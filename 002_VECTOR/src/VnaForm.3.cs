@@ -125,7 +125,7 @@ namespace VECTOR
             // current state.
             string CwEnStr = CwDbgFlg ? "Disable" : "Enable";
 
-            DimmedButton(OneOfTen.None);
+            DimmedButton((int)OneOfTen.None);
 
             CurrentMenu = new Menu(
                 CwEnStr, "",

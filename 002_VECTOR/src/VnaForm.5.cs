@@ -10,7 +10,7 @@ namespace VECTOR
         }
         private void ThroughCalS21()
         {
-            ActivateTraceForCalib(TraceMeas.S21, activate: true);
+            ActivateTraceForCalib(TraceMeas.S21, true);
             // Arguments (1, 2, 4) start the through step. The Done paths pass (3, 2, 0) or (2, 2,
             // 0) with the same flag raised.
             UpdateStartCalParamS21(1, 2, 4);
@@ -99,7 +99,7 @@ namespace VECTOR
             System.Array.Copy(TraceFormatVector, OldTraceFormatVector, OldTraceFormatVector.Length);
             System.Array.Copy(TraceDisplayModeVector, OldTraceDisplayModeVector, OldTraceDisplayModeVector.Length);
             System.Array.Copy(TraceAdvOptionVector, OldTraceAdvOptionVector, OldTraceAdvOptionVector.Length);
-            InitPlotCb(pressAutoscale: true);
+            InitPlotCb(true);
             // Arms the restore; without this flag DoneCalS21 and DoneCalFactoryS21 would leave the
             // calibration trace layout in place.
             SaveOldFormat = true;
@@ -119,7 +119,7 @@ namespace VECTOR
                 // is applied along with the redraw.
                 SetMeasFlag = true;
                 SetPlotGridType();
-                InitPlotCb(pressAutoscale: true);
+                InitPlotCb(true);
                 UpdateTraceButtonTextCb(0);
                 SaveOldFormat = false;
             }
@@ -229,7 +229,7 @@ namespace VECTOR
                 plotter1.CurveSelectedLeftIdx = num;
             else
                 plotter1.CurveSelectedRightIdx = num;
-            InitPlot(pressAutoscale: false);
+            InitPlot(false);
         }
         private void ShowTrace()
         {
@@ -238,7 +238,7 @@ namespace VECTOR
                 plotter1.CurveSelectedLeftIdx = traceIndex;
             else
                 plotter1.CurveSelectedRightIdx = traceIndex;
-            InitPlotCb(pressAutoscale: false);
+            InitPlotCb(false);
             // The X label is always MHz. The Y unit follows the format, and LinMag, Real and Imm
             // show Ω only for Z traces.
             AssignTraceMkXlabel(traceIndex, "MHz");

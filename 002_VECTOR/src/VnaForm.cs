@@ -14,7 +14,6 @@ namespace VECTOR
 
     using mcl_pm64;
 
-    using Menu = VECTOR.Menu;
 
     #endregion
 
@@ -153,8 +152,8 @@ namespace VECTOR
                     // 2i+1 through RadianToDegree, so it must hold at least twice FreqTable.Length
                     // values. "E" with the invariant culture always uses a dot, e.g. -3.5 is
                     // written as "-3.500000E+000".
-                    Output += this.ToLogMag(localMeasData[i * 2]).ToString("E", CultureInfo.InvariantCulture) + "  ";
-                    Output += this.RadianToDegree(localMeasData[i * 2 + 1]).ToString("E", CultureInfo.InvariantCulture)
+                    Output += ToLogMag(localMeasData[i * 2]).ToString("E", CultureInfo.InvariantCulture) + "  ";
+                    Output += RadianToDegree(localMeasData[i * 2 + 1]).ToString("E", CultureInfo.InvariantCulture)
                               + " " + Environment.NewLine;
                 }
 
@@ -1396,7 +1395,7 @@ namespace VECTOR
                     // The process is not yet run => Start the VectorAssistant App
                     if (!isRunning)
                     {
-                        string strcmdPath = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86) + "\\RENSARA\\RENSARA PNA4500 Assistant";
+                        string strcmdPath = Environment.GetEnvironmentVariable("VECTOR_ASSISTANT_DIR") ?? Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86) + "\\RENSARA\\RENSARA PNA4500 Assistant";
 
                         // Run assistant
                         System.Diagnostics.ProcessStartInfo start = new System.Diagnostics.ProcessStartInfo();

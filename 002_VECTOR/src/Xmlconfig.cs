@@ -28,6 +28,14 @@ namespace VECTOR
         {
             doc.Save(path);
         }
+
+        /// <summary>
+        /// Tells whether the document holds a node at the given XPath (e.g. "//VNA//TRACE").
+        /// </summary>
+        public bool ExistNode(string xpath)
+        {
+            return doc.SelectSingleNode(xpath) != null;
+        }
     }
 
     /// <summary>

@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using System.Configuration;
+using System.Windows.Forms;
+
+namespace VECTOR
+{
+    static class Program
+    {
+        /// <summary>
+        /// The instrument forms by mode id (NewInstrumentModeId): 0 VNA, 1 ARP, 2 GPS antenna,
+        /// 3 PM, 4 GPS map, 5 DTF, 6 TETRA, 7 PANORAMA. A mode without a form opens the VNA window.
+        /// </summary>
+        internal static readonly Dictionary<int, Func<Form>> ModeForms = new Dictionary<int, Func<Form>>
+        {
+            { 0, () => new VnaForm() },
+        };
+
+        [STAThread]
+        static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            string port = ConfigurationManager.AppSettings["RemoteCmdPort"];
+            using (RemoteCmdHost host = new RemoteCmdHost(port == null ? RemoteCmdHost.DefaultPort : int.Parse(port)))
+            {
+                RunModes(host);
+            }
+        }
+
+        /// <summary>
+        /// Shows the instrument forms one after another, starting with VNA. A form that changes
+        /// mode sets NewInstrumentModeId and closes with DialogResult.OK; any other close, or
+        /// FlagCloseSoftware (Exit, F12, hardware errors), ends the program.
+        /// </summary>
+        internal static void RunModes(RemoteCmdHost host)
+        {
+            int mode = 0;
+            while (true)
+            {
+                Func<Form> create;
+                if (!ModeForms.TryGetValue(mode, out create))
+                {
+                    create = ModeForms[0];
+                }
+                using (Form form = create())
+                {
+                    host.SetCurrentForm(form);
+                    DialogResult result = form.ShowDialog();
+                    host.SetCurrentForm(null);
+                    if (result != DialogResult.OK || FormField<bool>(form, "FlagCloseSoftware"))
+                    {
+                        return;
+                    }
+                    mode = FormField<int>(form, "NewInstrumentModeId");
+                }
+            }
+        }
+
+        private static T FormField<T>(Form form, string name)
+        {
+            var field = form.GetType().GetField(name);
+            return field == null ? default(T) : (T)field.GetValue(form);
+        }
+    }
+}
