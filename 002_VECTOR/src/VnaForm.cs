@@ -1400,7 +1400,7 @@ namespace VECTOR
                         // Run assistant
                         System.Diagnostics.ProcessStartInfo start = new System.Diagnostics.ProcessStartInfo();
                         start.WorkingDirectory = strcmdPath;
-                        start.FileName = "VectorAssistant.exe";
+                        start.FileName = Path.Combine(strcmdPath, "VectorAssistant.exe");
                         System.Diagnostics.Process.Start(start);
                         this.ViewAssistant = true;
                     }
