@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using EVRIVEX_FastPlotterControl;
 using MathNet.Numerics.LinearAlgebra.Double;
 using MathNet.Numerics.LinearAlgebra.Generic;
 using Utility;

@@ -5,7 +5,6 @@ using System.Threading;
 using FTD2XX_NET;
 using System.IO;
 using System.Diagnostics;
-using EVRIVEX_FastPlotterControl;
 using Tamir.SharpSsh.java.util;
 using Fleck;
 namespace VECTOR

@@ -197,7 +197,7 @@ namespace VECTOR
 
             PlotBitmapTime = DateTime.Now;
             PlotWebPath = " ";
-            plotterWeb = new EVRIVEX_FastPlotterControl_Library.EVRIVEX_FastPlotterControl();
+            plotterWeb = new EVRIVEX_FastPlotterControl();
             PrevWebPlotFilename = "";
             InitializeComponent();
 
