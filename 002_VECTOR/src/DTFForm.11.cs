@@ -1,9 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.Globalization;
-using AD9361_API;
-using Tamir.SharpSsh;
-using mcl_pm64_NET;
 
 namespace VECTOR
 {

@@ -1,18 +1,12 @@
 using System;
 using System.Windows.Forms;
-using MathNet.Numerics.LinearAlgebra.Double;
-using MathNet.Numerics.LinearAlgebra.Generic;
-using Utility;
 using System.Drawing.Imaging;
-using Microsoft.Reporting.WinForms;
 using System.IO;
 using System.Net.NetworkInformation;
 using System.Net.Sockets;
-using FTD2XX_NET;
 using System.Threading;
 using System.Globalization;
 using System.Diagnostics;
-using Tamir.SharpSsh.jsch;
 namespace VECTOR
 {
     public partial class DTFForm : Form, IRemoteCmd

@@ -2,15 +2,9 @@ using System;
 using System.Text;
 using System.Windows.Forms;
 using PNA4500DllInterface;
-using PNA4500RotoreInterface;
 using PNA4500batteryInteface;
 using System.Threading;
 using Microsoft.Win32;
-using Tamir.SharpSsh;
-using Tamir.SharpSsh.jsch;
-using FTD2XX_NET;
-using Fleck;
-using ReportDocGen;
 
 #pragma warning disable 1591
 namespace VECTOR

@@ -3,14 +3,7 @@ using System.Windows.Forms;
 using System.Diagnostics;
 using System.Xml.Serialization;
 using System.Linq;
-using Microsoft.Reporting.WinForms;
-using FastPlotTraceNs;
-using PNA4500HWInterfaceNS;
-using PNA4500DllInterface;
-using PNA4500RotoreInterface;
 using PNA4500EncoderInterface;
-using PNA4500BatteryInteface;
-using Tamir.SharpSsh;
 
 namespace VECTOR
 {

@@ -2,11 +2,8 @@ using System;
 using System.Windows.Forms;
 using System.Media;
 using System.Threading;
-using FTD2XX_NET;
 using System.IO;
 using System.Diagnostics;
-using Tamir.SharpSsh.java.util;
-using Fleck;
 namespace VECTOR
 {
 	public partial class DTFForm : Form, IRemoteCmd

@@ -5,8 +5,6 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Timers;
-using Utility;
-using Battery;
 
 namespace VECTOR
 {

@@ -6,7 +6,6 @@ using System.IO;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Threading;
-using Fleck;
 
 namespace VECTOR
 {

@@ -1,11 +1,7 @@
 using System;
 using System.Windows.Forms;
-using EVRIVEX_ToolBox.TD020157;
 using System.Numerics;
-using EVRIVEX_ToolBox.TD027948D;
-using VECTOR.HW;
 using VECTOR.Properties;
-using VECTOR.SFTP;
 
 namespace VECTOR
 {

@@ -8,13 +8,6 @@ using System.Globalization;
 using System.Diagnostics;
 using System.Numerics;
 
-using FTD2XX_NET;
-using PNA4500DllInterface;
-using batteryInteface;
-using RotoreInterface;
-using EncoderInterface;
-using Microsoft.Reporting.WinForms;
-using Fleck;
 
 
 

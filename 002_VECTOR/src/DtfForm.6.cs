@@ -1,7 +1,5 @@
 using PNA4500DllInterface;
-using PNA4500RotoreInterface;
 using PNA4500EncoderInterface;
-using PNA4500batteryInteface;
 using System;
 using System.IO;
 using System.IO.Ports;
@@ -11,10 +9,7 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using System.Diagnostics;
 using System.Numerics;
-using Microsoft.Reporting.WinForms;
-using Tamir.SharpSsh;
 using System.Data.SqlClient;
-using Fleck;
 
 namespace VECTOR
 {

@@ -2,7 +2,6 @@
 
 namespace VECTOR
 {
-    using Microsoft.Reporting.WinForms;
     using System;
     using System.Collections;
     using System.Collections.Concurrent;
@@ -21,7 +20,6 @@ namespace VECTOR
     using System.Text;
     using System.Timers;
     using System.Windows.Forms;
-    using Tamir.SharpSsh;
     using VECTOR.Properties;
 
     public partial class GPSMapCP : Form, IRemoteCmd

@@ -3,22 +3,8 @@ using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
-using System.Windows.Threading;
 using System.Diagnostics;
-using Microsoft.VisualBasic.Devices;
-using MathNet.Numerics;
-using MathNet.Numerics.LinearAlgebra;
 using System.Data.SqlClient;
-using PNA4500DLLInterface;
-using PNA4500EncoderInterface;
-using PNA4500RotoreInterface;
-using PNA4500batteryInteface;
-using Microsoft.Reporting.WinForms;
-using System.Windows.Forms.DataVisualization.Charting;
-using Tamir.SharpSsh.jsch;
-using FTD2XX_NET;
-using System.Device.Location;
-using Fleck;
 using System.Numerics;
 
 namespace VECTOR

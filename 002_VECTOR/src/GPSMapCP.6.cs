@@ -6,13 +6,8 @@ using System.IO.Ports;
 using System.Net.NetworkInformation;
 using System.Diagnostics;
 
-using FTD2XX_NET;
 using PNA4500DllInterface;
-using PNA4500EncoderInterface;
-using PNA4500RotoreInterface;
-using PNA4500batteryInteface;
 using System.Runtime.InteropServices;
-using Microsoft.Reporting.WinForms;
 
 namespace VECTOR
 {

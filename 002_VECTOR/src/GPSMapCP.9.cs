@@ -6,12 +6,6 @@ using System.Drawing.Imaging;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using Microsoft.Reporting.WinForms;
-using PNA4500RotoreInterface;
-using PNA4500encoderInterface;
-using PNA4500DllInterface;
-using PNA4500batteryInteface;
-using Fleck;
 
 namespace VECTOR
 {

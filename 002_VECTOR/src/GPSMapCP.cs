@@ -7,7 +7,6 @@ using FTD2XX_NET;
 using System.IO;
 using System.Drawing;
 using System.Diagnostics;
-using Tamir.SharpSsh;
 using System.Security.Cryptography;
 
 namespace VECTOR

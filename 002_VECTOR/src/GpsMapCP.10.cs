@@ -11,7 +11,6 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using PNA4500DllInterface;
 using PNA4500EncoderInterface;
-using PNA4500RotoreInterface;
 using PNA4500batteryInteface;
 using System.Resources;
 using System.Reflection;

@@ -4,34 +4,15 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using System.Threading;
-using PdwDecoding;
-using VdatExtraction;
-using SP_Spectrum;
-using VectorUi;
-using ValvorixType;
-using MmrTool;
-using OneDigit;
 using VECTOR;
 
-using PNA4500Configurator_DLL;
-using mcl_pm64;
 using System.Numerics;
 using System.Diagnostics;
 using PNA4500DllInterface;
-using Microsoft.Reporting.WinForms;
-using VPHAS;
-using FRSPLIB;
-using MSCLNET;
-using UWBSA;
-using FTD2XX_NET;
 
-using VisaNS;
-using Fleck;
 
-using ExpansionRs232;
 using PNA4500EncoderInterface;
 using PNA4500RotoreInterface;
-using PNA4500batteryInteface;
 
 namespace VECTOR
 {

@@ -3,25 +3,15 @@ using System;
 using System.Xml.Serialization;
 using System.IO;
 using System.Net.NetworkInformation;
-using FTD2XX_NET;
 
 using System.Drawing;
 using System.Drawing.Text;
 using System.Drawing.Imaging;
 
 using System.Windows.Forms;
-using mcl_pm64;
-using PNA4500DllInterface;
-using evrivexKbLayout;
-using PNA4500EncoderInterface;
-using PNA4500RotoreInterface;
-using Microsoft.Reporting.WinForms;
 using VECTOR;
 
-using Tamir.SharpSsh.zlib;
 
-using PNA4500batteryInteface;
-using VECTOR_Square;
 
 namespace VECTOR
 {

@@ -2,25 +2,16 @@ using System;
 
 using System.Xml.Serialization;
 using System.Net.NetworkInformation;
-using FTD2XX_NET;
 
 using System.Drawing.Text;
 using System.Drawing.Imaging;
 
 using System.Reflection;
 using System.Windows.Forms;
-using mcl_pm64;
-using PNA4500DllInterface;
-using evrivexKbLayout;
-using PNA4500EncoderInterface;
-using PNA4500RotoreInterface;
 
 using VECTOR;
 
-using Tamir.SharpSsh.zlib;
 
-using PNA4500batteryInteface;
-using VECTOR_Square;
 
 
 namespace VECTOR

@@ -8,16 +8,8 @@ using System.IO;
 using System.Net.Sockets;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using Microsoft.Reporting.WinForms;
-using Tamir.SharpSsh;
 using Microsoft.Win32.SafeHandles;
-using FTD2XX_NET;
-using MathUtility;
 using System.Resources;
-using PNA4500CloseCover;
-using PNA4500battery;
-using mcl_pmDotNet;
-using PNA4500Encoder;
 
 namespace VECTOR
 {

@@ -4,14 +4,9 @@ using System.Drawing.Imaging;
 using System.Windows.Forms;
 using System.Diagnostics;
 using System.Data.SqlClient;
-using FTD2XX_NET;
 using System.Numerics;
 using Microsoft.Win32;
 using System.Globalization;
-using PNA4500Rotore;
-using PNA4500Battery;
-using PNA4500Encoder;
-using ColorSpace;
 #endregion
 
 namespace VECTOR

@@ -4,25 +4,15 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Globalization;
 using System.Windows.Forms;
-using FTD2XX_NET;
 using System.IO.Compression;
 using System.Security.Policy;
 using System.Numerics;
 using System.Security.Cryptography;
-using PNA4500EncoderInterface;
-using PNA4500DllInterface;
-using PNA4500RotoreInterface;
-using PNA4500batteryInteface;
-using Microsoft.Reporting.WinForms;
-using Fleck;
 
 using System.Reflection.Emit;
 using System.Media;
 
-using mcl_pm64;
-using Tamir.SharpSsh;
 
-using DataGridViewProgressBarColumn;
 
 using System.IO.Ports;
 using System.Linq.Expressions;
@@ -30,9 +20,6 @@ using System.Linq.Expressions;
 using System.Net.Sockets;
 using System.Net.NetworkInformation;
 
-using PNAPeakSearch;
-using PNAPeakSearch.Properties;
-using PNAChartManagement;
 
 //****************************************************************
 //                      USO GENERIC LIB

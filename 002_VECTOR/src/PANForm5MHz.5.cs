@@ -2,20 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
-using FTD2XX_NET;
 using System.Drawing.Drawing2D;
-using mcl_pm64;
 using System.IO.Ports;
-using PNA4500RotoreInterface;
-using Tamir.SharpSsh;
 using System.Net.Sockets;
 using System.Numerics;
-using Microsoft.Reporting.WinForms;
-using PNA4500batteryInteface;
-using PNA4500DllInterface;
 using System.Net.Mail;
-using Fleck;
-using PNA4500EncoderInterface;
 
 
 namespace VECTOR

@@ -7,10 +7,8 @@ using System.Resources;
 using System.Windows.Forms;
 using System.Threading;
 using System.Xml.Serialization;
-using CwVector;
 using System.Diagnostics;
 using PNA4500EncoderInterface;
-using PNA4500RotoreInterface;
 
 namespace VECTOR
 {

@@ -7,7 +7,6 @@ using System.Diagnostics;
 using System.Reflection;
 using mcl_pm64;
 using FTD2XX_NET;
-using Microsoft.Reporting.WinForms;
 
 namespace VECTOR
 {

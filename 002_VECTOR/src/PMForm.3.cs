@@ -7,9 +7,6 @@ using System.IO;
 using System.IO.Ports;
 using System.Diagnostics;
 using System.Runtime.InteropServices;
-using Microsoft.Reporting.WinForms;
-using Fleck;
-using FTD2XX_NET;
 
 namespace VECTOR
 {

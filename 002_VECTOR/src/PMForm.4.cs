@@ -3,12 +3,6 @@ using System.Windows.Forms;
 using System.Diagnostics;
 using System.IO;
 using System.IO.Ports;
-using PNA4500DllInterface;
-using PNA4500RotorInterface;
-using TetraInterface;
-using VECTOR.MenuRotore;
-using FTD2XX_NET;
-using mil_software;
 
 namespace VECTOR
 {

@@ -7,12 +7,8 @@ using System.Text;
 
 using System.Media;
 
-using mcl_pm64;
 using System.Drawing;
-using Microsoft.Reporting.WinForms;
-using Tamir.SharpSsh;
 using System.Net.Sockets;
-using Fleck;
 
 namespace VECTOR
 {

@@ -16,14 +16,10 @@ using System.Globalization;
 using PNA4500DllInterface;
 using System.Runtime.InteropServices;
 using PNA4500EncoderInterface;
-using FTD2XX_NET;
-using PNA4500RotoreInterface;
 using PNA4500batteryInteface;
 using System.IO.Ports;
 using System.Runtime;
 using System.Security.Principal;
-using Tamir.SharpSsh;
-using Fleck;
 using System.Net.Sockets;
 using System.Xml.Serialization;
 

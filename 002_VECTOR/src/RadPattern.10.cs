@@ -6,47 +6,26 @@ using System.Text;
 using System.Diagnostics;
 
 
-using mcl_pm64;
 using System.Numerics;
 
-using NationalInstruments.NI4882;
-
-using FTD2XX_NET;
 
 
-using Tamir.SharpSsh;
+
 using System.Security.Cryptography;
 
-using VNXe;
-using PNA4500RotoreInterface;
 
 
-using NBIoT;
 
-using PNA4500InstrumentManager;
 
-using PNA4500DebugConsole;
 
-using System.ServiceModel;
 
-using PNA4500DistributedApplication;
 
-using PNA4500BackProfile;
 
 using System.Drawing.Printing;
 using System.Drawing.Drawing2D;
 
-using PNA4500NR_Signaling;
 
-using PNA4500ImageViewer;
-using PNA4500Control;
-using PNA4500Control.BpController;
-using PNA4500Control.Interface;
-using PNA4500Control.Vxt.ScpiDriver;
-using PNA4500Control.Vxt;
-using PNA4500Control.Vxt.NrRxTest;
 
-using PNA4500BackEnd;
 
 namespace VECTOR
 {

@@ -1,20 +1,12 @@
 using System;
 using System.Windows.Forms;
 
-using FTD2XX_NET;
-using mclInstrumentsNET;
 using ThreadState = System.Threading.ThreadState;
 using System.Threading;
 using System.Net.Sockets;
 using System.Security.Cryptography;
-using Microsoft.Reporting.WinForms;
-using SSHLibWrapper;
 
 using System.Globalization;
-using  RotoreInterface;
-using EncoderInterface;
-using BatteryInterface;
-using nsDll;
 
 
 

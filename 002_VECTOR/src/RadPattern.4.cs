@@ -3,11 +3,8 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Diagnostics;
-using Tamir.SharpSsh.jsch;
 using CustomExtensions;
 using System.Numerics;
-using EvrivexSpa;
-using Microsoft.Reporting.WinForms;
 using System.ComponentModel.Design;
 
 namespace VECTOR

@@ -5,10 +5,6 @@ using System.Threading;
 using System.Windows.Forms;
 using PNA4500DllInterface;
 
-using PNA4500batteryInteface;
-using PNA4500EncoderInterface;
-using PNA4500RotoreInterface;
-using Fleck;
 
 namespace VECTOR
 {

@@ -2,18 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using FTD2XX_NET;
 using System.IO.Ports;
-using mcl_pm;
 
-using Rotore;
 
 
 
 using System.Numerics;
 using System.Reflection;
 using System.Globalization;
-using Battery;
 using System.Resources;
 
 

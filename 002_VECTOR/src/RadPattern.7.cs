@@ -9,7 +9,6 @@ using System.Numerics;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using FTD2XX_NET;
 using Microsoft.Win32;
 
 namespace VECTOR

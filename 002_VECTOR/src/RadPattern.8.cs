@@ -7,17 +7,11 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Threading;
 using System.Reflection;
-using PNA4500DllInterface;
 using System.Runtime.InteropServices;
 using System.Numerics;
 using PNA4500EncoderInterface;
-using PNA4500batteryInteface;
-using PNA4500RotoreInterface;
 using System.Collections.Concurrent;
-using Fleck;
 using static PNA4500DllInterface.PNA4500DllInterfaceClass;
-using VECTOR.Preset;
-using RtoPM;
 
 namespace VECTOR
 {

@@ -6,23 +6,15 @@ using System.Data;
 using System.Threading;
 using PNA4500DllInterface;
 using PNA4500EncoderInterface;
-using PNA4500RotoreInterface;
 using PNA4500batteryInteface;
 using System.Text;
 using System.Globalization;
-using CustomMessageBox;
-using FParser_NF;
 using System.Net.NetworkInformation;
 using System.Numerics;
 using System.Drawing.Text;
 using System.Linq;
-using Fleck;
 using System.Runtime.Serialization.Json;
 
-using Tamir.SharpSsh;
-using Tamir.SharpSsh.jsch;
-using Tamir.SharpSsh.java.util;
-using Tamir.SharpSsh.java.io;
 using System.Reflection;
 using System.Diagnostics.Eventing.Reader;
 

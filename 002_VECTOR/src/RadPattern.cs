@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
 using System.Diagnostics;
-using FTD2XX_NET;
 using System.IO;
 using System.Threading;
 using System.Globalization;
@@ -12,19 +11,12 @@ using System.Net.NetworkInformation;
 using System.Net.Sockets;
 using System.Collections.Concurrent;
 using System.Numerics;
-using Microsoft.Reporting.WinForms;
-using RelDatabaseClassLib;
 
 
 using System.Net.Cache;
 using System.Xml.Serialization;
 using System.Security.Cryptography;
-using Tamir.SharpSSH;
 using System.Security.Cryptography.X509Certificates;
-using COMMON;
-using Fleck;
-using DynamicFont;
-using static VECTORManagement;
 
 namespace VECTOR
 {

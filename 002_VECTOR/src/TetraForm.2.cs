@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using System.Threading;
 using System.Security.Cryptography;
-using Microsoft.Reporting.WinForms;
 using System.Diagnostics;
 
 namespace VECTOR

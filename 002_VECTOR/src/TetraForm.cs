@@ -7,11 +7,7 @@ using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using System.Net.Sockets;
-using PNA4500EncoderInterface;
-using PNA4500RotoreInterface;
-using PNA4500batteryInteface;
 using Microsoft.Win32;
-using Tamir.SharpSSH.jsch;
 namespace VECTOR
 {
     public partial class TetraForm : Form, IRemoteCmd

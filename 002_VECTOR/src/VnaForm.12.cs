@@ -1,4 +1,3 @@
-using EVRIVEX_FTD2XX_NET;
 using System;
 using System.CodeDom.Compiler;
 using System.Diagnostics;

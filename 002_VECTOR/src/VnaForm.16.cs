@@ -6,23 +6,15 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Threading;
 using System.Security.Principal;
-using FTD2XX_NET;
 using System.Numerics;
 using System.IO.Pipes;
 using System.Security.AccessControl;
 
 
-using TouchDrawing.IO;
 
-using Microsoft.Reporting.WinForms;
-using Microsoft.Reporting;
-using ConnectionInfo = Microsoft.Reporting.WinForms.ConnectionInfo;
 using System.Drawing.Imaging;
 
-using BatteryInterface;
-using SocketServerConsole;
 
-using mcl_pm_ns;
 
 
 

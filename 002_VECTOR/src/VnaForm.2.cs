@@ -2,16 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using VectorGraphic;
 using System.Drawing.Printing;
 using System.Numerics;
 using System.IO;
-using Tamir.SharpSsh;
 using System.Xml.Serialization;
 using System.Linq;
 using System.Globalization;
 using System.Diagnostics;
-using Fleck;
 
 namespace VECTOR
 {

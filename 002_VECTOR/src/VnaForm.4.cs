@@ -4,16 +4,11 @@ using System.Net.Sockets;
 using System.Numerics;
 using System.Drawing.Drawing2D;
 
-using DSPLib;
 
 using System.Xml.XPath;
 
 using System.Media;
 
-using Fleck;
-using Tamir.SharpSsh;
-using Microsoft.Reporting.WinForms;
-using ftd2xx;
 
 
 namespace VECTOR

@@ -1,7 +1,5 @@
 namespace VECTOR
 {
-    using DevicesCMD;
-    using Fleck;
     using Microsoft.Win32;
     using System;
     using System.Diagnostics;

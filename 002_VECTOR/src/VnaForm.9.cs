@@ -5,19 +5,7 @@ using System.IO;
 using System.Numerics;
 using System.Text;
 using System.Windows.Forms;
-using Excel=Microsoft.Office.Interop.Excel;
 using PNA4500DllInterface;
-using NAVhelper;
-using ManageShellLib;
-using RotoreInterface;
-using Ini;
-using AzEl;
-using DEWESOFT_ENCODER_Control;
-using BatteryControl;
-using Modbus;
-using RotorControl;
-using Multitraps1;
-using VNA_Tools;
 
 namespace VECTOR
 {

@@ -12,9 +12,7 @@ namespace VECTOR
     using System.Threading;
     using System.Windows.Forms;
 
-    using mcl_pm64;
 
-    using Menu = VECTOR.Menu;
 
     #endregion
 

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Windows.Forms;
-using FTD2XX_NET;
 using System.Threading;
-using mcl_pm64;
 using System.Globalization;
 
 

@@ -8,15 +8,10 @@ using System.Xml.Serialization;
 using System.Linq;
 using System.Drawing.Drawing2D;
 using System.Drawing.Printing;
-using PNA4500batteryInteface;
 using PNA4500EncoderInterface;
-using PNA4500DllInterface;
-using PNA4500RotoreInterface;
 using System.Diagnostics;
-using Microsoft.Reporting.WinForms;
 using System.Linq.Expressions;
 using System.Security.Cryptography;
-using FTD2XX_NET;
 
 namespace VECTOR
 {
