@@ -17,6 +17,7 @@ namespace VECTOR
         CalInterp,
         CalPreset,
         CalPresetInterp,
-        NoCalibEnabled
+        NoCalibEnabled,
+        Unassigned = 6
     }
 }

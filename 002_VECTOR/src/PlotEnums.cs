@@ -20,6 +20,7 @@ namespace VECTOR
     {
         FromFile,
         SingleShot,
-        Auto
+        Auto,
+        NetworkAnalyzerFromFile = FromFile
     }
 }

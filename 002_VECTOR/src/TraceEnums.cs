@@ -9,7 +9,10 @@ namespace VECTOR
         Data,
         Reference,
         DataAndReference,
-        DataMinusReference
+        DataMinusReference,
+        OFF = 4,
+        /// <summary>Row count of the per-format scale tables (one row per trace format).</summary>
+        QuantityTraceDisplay = 10
     }
 
     public enum TraceFormat
@@ -55,6 +58,10 @@ namespace VECTOR
     public enum TraceState
     {
         ON,
-        OFF
+        OFF,
+        On = ON,
+        Active = ON,
+        TRACE_ACTIVE = ON,
+        InTrace = ON
     }
 }
