@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using Tamir.SharpSsh;
 using System.Net.NetworkInformation;
 
 namespace VECTOR

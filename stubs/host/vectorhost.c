@@ -24,3 +24,20 @@ int PostMessage(int hWnd, int msg, int wParam, int lParam)
 {
     return hWnd != 0;
 }
+
+/* user32: no Windows window exists, so no placement can be read (the caller's struct stays as it was). */
+int GetWindowPlacement(void *hWnd, void *placement)
+{
+    return 0;
+}
+
+/* user32: there is no window to show, minimise or bring to the front. */
+int ShowWindow(void *hWnd, int cmdShow)
+{
+    return 0;
+}
+
+int SetForegroundWindow(void *hWnd)
+{
+    return 0;
+}
