@@ -7,6 +7,7 @@ using System.IO.Ports;
 using System.Net.Sockets;
 using System.Numerics;
 using System.Net.Mail;
+using CustomExtensions;
 
 
 namespace VECTOR
