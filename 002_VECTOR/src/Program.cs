@@ -45,6 +45,9 @@ namespace VECTOR
                 }
                 using (Form form = create())
                 {
+                    // The window is made before it is shown: only then does Mono tie the form to
+                    // this thread, which the forms' worker threads ask through InvokeRequired.
+                    IntPtr window = form.Handle;
                     host.SetCurrentForm(form);
                     DialogResult result = form.ShowDialog();
                     host.SetCurrentForm(null);

@@ -12,7 +12,6 @@ namespace VECTOR
     using System.Threading;
     using System.Windows.Forms;
 
-    using mcl_pm64;
 
 
     #endregion
