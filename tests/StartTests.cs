@@ -1,0 +1,120 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using PNA4500DllInterface;
+using VECTOR;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// The start of 002_VECTOR: Program's mode loop and the remote-command host in front of the
+    /// form it shows, against the instrument stand-in.
+    /// </summary>
+    public class StartTests
+    {
+        /// <summary>
+        /// Program.RunModes on a UI thread of its own, its host on a free port of this machine.
+        /// </summary>
+        private sealed class StartedProgram : IDisposable
+        {
+            public readonly RemoteCmdHost Host = new RemoteCmdHost(0);
+            public readonly Thread Loop;
+
+            public StartedProgram()
+            {
+                // The settings folder of the instrument, as the installation leaves it.
+                byte[] identity = new byte[0];
+                int length = 0;
+                PNA4500DllInterfaceClass.DecodeCmdVNALib(0x10, ref identity, ref length);
+                DeviceInfoHwClass device = new DeviceInfoHwClass();
+                device.InitializeDeviceInfoHw(identity, length);
+                Directory.CreateDirectory(device.FolderPath);
+
+                Loop = new Thread(() => Program.RunModes(Host)) { IsBackground = true };
+                Loop.SetApartmentState(ApartmentState.STA);
+                Loop.Start();
+            }
+
+            /// <summary>Waits for a VNA window other than previous that answers remote commands.</summary>
+            public VnaForm WaitForVna(VnaForm previous)
+            {
+                for (int i = 0; i < 300; i++)
+                {
+                    VnaForm form = null;
+                    try
+                    {
+                        form = Application.OpenForms.OfType<VnaForm>().FirstOrDefault(f => f != previous);
+                    }
+                    catch (InvalidOperationException)
+                    {
+                    }
+                    if (form != null && Host.Execute("MW0;") == "MW01;")
+                    {
+                        return form;
+                    }
+                    Thread.Sleep(100);
+                }
+                throw new TimeoutException("no VNA window");
+            }
+
+            /// <summary>F12 on the form, as the user ends the program.</summary>
+            public void PressF12(VnaForm form)
+            {
+                form.Invoke(new Action(() => form.ManageKeyShortcut(Keys.F12)));
+                Assert.True(Loop.Join(30000));
+            }
+
+            public void Dispose()
+            {
+                Host.Dispose();
+            }
+        }
+
+        private static string Ask(NetworkStream stream, string command)
+        {
+            byte[] bytes = Encoding.ASCII.GetBytes(command);
+            stream.Write(bytes, 0, bytes.Length);
+            byte[] reply = new byte[256];
+            return Encoding.ASCII.GetString(reply, 0, stream.Read(reply, 0, reply.Length));
+        }
+
+        [Fact]
+        public void ModeChangeOpensTheNextFormAndF12EndsTheLoop()
+        {
+            using (StartedProgram run = new StartedProgram())
+            {
+                VnaForm first = run.WaitForVna(null);
+                // PM (mode 3) has no form joined yet, so the loop opens the VNA window again.
+                Assert.Equal("MW03;", run.Host.Execute("MW03;"));
+                VnaForm second = run.WaitForVna(first);
+                Assert.Equal(3, first.NewInstrumentModeId);
+                Assert.False(first.FlagCloseSoftware);
+
+                run.PressF12(second);
+                Assert.True(second.FlagCloseSoftware);
+            }
+        }
+
+        [Fact]
+        public void RemoteCommandOverTcpReachesTheShownForm()
+        {
+            using (StartedProgram run = new StartedProgram())
+            {
+                VnaForm form = run.WaitForVna(null);
+                using (TcpClient client = new TcpClient("127.0.0.1", run.Host.Port))
+                {
+                    NetworkStream stream = client.GetStream();
+                    Assert.Equal("SN000000000002.0.50;", Ask(stream, "SN0;"));
+                    Assert.Equal("SN4" + form.DeviceInfoHw.Company.PadLeft(16, '0') + ";", Ask(stream, "SN4;"));
+                    Assert.Equal("???", Ask(stream, "XX0;"));
+                }
+                run.PressF12(form);
+            }
+        }
+    }
+}
