@@ -8,12 +8,12 @@ namespace VECTOR
     static class Program
     {
         /// <summary>
-        /// The instrument forms by mode id (NewInstrumentModeId): 0 VNA, 1 ARP, 2 GPS antenna,
-        /// 3 PM, 4 GPS map, 5 DTF, 6 TETRA, 7 PANORAMA. A mode without a form opens the VNA window.
+        /// The instrument forms by mode id (ID_MODE, as the forms set NewInstrumentModeId); each
+        /// form joins with one line. A mode without a form opens the VNA window.
         /// </summary>
         internal static readonly Dictionary<int, Func<Form>> ModeForms = new Dictionary<int, Func<Form>>
         {
-            { 0, () => new VnaForm() },
+            { (int)ID_MODE.MODE_VNA, () => new VnaForm() },
         };
 
         [STAThread]
@@ -35,13 +35,13 @@ namespace VECTOR
         /// </summary>
         internal static void RunModes(RemoteCmdHost host)
         {
-            int mode = 0;
+            int mode = (int)ID_MODE.MODE_VNA;
             while (true)
             {
                 Func<Form> create;
                 if (!ModeForms.TryGetValue(mode, out create))
                 {
-                    create = ModeForms[0];
+                    create = ModeForms[(int)ID_MODE.MODE_VNA];
                 }
                 using (Form form = create())
                 {
