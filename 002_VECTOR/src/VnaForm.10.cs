@@ -159,7 +159,7 @@ namespace VECTOR
             }
             if (PointIdx >= 3 * FreqTable.Length && PointIdx < (4 * FreqTable.Length))
             {
-                TraceCursorCurveMeas = TraceMeas.S22;
+                TraceCursorCurveMeas = TraceMeas.S12;
                 TraceCursorCurveIdx = (PointIdx - (3 * FreqTable.Length));
             }
 
@@ -409,7 +409,7 @@ namespace VECTOR
                 if (TraceStateVector[TraceSelected - 1] == TraceState.OFF)
                 {
                     TraceStateVector[TraceSelected - 1] = TraceState.ON;
-                    ShowTrace();
+                    ShowTrace(TraceSelected - 1);
                     LoadMenuTrace(0);
                     UpdateTraceButtonText();
                     SetMeasFlag = true;

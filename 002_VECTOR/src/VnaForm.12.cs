@@ -391,11 +391,11 @@ namespace VECTOR
                                             }
                                         case TraceDisplayMode.DataAndReference:
                                             {
-                                                // With no reference stored yet, the selected trace's
-                                                // current data becomes the reference before drawing.
+                                                // With no reference stored yet, this trace's current
+                                                // data becomes the reference before drawing.
                                                 if (plotter1.YrefList[i] == null)
                                                 {
-                                                    SaveDataToReferenceTrace(TraceSelected - 1);
+                                                    SaveDataToReferenceTrace(i);
                                                 }
                                                 // This mode computes the data exactly as in Data
                                                 // mode. The reference curve itself is held in
@@ -422,9 +422,8 @@ namespace VECTOR
                                                         if (TraceFormatVector[i] == TraceFormat.Delay)
                                                         {
                                                             ToGroupDelay(j, ref FreqTable, ref unwrappedPhase, out var delay2);
-                                                            // In this mode the delay value is stored without the
-                                                            // 1e9 factor that Data mode applies.
-                                                            plotter1.YdataList[i][j].Real = delay2;
+                                                            // In ns, as in Data mode.
+                                                            plotter1.YdataList[i][j].Real = delay2 * 1000000000.0;
                                                             readIdx += 2;
                                                         }
                                                         if (TraceFormatVector[i] == TraceFormat.LinMag)
@@ -479,7 +478,7 @@ namespace VECTOR
                                                 // the next sweep onward.
                                                 if (plotter1.YrefList[i] == null)
                                                 {
-                                                    SaveDataToReferenceTrace(TraceSelected - 1);
+                                                    SaveDataToReferenceTrace(i);
                                                     break;
                                                 }
                                                 // Copy Real and Imag field by field, so YdataList
@@ -496,7 +495,7 @@ namespace VECTOR
                                             {
                                                 if (plotter1.YrefList[i] == null)
                                                 {
-                                                    SaveDataToReferenceTrace(TraceSelected - 1);
+                                                    SaveDataToReferenceTrace(i);
                                                 }
                                                 // Each point is computed in the trace's format and
                                                 // then reduced by the stored reference value of that
@@ -522,6 +521,7 @@ namespace VECTOR
                                                         if (TraceFormatVector[i] == TraceFormat.Delay)
                                                         {
                                                             ToGroupDelay(m, ref FreqTable, ref unwrappedPhase, out value);
+                                                            value *= 1000000000.0;
                                                         }
                                                         if (TraceFormatVector[i] == TraceFormat.LinMag)
                                                         {
@@ -601,15 +601,13 @@ namespace VECTOR
                                             plotter1.YdataList[i][pointIdx] = ToSmithChartFormat(re, im);
                                         }
                                         break;
-                                    // Reference mode plots the stored reference through the same
-                                    // Smith conversion as live data. DataMinusReference has no
+                                    // Reference mode plots the stored reference, which already holds
+                                    // Smith (real, imaginary) points. DataMinusReference has no
                                     // Smith case and leaves the points unchanged.
                                     case TraceDisplayMode.Reference:
                                         for (int n = 0; n < FreqTable.Length; n++)
                                         {
-                                            double refRe = Convert.ToDouble(plotter1.YrefList[i][n].Real);
-                                            double refIm = Convert.ToDouble(plotter1.YrefList[i][n].Imag);
-                                            plotter1.YdataList[i][n] = ToSmithChartFormat(refRe, refIm);
+                                            plotter1.YdataList[i][n] = new BasicCplx(plotter1.YrefList[i][n].Real, plotter1.YrefList[i][n].Imag);
                                         }
                                         break;
                                 }

@@ -476,16 +476,16 @@ namespace VECTOR
             // rows are left as loaded.
             int Tmeas = GetTraceMeasId(TraceFormatVector[i]);
             //..........................................................................................
-            if (!(Enum.IsDefined(typeof(TraceState), TraceStateVector[0])))
+            if (!(Enum.IsDefined(typeof(TraceState), TraceStateVector[i])))
             {
                 TraceStateVector[i] = TraceState.OFF;
             }
             //..........................................................................................
-            if (!(Enum.IsDefined(typeof(TraceMeas), TraceMeasVector[0])))
+            if (!(Enum.IsDefined(typeof(TraceMeas), TraceMeasVector[i])))
             {
                 TraceMeasVector[i] = TraceMeas.Unassigned;
             }
-            if (!(Enum.IsDefined(typeof(TraceFormat), TraceFormatVector[0])))
+            if (!(Enum.IsDefined(typeof(TraceFormat), TraceFormatVector[i])))
             {
                 TraceFormatVector[i] = TraceFormat.Unassigned;
             }

@@ -742,7 +742,7 @@ namespace VECTOR
             // the actions of ManageKeyShortcut's F1 to F8 cases.
             if (e.Control)
             {
-                switch (e.KeyValue)
+                switch ((int)e.KeyCode)
                 {
                     case 73: //I
                         break;

@@ -151,6 +151,7 @@ namespace VECTOR
                     if (this.TraceFormatVector[i] == TraceFormat.Delay)
                     {
                         this.TraceFormatVector[i] = TraceFormat.LogMag;
+                        this.AssignTraceMkYlabel(i, "dB", Marker.FormatTypeEnum.LOG_MAG);
                         this.SetPlotGridType();
                     }
                 }
@@ -162,6 +163,7 @@ namespace VECTOR
                     if ((this.TraceFormatVector[i] == TraceFormat.SWR) || (this.TraceFormatVector[i] == TraceFormat.Smith))
                     {
                         this.TraceFormatVector[i] = TraceFormat.LogMag;
+                        this.AssignTraceMkYlabel(i, "dB", Marker.FormatTypeEnum.LOG_MAG);
                         this.SetPlotGridType();
                     }
                 }
@@ -172,7 +174,7 @@ namespace VECTOR
                     if (this.TraceStateVector[this.TraceSelected - 1] == TraceState.OFF)
                     {
                         this.TraceStateVector[this.TraceSelected - 1] = TraceState.ON;
-                        this.ShowTrace();
+                        this.ShowTrace(this.TraceSelected - 1);
                     }
                 }
                 else if (data == "00A")
@@ -180,7 +182,7 @@ namespace VECTOR
                     if (this.TraceStateVector[i] == TraceState.OFF)
                     {
                         this.TraceStateVector[i] = TraceState.ON;
-                        this.ShowTrace();
+                        this.ShowTrace(i);
                     }
                 }
                 else if (data == "00D")
@@ -188,7 +190,7 @@ namespace VECTOR
                     if (this.TraceStateVector[i] == TraceState.ON)
                     {
                         this.TraceStateVector[i] = TraceState.OFF;
-                        this.ShowTrace();
+                        this.HideTrace(i);
                     }
                 }
                 else

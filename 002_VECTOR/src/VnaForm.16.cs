@@ -155,7 +155,7 @@ namespace VECTOR
 
                 plotterWeb.DrawToBitmap(bmp, plotterWeb.ClientRectangle);
                 String full_name = String.Format("{0}\\plot_{1}.png", PlotWebPath, RndCodeAdj.ToString());
-                bmp.Save(full_name, System.Drawing.Imaging.ImageFormat.Png);
+                using (FileStream png = File.Create(full_name)) bmp.Save(png, System.Drawing.Imaging.ImageFormat.Png);
                 PrevWebPlotFilename = full_name;
             }
 

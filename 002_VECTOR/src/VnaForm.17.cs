@@ -232,11 +232,18 @@ namespace VECTOR
         /// <summary>
         /// Updates the markers of one trace after a sweep: tracked markers follow the minimum
         /// (MaxMinEnable 1) or maximum (2); with coupled markers the other traces take trace 1's
-        /// points. Each marker then reads its value and its text.
+        /// points. With the marker bandwidth on, the S21 log-magnitude trace has marker 1 on its
+        /// peak and markers 2 and 3 where it falls MKbandwidth dB below it. Each marker then reads
+        /// its value and its text.
         /// </summary>
         private void SetMksInMainLoop(int trace, bool coupled)
         {
             BasicCplx[] data = plotter1.YdataList[trace];
+            if (Mk_bandwidthActive && trace == FindS21logMag())
+            {
+                FindMaxMK(trace, 0);
+                FindBwMK(trace, markers[trace, 0].OrdinateValue.Real - Math.Abs(MKbandwidth.UiVal));
+            }
             for (int j = 0; j < MarkerNumber; j++)
             {
                 Marker mk = markers[trace, j];
@@ -266,18 +273,34 @@ namespace VECTOR
 
         /// <summary>
         /// Marker text: name ("*" when selected), frequency, value and, for markers other than 1
-        /// with delta on, the absolute difference from marker 1.
+        /// with delta on, the absolute difference from marker 1. A Smith marker holds the
+        /// reflection coefficient and shows the impedance R +/- jX with its equivalent inductance
+        /// or capacitance at the marker frequency; a delay marker shows its time unit.
         /// </summary>
         private string GenerateMkString(int TraceIdx, int MkIdx)
         {
             Marker mk = markers[TraceIdx, MkIdx];
             string MkNameStr = mk.Selected ? "*Mk" : "Mk";
+            string value = FormatMkMeasString(mk.OrdinateValue.Real, mk.OrdinateUnit, mk.FormatType);
+            if (mk.FormatType == Marker.FormatTypeEnum.SMITH)
+            {
+                BasicCplx z = CalculateZ(mk.OrdinateValue);
+                double lc = 0;
+                string lcUnit = "";
+                CalcolaRCL_2(z, mk.AbscissaValue, ref lc, ref lcUnit);
+                value = FormatMkImpedenceString(z.Real) + (z.Imag < 0 ? " -j" : " +j") + FormatMkImpedenceString(Math.Abs(z.Imag))
+                    + " " + lc.ToString("0.00") + lcUnit;
+            }
+            else if (mk.FormatType == Marker.FormatTypeEnum.GROUP_DELAY)
+            {
+                value = FormatMkTimeString(mk.OrdinateValue.Real);
+            }
             string text = string.Format("{0,3}{1,1} {2,11} {3,8}",
                 MkNameStr,
                 (MkIdx + 1).ToString(),
                 FormatMkFreqString(mk.AbscissaValue),
-                FormatMkMeasString(mk.OrdinateValue.Real, mk.OrdinateUnit, mk.FormatType));
-            if (mk.DeltaEnable && MkIdx != 0)
+                value);
+            if (mk.DeltaEnable && MkIdx != 0 && mk.FormatType != Marker.FormatTypeEnum.SMITH)
             {
                 double delta = Math.Abs(markers[TraceIdx, 0].OrdinateValue.Real - mk.OrdinateValue.Real);
                 text += string.Format(" D:{0,8}", FormatMkMeasString(delta, mk.OrdinateUnit, mk.FormatType));
@@ -355,10 +378,12 @@ namespace VECTOR
             plotter1.RedrawGrid();
             plotter1.Refresh();
 
+            // Saved through a file stream, which takes the program's Windows paths on every host.
             using (Bitmap img = new Bitmap(plotter1.Width, plotter1.Height))
+            using (FileStream png = File.Create(ImgPath))
             {
                 plotter1.DrawToBitmap(img, plotter1.ClientRectangle);
-                img.Save(ImgPath, System.Drawing.Imaging.ImageFormat.Png);
+                img.Save(png, System.Drawing.Imaging.ImageFormat.Png);
             }
 
             plotter1.BorderTop = ptop;

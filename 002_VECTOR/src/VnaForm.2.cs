@@ -391,6 +391,7 @@ namespace VECTOR
                     {
                         data = LoadDataS11FileLOGMAGtoLinRAD(openFileDialog1.FileName);
                     }
+                    data = FitFilePointsToTable(data, FreqTable.Length);
 
                     // Initialize display
                     InitPlotFromFile(true);
@@ -417,7 +418,7 @@ namespace VECTOR
 
                     }
                     // One reference point per FreqTable entry. The loop reads up to data[2 *
-                    // FreqTable.Length - 1], so FreqTable must have one entry per file line.
+                    // FreqTable.Length - 1], which FitFilePointsToTable has filled.
                     plotter1.YrefList[trace] = new BasicCplx[FreqTable.Length];
                     float[] unwraped = new float[0];
                     // Delay needs the phase unwrapped across the whole sweep before
@@ -506,8 +507,7 @@ namespace VECTOR
                     TraceDisplayModeVector[trace] = TraceDisplayMode.Reference;
 
 
-                    // The sweep count is rounded to a preset, so it may differ from the number of
-                    // points in the loaded reference.
+                    // The sweep count is rounded to a preset, as the reference was fitted to.
                     uint nb = FindNumberPoinS11fromfile();
                     if (nb != SweepPointN.UiVal)
                     {
@@ -580,6 +580,23 @@ namespace VECTOR
             if (numberOfPointsFromFile > SweepPointNumberPreset[SweepPointNumberPreset.Length - 1])
                 res = (uint)SweepPointNumberPreset[SweepPointNumberPreset.Length - 1];
             return res;
+        }
+
+        /// <summary>
+        /// Spreads the file's points (two floats each) over count table points: each takes the
+        /// file point at the same place of the span, so a file of any length fills the table.
+        /// </summary>
+        private static float[] FitFilePointsToTable(float[] pairs, int count)
+        {
+            int filePoints = pairs.Length / 2;
+            float[] fitted = new float[2 * count];
+            for (int i = 0; i < count; i++)
+            {
+                int src = count > 1 ? (int)Math.Round((double)i * (filePoints - 1) / (count - 1)) : 0;
+                fitted[2 * i] = pairs[2 * src];
+                fitted[2 * i + 1] = pairs[2 * src + 1];
+            }
+            return fitted;
         }
 
         private float[] LoadFrequencyS11 (string filePath)

@@ -220,20 +220,17 @@ namespace VECTOR
             }
             return result;
         }
-        private void HideTrace()
+        private void HideTrace(int num)
         {
-            // TraceSelected is 1-based. Even indices (traces 1 and 3) go on the left axis and odd
-            // indices on the right.
-            int num = TraceSelected - 1;
+            // Even indices (traces 1 and 3) go on the left axis and odd indices on the right.
             if (num % 2 == 0)
                 plotter1.CurveSelectedLeftIdx = num;
             else
                 plotter1.CurveSelectedRightIdx = num;
             InitPlot(false);
         }
-        private void ShowTrace()
+        private void ShowTrace(int traceIndex)
         {
-            int traceIndex = TraceSelected - 1;
             if (traceIndex % 2 == 0)
                 plotter1.CurveSelectedLeftIdx = traceIndex;
             else

@@ -302,12 +302,12 @@ namespace VECTOR
                     if (TraceStateVector[TraceSelected - 1] == TraceState.ON)
                     {
                         TraceStateVector[TraceSelected - 1] = TraceState.OFF;
-                        HideTrace();
+                        HideTrace(TraceSelected - 1);
                     }
                     else
                     {
                         TraceStateVector[TraceSelected - 1] = TraceState.ON;
-                        ShowTrace();
+                        ShowTrace(TraceSelected - 1);
                     }
                     // The menu is rebuilt so that the hide/show label matches the new state. The
                     // rest re-flags the measurement and rebuilds the grid and the plot for the
@@ -556,6 +556,7 @@ namespace VECTOR
                       || TraceFormatVector[TraceNumber] == TraceFormat.Delay)
                     {
                         TraceFormatVector[TraceNumber] = TraceFormat.LogMag;
+                        AssignTraceMkYlabel(TraceNumber, "dB", Marker.FormatTypeEnum.LOG_MAG);
                         SetPlotGridType();
                     }
                     UpdateTraceButtonText();
@@ -576,6 +577,7 @@ namespace VECTOR
                       || TraceFormatVector[TraceNumber] == TraceFormat.SWR)
                     {
                         TraceFormatVector[TraceNumber] = TraceFormat.LogMag;
+                        AssignTraceMkYlabel(TraceNumber, "dB", Marker.FormatTypeEnum.LOG_MAG);
                         SetPlotGridType();
                     }
                     UpdateTraceButtonText();
@@ -595,6 +597,7 @@ namespace VECTOR
                         || TraceFormatVector[TraceNumber] == TraceFormat.Delay)
                     {
                         TraceFormatVector[TraceNumber] = TraceFormat.LinMag;
+                        AssignTraceMkYlabel(TraceNumber, "Ω", Marker.FormatTypeEnum.LIN_MAG);
                         SetPlotGridType();
                     }
                     UpdateTraceButtonText();

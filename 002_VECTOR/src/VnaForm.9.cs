@@ -126,9 +126,8 @@ public partial class VnaForm : Form, IRemoteCmd
                             InternalFrequencyTable[OutIdx] = calibDiscFreq;
                             OutIdx++;
                             // The upper point is added only when the next grid point is not
-                            // already that value, so the table never holds it twice. Even so, the
-                            // array was grown by two, which leaves one trailing 0 that sorts to
-                            // the front.
+                            // already that value, so the table never holds it twice; the slot
+                            // grown for it is trimmed after the loop.
                             if (TmpFreq[i + 1] != (calibDiscFreq + 1))
                             {
                                 InternalFrequencyTable[OutIdx] = calibDiscFreq + 1;
@@ -147,11 +146,12 @@ public partial class VnaForm : Form, IRemoteCmd
                     }
                 }
                 // The last grid point is copied at the end because the loop stops one short, since
-                // it reads TmpFreq[i + 1].
+                // it reads TmpFreq[i + 1]. Slots grown but not filled are trimmed.
                 InternalFrequencyTable[OutIdx] = TmpFreq[TmpFreq.Length - 1];
+                Array.Resize<uint>(ref InternalFrequencyTable, OutIdx + 1);
             }
-            // The points are sorted so that any leftover zero slots from oversized resizes, and
-            // points shifted by markers, come back into ascending order before the table is used.
+            // The points are sorted so that points shifted by markers come back into ascending
+            // order before the table is used.
             Array.Sort<uint>(InternalFrequencyTable);
         }
         catch (SystemException ex)
@@ -236,6 +236,7 @@ public partial class VnaForm : Form, IRemoteCmd
                 }
             }
             InternalFrequencyTable[OutIdx] = TmpFreq[TmpFreq.Length - 1];
+            Array.Resize<uint>(ref InternalFrequencyTable, OutIdx + 1);
         }
         Array.Sort<uint>(InternalFrequencyTable);
         return InternalFrequencyTable;

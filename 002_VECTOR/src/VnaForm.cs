@@ -34,22 +34,22 @@ namespace VECTOR
 
             // Reference colors are each data color at half intensity by integer division: Blue
             // (0,0,255) becomes (0,0,127) and Maroon (128,0,0) becomes (64,0,0).
-            this.plotter1.RefDrawColorVector[0] = Color.FromArgb(
+            plotter.RefDrawColorVector[0] = Color.FromArgb(
                 plotter.DataDrawColorVector[0].R / 2,
                 plotter.DataDrawColorVector[0].G / 2,
                 plotter.DataDrawColorVector[0].B / 2);
 
-            this.plotter1.RefDrawColorVector[1] = Color.FromArgb(
+            plotter.RefDrawColorVector[1] = Color.FromArgb(
                 plotter.DataDrawColorVector[1].R / 2,
                 plotter.DataDrawColorVector[1].G / 2,
                 plotter.DataDrawColorVector[1].B / 2);
 
-            this.plotter1.RefDrawColorVector[2] = Color.FromArgb(
+            plotter.RefDrawColorVector[2] = Color.FromArgb(
                 plotter.DataDrawColorVector[2].R / 2,
                 plotter.DataDrawColorVector[2].G / 2,
                 plotter.DataDrawColorVector[2].B / 2);
 
-            this.plotter1.RefDrawColorVector[3] = Color.FromArgb(
+            plotter.RefDrawColorVector[3] = Color.FromArgb(
                 plotter.DataDrawColorVector[3].R / 2,
                 plotter.DataDrawColorVector[3].G / 2,
                 plotter.DataDrawColorVector[3].B / 2);

@@ -398,8 +398,8 @@ namespace VECTOR
                         }
                     #endregion
                     }
+                    System.Threading.Thread.Sleep(100);
                 }
-                System.Threading.Thread.Sleep(100);
             }
             catch (System.SystemException ee)
             {
