@@ -25,7 +25,7 @@ namespace VECTOR
 
         public PlotTypeEnum PlotType = PlotTypeEnum.Stantdard;
         public List<BasicCplx[]> YdataList; //one array per trace
-        public List<BasicCplx[]> YrefList; //reference curve per trace, drawn in DataAndReference mode
+        public List<BasicCplx[]> YrefList = new List<BasicCplx[]> { null, null, null, null }; //reference curve per trace (null: none), drawn in DataAndReference mode
         public uint[] FrequencyVector; //Hz per point
         public uint FreqStart;
         public uint FreqStop;
