@@ -1009,7 +1009,7 @@ namespace VECTOR
 
             UIResfreshTime.Incr(IncrDir, IncrCount);
 
-            LoadMenuSetup2Cb(1);
+            LoadMenuSetup2Cb(2);
 
             return (0);
         }
@@ -1035,7 +1035,7 @@ namespace VECTOR
                 UIResfreshTime.UiVal = v;
 
             }
-            LoadMenuSetup2Cb(1);
+            LoadMenuSetup2Cb(2);
             return (0);
         }
 
@@ -1044,10 +1044,10 @@ namespace VECTOR
             switch (SelectedButton)
             {
                 case 1:
-                    SetUITimeIncr(IncrDirection.Up, 1);
+                    SetStepKnobRatioIncr(IncrDirection.Up, 1);
                     break;
                 case 2:
-                    SetStepKnobRatioIncr(IncrDirection.Up, 1);
+                    SetUITimeIncr(IncrDirection.Up, 1);
                     break;
                 case 3:
                     break;
@@ -1064,10 +1064,10 @@ namespace VECTOR
             switch (SelectedButton)
             {
                 case 1:
-                    SetUITimeIncr(IncrDirection.Down, 1);
+                    SetStepKnobRatioIncr(IncrDirection.Down, 1);
                     break;
                 case 2:
-                    SetStepKnobRatioIncr(IncrDirection.Down, 1);
+                    SetUITimeIncr(IncrDirection.Down, 1);
                     break;
                 case 3:
                     break;
@@ -1084,7 +1084,7 @@ namespace VECTOR
 
             StepKnobRatio.Incr(IncrDir, IncrCount);
 
-            LoadMenuSetup2Cb(2);
+            LoadMenuSetup2Cb(1);
 
             return (0);
         }
@@ -1108,7 +1108,7 @@ namespace VECTOR
                 StepKnobRatio.UiVal = v;
 
             }
-            LoadMenuSetup2Cb(2);
+            LoadMenuSetup2Cb(1);
             return (0);
         }
 
