@@ -26,12 +26,32 @@ namespace WebPage
             listener.BeginGetContext(Serve, null);
         }
 
+        private static DateTime nextExchange = DateTime.MinValue;
+
         /// <summary>
         /// Sends one command over the form's pipes and returns its reply (the form closes the
-        /// reply pipe after it). Here a pipe is a socket: one reached while the form still closes
-        /// the previous exchange's pipe drops, and the exchange is tried again.
+        /// reply pipe after it). Here a pipe is a socket: the form takes about 100 ms to close an
+        /// exchange's pipes and open new ones, so exchanges are kept 250 ms apart, and one that
+        /// still reaches a closing pipe drops and is tried again.
         /// </summary>
         public static string Send(string command)
+        {
+            lock (typeof(WebPageHost))
+            {
+                TimeSpan wait = nextExchange - DateTime.Now;
+                if (wait > TimeSpan.Zero) System.Threading.Thread.Sleep(wait);
+                try
+                {
+                    return Exchange(command);
+                }
+                finally
+                {
+                    nextExchange = DateTime.Now.AddMilliseconds(250);
+                }
+            }
+        }
+
+        private static string Exchange(string command)
         {
             for (int attempt = 1; ; attempt++)
             {
@@ -98,8 +118,8 @@ namespace WebPage
         {
             using (new WebPageHost())
             {
-                Console.WriteLine("Web page stand-in on http://localhost:" + Port + "/ (Enter ends it)");
-                Console.ReadLine();
+                Console.WriteLine("Web page stand-in on http://localhost:" + Port + "/ (Ctrl+C ends it)");
+                System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
             }
         }
     }
