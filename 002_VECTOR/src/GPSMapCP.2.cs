@@ -539,9 +539,9 @@ namespace VECTOR
         /// <returns>0 on success</returns>
         private int SetFilterBwtIncr(IncrDirection IncrDir, double IncrCount)
         {
-            // The bandwidth index moves only in VSA mode. In other modes the knob just refreshes
+            // The bandwidth index moves only in Generic mode. In other modes the knob just refreshes
             // the menu and plot.
-            if (MODE_pan == MeasMode.VSA)
+            if (MODE_pan == MODEPAN.Generic)
             {
                 BwFilterIdx.Incr(IncrDir, IncrCount);
             }

@@ -184,7 +184,7 @@ namespace VECTOR
                     SetButtonUnderline(SelectedParameter);
                     break;
                 case 2:
-                    TraceMeas t1 = GetTraceMeasId(TraceFormatVector);
+                    int t1 = GetTraceMeasId(TraceFormatVector);
                     lblParamName.Text = "Ref. Position";
                     txtParamEdit.Text = string.Format("{0}", FormatRefPos());
                     CurrentMenu.EnterFunction = SetRefPosition;
@@ -193,7 +193,7 @@ namespace VECTOR
                     break;
                 case 3:
                     lblParamName.Text = string.Format("Scale {0}",FormatScaleString2());
-                    TraceMeas t2 = GetTraceMeasId(TraceFormatVector);
+                    int t2 = GetTraceMeasId(TraceFormatVector);
                     int pointPerDiv = PointPerDivIdx[t2].UiVal;
                     txtParamEdit.Text = LoadTraceFormatId(pointPerDiv);
                     CurrentMenu.EnterFunction = SetPointPerDivIdx;
@@ -225,7 +225,7 @@ namespace VECTOR
         string LoadTraceFormatId(int point)
         {
             string s = "";
-            TraceMeas t2 = GetTraceMeasId(TraceFormatVector);
+            int t2 = GetTraceMeasId(TraceFormatVector);
              s = PointPerDiv_LogMag[point].ToString("##0.0");
             return s;
         }
@@ -652,7 +652,7 @@ namespace VECTOR
                         plotter_scan.BorderBottom = 70;                    
                         plotter_scan.RedrawGrid();
                         plotter_scan.NoGraph = false;
-                        if (EnableTableCP == CP_OPTIONS.DISABLED) { gridCPmap.Visible = false; }
+                        if (EnableTableCP == CP_Table.Disable) { gridCPmap.Visible = false; }
                         else { gridCPmap.Visible = true; }                                               
                         // After restoring, the plot is resized and reinitialised and the CP points
                         // are flagged for recalculation, because they were not kept up to date

@@ -10,7 +10,7 @@ namespace VECTOR
         {
             bool Res = false;
             // The table is shown for every setting except Disabled.
-            if (EnableTableCP == CP_Table.Disabled)
+            if (EnableTableCP == CP_Table.Disable)
                 Res = false;
             else
                 Res = true;

@@ -496,7 +496,7 @@ namespace VECTOR
         {
             switch (CP_ModeView)
             {
-                case CP_View.Off:
+                case CP_View.Disable:
                     plotter_scan.EnableCP = false;
                     break;
                 case CP_View.Single:

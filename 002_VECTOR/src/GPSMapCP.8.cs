@@ -273,13 +273,10 @@ namespace VECTOR
         /// </summary>
         private enum CP_Mode
         {
-            CLR_WRT,
-            OFF,
-            AVG4,
+            MAX,
+            AVG2,
             AVG8,
-            AVG16,
-            AVG32,
-            MaximumHold
+            AVG16
         };
         private CP_Mode CP_ModeType = CP_Mode.AVG8;
         private IntParameter CP_Time = new IntParameter(0, 0, 1, 6, 0, 1, 1);

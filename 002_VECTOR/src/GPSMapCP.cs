@@ -309,11 +309,6 @@ namespace VECTOR
 
         //Scan Variables
 
-        enum TraceState { Live, View, Blank };
-        enum TraceMeas { Scalar, Linear, Logarhitmic, Swr, Gd };
-        enum TraceFormat { Lin, Log, dBm, Power };
-        enum TraceDisplayMode { Off, Normal, DataMemory, DataMinusMemory };
-
         TraceState       TraceStateVector;
         TraceMeas         TraceMeasVector;
         TraceFormat     TraceFormatVector;
@@ -368,7 +363,6 @@ namespace VECTOR
 
         bool SwapMode;
 
-        enum TracePwrUnits { dBm, Watt };
         TracePwrUnits TracePwrUnitsVector;
 
         MODEPAN MODE_pan;

@@ -858,6 +858,7 @@ namespace VECTOR
                     // Timers are stopped first so no tick touches the battery device or plot while
                     // hardware is being released; the sleep lets an in-flight read finish.
                     timer2.Enabled = false;
+                    CloseGps();
                     timer1.Enabled = false;
                     System.Threading.Thread.Sleep(DELAY_LETTURA_VEM);
                     // Settings are saved before the hardware threads stop, so the values written

@@ -8,8 +8,8 @@ namespace VECTOR
 {
     public partial class ReportViewerForm6 : Form
     {
-        private ReportParamPan ReportParam;
-        private List<PanCPtable> MarkersList;
+        private object ReportParam;
+        private object MarkersList;
         private bool EnableOnScreenKeyboard;
         private string SaveFolder;
 
@@ -23,6 +23,21 @@ namespace VECTOR
             // External images must be enabled before the report renders, or image fields that
             // point outside the report stay blank.
             reportViewer1.LocalReport.EnableExternalImages = true;
+            this.ReportParam = param;
+            this.MarkersList = MkList;
+            this.EnableOnScreenKeyboard = osk;
+            this.SaveFolder = pathSave;
+        }
+
+        /// <summary>
+        /// The GPS report of GPS map mode: the header of the log and the satellites in view.
+        /// </summary>
+        public ReportViewerForm6(ReportParamGPS param, List<MarkerReportGPS> MkList, bool osk, string pathSave)
+        {
+            InitializeComponent();
+            reportViewer1.LocalReport.EnableExternalImages = true;
+            reportViewer1.LocalReport.ReportEmbeddedResource = "VECTOR.GPSReport.rdlc";
+            this.Text = "GPS Report";
             this.ReportParam = param;
             this.MarkersList = MkList;
             this.EnableOnScreenKeyboard = osk;
