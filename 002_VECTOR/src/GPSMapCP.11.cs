@@ -988,7 +988,6 @@ namespace VECTOR
             else
             {
                 Company = lbl;
-                lblAntModel.Text = lbl;
                 ActiveControl = txtParamEdit;
             }
         }
@@ -1387,7 +1386,7 @@ namespace VECTOR
                     val1 = 0;
                     val2 = PointDiv[SpectrumPoint.UiVal];
                 }
-                double tmp = GloabalSpan.UiVal / PointDiv[3];
+                double tmp = (double)GloabalSpan.UiVal / PointDiv[3];
                 StartFreqZoom = Convert.ToDouble( StartFrequency.UiVal + val1 * (tmp * MinimumSpan));
                 StopFreqZoom = Convert.ToDouble( StartFrequency.UiVal + val2 * (tmp * MinimumSpan));
             }

@@ -469,8 +469,7 @@ namespace VECTOR
                 }
             }
             markers[MKselect].FreqVectorIdx.UiVal = idx;
-            // AbscissaValue is set from the trace's Y value at that index, not from a frequency.
-            markers[MKselect].AbscissaValue = plotter_scan.Ydata[idx];
+            markers[MKselect].AbscissaValue = FindFreqMk(idx);
         }
         /// <summary>
         /// Same scan as FindMinMK for the first highest sample.
@@ -488,7 +487,7 @@ namespace VECTOR
                 }
             }
             markers[MKselect].FreqVectorIdx.UiVal = idx;
-            markers[MKselect].AbscissaValue = plotter_scan.Ydata[idx];
+            markers[MKselect].AbscissaValue = FindFreqMk(idx);
         }
         
 

@@ -439,10 +439,8 @@ namespace VECTOR
                     {
                         ButtonRead = true;
 
-                        // The stopwatch is never reset, so the elapsed time adds up across
-                        // presses, and after the first long press every later short press also
-                        // passes the 100 ms test.
-                        WatchButton.Start();
+                        // Each press is timed from zero.
+                        WatchButton.Restart();
                     }
                 }
                 else

@@ -273,6 +273,7 @@ namespace VECTOR
                 }
 
                 lblAntModel.Text = AntennaModel;
+                ActiveAutoLog = settings.Settings["GPSM"]["SETUP"]["AUTOSAVE"].boolValue;
 
 
                 // Table_CP_lbl is called after EnableTableCP is loaded, so the button text
@@ -453,7 +454,6 @@ namespace VECTOR
 
                 settings.Settings["GPSM"]["SETUP"]["ANTMOD"].Value = AntennaModel;
 
-                // AUTOSAVE is written here but not read back by SwSettingsLoad.
                 settings.Settings["GPSM"]["SETUP"]["AUTOSAVE"].boolValue = ActiveAutoLog;
 
                 String MKParam;

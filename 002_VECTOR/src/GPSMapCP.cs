@@ -715,9 +715,8 @@ namespace VECTOR
                 FileText += Environment.NewLine;
                 #endregion
 
-                // The "P" line carries ScanPointN, but the lines that follow hold every Ydata
-                // sample. The two counts are not forced to match.
-                FileText += "P" + ScanPointN.UiVal.ToString() + Environment.NewLine;
+                // The "P" line carries the count of the Ydata samples that follow.
+                FileText += "P" + plotter_scan.Ydata.Length.ToString() + Environment.NewLine;
                 for (int i = 0; i < plotter_scan.Ydata.Length; i++)
                 {
                     // Samples use invariant-culture scientific notation, so the file reads the

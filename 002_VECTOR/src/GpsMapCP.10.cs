@@ -462,6 +462,16 @@ namespace VECTOR
         }
 
         /// <summary>
+        /// Frequency (MHz) of a trace index, the inverse of FindIdxMk.
+        /// </summary>
+        private double FindFreqMk(int indx)
+        {
+            if (SpectrumPoint.UiVal < (PointDiv.Length - 1))
+                return StartFreqZoom + indx * (StopFreqZoom - StartFreqZoom) / PointDiv[SpectrumPoint.UiVal];
+            return StartFrequency.UiVal + indx * (StopFrequency.UiVal - StartFrequency.UiVal) / PointDiv[SpectrumPoint.UiVal];
+        }
+
+        /// <summary>
         /// Clamps a marker frequency into StartFrequency..StopFrequency; values inside are returned
         /// unchanged.
         /// </summary>
