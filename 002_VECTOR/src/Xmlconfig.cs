@@ -28,11 +28,19 @@ namespace VECTOR
         {
             doc.Save(path);
         }
+
+        /// <summary>
+        /// Tells whether the document holds a node at the given XPath (e.g. "//VNA//TRACE").
+        /// </summary>
+        public bool ExistNode(string xpath)
+        {
+            return doc.SelectSingleNode(xpath) != null;
+        }
     }
 
     /// <summary>
-    /// One element of an Xmlconfig. The typed values parse the element's text, so an empty or
-    /// missing entry throws on read.
+    /// One element of an Xmlconfig. The typed values parse the element's text; an empty or missing
+    /// entry reads as 0 or false (a settings file written before a key existed still loads).
     /// </summary>
     public class ConfigSetting
     {
@@ -60,19 +68,19 @@ namespace VECTOR
 
         public int intValue
         {
-            get { return int.Parse(Value, CultureInfo.InvariantCulture); }
+            get { return Value.Length == 0 ? 0 : int.Parse(Value, CultureInfo.InvariantCulture); }
             set { Value = value.ToString(CultureInfo.InvariantCulture); }
         }
 
         public bool boolValue
         {
-            get { return bool.Parse(Value); }
+            get { return Value.Length != 0 && bool.Parse(Value); }
             set { Value = value.ToString(); }
         }
 
         public float floatValue
         {
-            get { return float.Parse(Value, CultureInfo.InvariantCulture); }
+            get { return Value.Length == 0 ? 0 : float.Parse(Value, CultureInfo.InvariantCulture); }
             set { Value = value.ToString("R", CultureInfo.InvariantCulture); }
         }
     }
