@@ -78,6 +78,10 @@ namespace VECTOR
 
                 // Any missing or malformed key throws out of this block to the catch. Fields set
                 // before the failing key keep their new values, and the rest keep their old ones.
+                // Missing keys read as 0 or empty, so a file without this mode's section (written by
+                // another mode) is sent to the catch here.
+                if (!settings.ExistNode("//GPSM"))
+                    throw new FileNotFoundException("No GPSM settings", FilePath);
                 StartFrequency.LoadFromString(settings.Settings["GPSM"]["FREQ"]["START"].Value);
                 StopFrequency.LoadFromString(settings.Settings["GPSM"]["FREQ"]["STOP"].Value);
 
