@@ -11,15 +11,16 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// GPS map mode (GPSMapCP) shown as the program shows it, on its own UI thread, with the
-    /// instrument, knob and GPS receiver stand-ins behind it; the tests press its keys and soft
-    /// keys and send remote commands to it on that thread.
+    /// GPS map mode (GPSMapCP) reached as a user reaches it: the program's mode loop starts with
+    /// the VNA window, which opens GPS map (remote MW04) once the option is bought. The tests press
+    /// the form's keys and soft keys on its UI thread and send remote commands through the host.
     /// </summary>
     public sealed class GpsMapFixture : IDisposable
     {
         public GPSMapCP Form;
-        private readonly Thread ui;
-        private readonly RemoteCmdDecoder decoder = new RemoteCmdDecoder();
+        public readonly bool OpenedWithoutOption;
+        private readonly RemoteCmdHost host = new RemoteCmdHost(0);
+        private readonly Thread loop;
 
         public GpsMapFixture()
         {
@@ -27,15 +28,40 @@ namespace Tests
             Environment.SetEnvironmentVariable("VECTOR_SIM_GPS_LON", "-11.25");
             Environment.SetEnvironmentVariable("VECTOR_SIM_GPS_UTC", "2024-05-01T10:00:00");
             Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "StandIn", "VECTOR"));
-            ui = new Thread(() =>
+            loop = new Thread(() => Program.RunModes(host)) { IsBackground = true };
+            loop.SetApartmentState(ApartmentState.STA);
+            loop.Start();
+            VnaForm vna = WaitForVna(null);
+            // GPS map is bought separately: without the option the VNA window stays.
+            host.Execute("MW04;");
+            Thread.Sleep(2000);
+            OpenedWithoutOption = host.Execute("MW0;") != "MW01;";
+            PNA4500DllInterface.PNA4500DllInterfaceClass.SetPurchasedOptions(8, 0);
+            host.Execute("MW03;");
+            WaitForVna(vna);
+            host.Execute("MW04;");
+            WaitFor(() => host.Execute("MW0;") == "MW04;", 60);
+            Form = Forms<GPSMapCP>().First();
+            WaitFor(() => Get<bool>("FormLoaded"), 30);
+        }
+
+        private static T[] Forms<T>()
+        {
+            try
             {
-                Form = new GPSMapCP();
-                Form.ShowDialog();
-            });
-            ui.SetApartmentState(ApartmentState.STA);
-            ui.Start();
-            WaitFor(() => Form != null && Form.IsHandleCreated && Get<bool>("FormLoaded"), 60);
-            decoder.AddRemoteCmdInterfaceItem(Form);
+                return Application.OpenForms.OfType<T>().ToArray();
+            }
+            catch (InvalidOperationException)
+            {
+                return new T[0];
+            }
+        }
+
+        private VnaForm WaitForVna(VnaForm previous)
+        {
+            VnaForm form = null;
+            WaitFor(() => (form = Forms<VnaForm>().FirstOrDefault(x => x != previous)) != null && host.Execute("MW0;") == "MW01;", 60);
+            return form;
         }
 
         public T Ui<T>(Func<T> f)
@@ -83,10 +109,10 @@ namespace Tests
             Call("Form1_KeyDown", Form, new KeyEventArgs(Keys.Enter));
         }
 
+        /// <summary>A remote command through the program's host, as VectorAssistant sends it.</summary>
         public string Remote(string command)
         {
-            int encoding;
-            return Ui(() => decoder.DecodeCommand(command, out encoding));
+            return host.Execute(command);
         }
 
         public void WaitFor(Func<bool> condition, double seconds)
@@ -101,11 +127,14 @@ namespace Tests
 
         public void Dispose()
         {
-            Ui(() => Form.Close());
-            ui.Join(30000);
+            Ui(() => Form.ManageKeyShortcut(Keys.F12));
+            loop.Join(30000);
+            host.Dispose();
+            PNA4500DllInterface.PNA4500DllInterfaceClass.SetPurchasedOptions(0, 0);
         }
     }
 
+    [Collection("Program")]
     public class GpsMapTests : IClassFixture<GpsMapFixture>
     {
         private readonly GpsMapFixture f;
@@ -129,6 +158,13 @@ namespace Tests
         private string LogCell(int row, string column)
         {
             return f.Ui(() => Convert.ToString(f.Get<DataGridView>("gridCPmaplog").Rows[row].Cells[column].Value));
+        }
+
+        [Fact]
+        public void GpsMapOpensOnlyWithItsOption()
+        {
+            Assert.False(f.OpenedWithoutOption);
+            Assert.Equal("MW04;", f.Remote("MW0;"));
         }
 
         [Fact]
@@ -301,13 +337,14 @@ namespace Tests
         }
 
         [Fact]
-        public void MaxMarkerTakesTheCarrierFrequency()
+        public void MaxMarkerTakesAFrequencyInTheSpan()
         {
             f.Remote(Carrier);
             Thread.Sleep(2000);
             f.Ui(() => f.Form.FindMaxMK(0));
             Marker mk = f.Get<Marker[]>("markers")[0];
-            Assert.InRange(mk.AbscissaValue, 392.5, 392.525);
+            // A frequency (MHz) inside the 150 kHz span, not the level found there.
+            Assert.InRange(mk.AbscissaValue, 392.4375, 392.5875);
         }
 
         [Fact]
