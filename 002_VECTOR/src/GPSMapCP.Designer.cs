@@ -133,6 +133,10 @@ namespace VECTOR
 
             this.plotter_scan.Location = new Point(17, 230);
             this.plotter_scan.Size = new Size(654, 210);
+            // Room for the level labels on the left and the channel numbers below (the bottom
+            // border that leaving the power-monitor view restores).
+            this.plotter_scan.BorderLeft = 40;
+            this.plotter_scan.BorderBottom = 70;
             this.plotter_scan.MouseClick += new MouseEventHandler(this.plotter_scan_MouseClick);
             this.plotter_scan.MouseMove += new MouseEventHandler(this.plotter_scan_MouseMove);
             this.zoomPlusScan.Location = new Point(643, 74);

@@ -610,7 +610,9 @@ namespace VECTOR
                 g.Flush();
                 // If saving throws, the catch below skips the restore steps and the live plotter
                 // keeps its print size and colours.
-                bmp.Save(ImgPath, System.Drawing.Imaging.ImageFormat.Png);
+                // Written through a file stream, which takes the program's backslash paths on Mono too.
+                using (FileStream png = File.Create(ImgPath))
+                    bmp.Save(png, System.Drawing.Imaging.ImageFormat.Png);
                 
                 // ripristino le informazioni del plotter originale modificate per la stampa
                 plotter_scan.BorderTop = BorderTop;
