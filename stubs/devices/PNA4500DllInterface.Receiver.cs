@@ -165,9 +165,9 @@ namespace PNA4500DllInterface
             double[] levels = new double[n];
             for (int i = 0; i < n; i++)
                 levels[i] = 10 * Math.Log10(noise * bin + carrier * Overlap(lo + i * bin, bin, hz, band));
-            if (peakHold == null || peakHold.Length != n)
+            if (withPeaks && (peakHold == null || peakHold.Length != n))
                 peakHold = (double[])levels.Clone();
-            for (int i = 0; i < n; i++)
+            for (int i = 0; withPeaks && i < n; i++)
                 peakHold[i] = Math.Max(peakHold[i], levels[i]);
 
             int channels = ChannelCount();
