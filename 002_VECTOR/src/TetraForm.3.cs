@@ -182,11 +182,26 @@ namespace VECTOR
             if (KnobConnected)
             {
                 StopKnobThread();
+                LetThreadEnd(KnobThread);
                 PNA4500EncoderInterfaceClass.CloseKnobConnection();
             }
             StopVnaThread();
+            LetThreadEnd(VnaThread);
             PNA4500DllInterfaceClass.StopHwManagemt();
             timer1.Enabled = false;
+        }
+
+        /// <summary>
+        /// Mono does not break a thread's wait in Invoke with Abort: a thread stopped while it
+        /// waits for this form's thread ends once the calls pending here have run (up to 1 s).
+        /// </summary>
+        private static void LetThreadEnd(Thread thread)
+        {
+            for (int i = 0; i < 100 && thread != null && thread.IsAlive; i++)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
         }
 
         /// <summary>
