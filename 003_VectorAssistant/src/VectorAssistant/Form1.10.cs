@@ -102,7 +102,6 @@ namespace VectorAssistant
         private bool mk_l5;
 
         // view on screen of retun loss or Loss             
-        private bool ActiveSVWR;
         private bool ActiveSmith;
         private bool ActivePhase;
 
@@ -125,8 +124,6 @@ namespace VectorAssistant
         // PM
         private MogeWorkPM ModeGOPM;
 
-        private bool ViewMin;
-        private bool ViewMax;
 
         // controls
         private IContainer components;

@@ -797,22 +797,20 @@ namespace VectorAssistant
                     if (this.EprasStream.CanRead)
                     {
                         // The first Read blocks until bytes arrive or ReadTimeout elapses. The
-                        // loop then stops as soon as DataAvailable is false, so the string holds
-                        // only what had arrived by then. If the peer has closed, Read returns 0
-                        // and the result is an empty string.
+                        // loop goes on while more bytes are waiting or, for a reply of known
+                        // length, until that many have come (a reply may arrive split). If the
+                        // peer has closed, Read returns 0 and the loop ends.
                         do
                         {
 // Block the Information
                             DatSize = this.EprasStream.Read(data, 0, data.Length);
                             response.AppendFormat("{0}", Encoding.ASCII.GetString(data, 0, DatSize));
                         }
-                        while (this.EprasStream.DataAvailable);
+                        while (this.EprasStream.DataAvailable || (DatSize > 0 && response.Length < readNByte));
                         REsultStr = response.ToString();
-                        // readNByte 0 accepts a reply of any length. Otherwise the check uses
-                        // DatSize, the byte count of the last Read only, not the total collected.
-                        // A 6000-byte reply read as 5000 + 1000 gives DatSize 1000, so it matches
-                        // readNByte only if readNByte is 1000.
-                        if ((readNByte != 0) && (readNByte != DatSize))
+                        // readNByte 0 accepts a reply of any length; otherwise the whole reply
+                        // must have exactly readNByte bytes.
+                        if ((readNByte != 0) && (readNByte != response.Length))
                         {
                             REsultStr = ErrTCPString;
                         }

@@ -254,9 +254,6 @@ namespace VectorAssistant
 
 
 
-                labelIn.Text = resourceManager.GetString("inp");
-                labelOut.Text = resourceManager.GetString("cout");
-                btnCode.ToolTipText = resourceManager.GetString("edtdgb");
 
 
                 // DTF

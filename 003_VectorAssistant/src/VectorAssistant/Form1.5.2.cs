@@ -145,7 +145,7 @@ namespace VectorAssistant
     		private void StartCalibS21()
     		{
     			ResetCalS21();
-			tabPage.SelectedTab = CALS21_1;
+			tabPage.SelectedTab = CALS21;
 	    	}
 
     		private void btnNoCalS21_Click(object sender, EventArgs e)
@@ -390,9 +390,10 @@ namespace VectorAssistant
        			// A reply of 3 characters or fewer leaves the current list and arrays unchanged.
        			if (cablelist.Length > 3) {
 
-				// Drops the 3-character reply prefix. The rest is a comma-separated list of
-				// entries, and each entry needs at least 11 characters.
-				cablelist = cablelist.Substring(3);
+				// "VL", the sweep's point count (4 digits, kept in Npoint_DTF), then a
+				// comma-separated list of entries; each entry needs at least 11 characters.
+				Npoint_DTF = Convert.ToInt32(cablelist.Substring(2, 4));
+				cablelist = cablelist.Substring(6);
 				string[] ct = cablelist.Split(',');
 				cablename = new string[ct.Length];
 				cableval = new double[ct.Length];

@@ -11,66 +11,15 @@ namespace VectorAssistant
 
     public partial class Form1 : System.Windows.Forms.Form
     {
-        public ResourceManager resourceManager;
-        private int CNT_SelectedGUI;
-        private int pnt_out;
-        private double[] cableval;
         private int Npoint_DTF;
-        private Form1.MogeWorkPM ModeGOPM;
         private IncrDirection TrigDir;
-        private IContainer components;
-        private System.Windows.Forms.TabControl tabPage;
-        private System.Windows.Forms.TextBox txtRange;
-        private System.Windows.Forms.TextBox txtDielectric;
-        private System.Windows.Forms.ComboBox comboVFlist;
-        private System.Windows.Forms.TabPage tabPM_1;
-        private System.Windows.Forms.TabPage tabPM_2;
-        private System.Windows.Forms.TabPage tabPM_3;
-        private System.Windows.Forms.PictureBox check_Min;
-        private System.Windows.Forms.PictureBox check_Normal;
-        private System.Windows.Forms.PictureBox check_Single;
-        private System.Windows.Forms.PictureBox check_Continue;
-        private System.Windows.Forms.PictureBox check_peak;
-        private System.Windows.Forms.PictureBox check_Avg;
-        private System.Windows.Forms.Label lbl_timediv;
-        private System.Windows.Forms.TextBox txtPM_time;
-        private System.Windows.Forms.TextBox txtPM_Watt;
-        private System.Windows.Forms.TextBox txtPM_dBm;
-        private System.Windows.Forms.PictureBox check_dBm;
-        private System.Windows.Forms.PictureBox check_Watt;
-        private System.Windows.Forms.TextBox txt_PMoffset;
-        private System.Windows.Forms.PictureBox check_PMMC;
-        private System.Windows.Forms.PictureBox check_PMProtecs;
-        private System.Windows.Forms.Label lbl_pm2_m;
-        private System.Windows.Forms.TextBox txt_trigLev;
-        private System.Windows.Forms.Label lbl_pm2_i;
-        private CustomButton btn_triglev_r;
-        private CustomButton btn_triglev_l;
-        private System.Windows.Forms.TextBox txt_TrigDir;
-        private System.Windows.Forms.Label lbl_pm2_l;
-        private CustomButton btn_trigdir_r;
-        private CustomButton btn_trigdir_l;
         private System.Windows.Forms.Label labelWaitDTF;
         private System.Windows.Forms.Label labelWaitGPSA;
         private System.Windows.Forms.Label labelWaitPM;
         private System.Windows.Forms.Label labelWaitS11;
         private System.Windows.Forms.Label labelWaitS21;
         private System.Windows.Forms.Label labelWaitGPSM;
-        private string[] cmd_out;
-        private int[] length_cmd_out;
-        private bool Watt_on;
         private bool PM_Protecs_on;
-        private bool ViewAVG;
-        private bool ViewMin;
-        private bool ViewMax;
-        private IntParameter pm_watt;
-        private int[] Scale_watt;
-        private IntParameter pm_dBm;
-        private int[] Scale_dBm;
-        private IntParameter pm_time;
-        private string[] Scale_time_str;
-        private IntParameter pm_offset;
-        private DoubleParameter TrigLevel;
 
         /// <summary>
         /// check_Watt and check_dBm act as a pair, and both handlers flip Watt_on whichever dot is
@@ -119,7 +68,7 @@ namespace VectorAssistant
         private void Watt_incr(IncrDirection dir, double incrcount)
         {
             string num;
-            if (this.ExtractNumFromString(this.txtPM_Watt.Text, out num))
+            if (ExtractNumFromString(this.txtPM_Watt.Text, out num))
             {
                 try
                 {
@@ -145,7 +94,7 @@ namespace VectorAssistant
         private void dBmPM_incr(IncrDirection dir, double incrcount)
         {
             string num;
-            if (this.ExtractNumFromString(this.txtPM_dBm.Text, out num))
+            if (ExtractNumFromString(this.txtPM_dBm.Text, out num))
             {
                 try
                 {
@@ -175,7 +124,7 @@ namespace VectorAssistant
         private void timePM_incr(IncrDirection dir, double incrcount)
         {
             string num;
-            if (this.ExtractNumFromString(this.txtPM_time.Text, out num))
+            if (ExtractNumFromString(this.txtPM_time.Text, out num))
             {
                 try
                 {
@@ -410,7 +359,7 @@ namespace VectorAssistant
             string num;
             // If no number can be taken from the level text, PS1 is skipped but PS2 is still
             // queued.
-            if (this.ExtractNumFromString(this.txt_trigLev.Text, out num))
+            if (ExtractNumFromString(this.txt_trigLev.Text, out num))
             {
                 int num2 = (int) (Convert.ToDouble(num) * 100.0);
                 string str3 = num2.ToString();
@@ -479,7 +428,7 @@ namespace VectorAssistant
         private void pmoffset_incr(IncrDirection dir, double incrcount)
         {
             string num;
-            if (this.ExtractNumFromString(this.txt_PMoffset.Text, out num))
+            if (ExtractNumFromString(this.txt_PMoffset.Text, out num))
             {
                 try
                 {
@@ -535,7 +484,7 @@ namespace VectorAssistant
             this.length_cmd_out[this.pnt_out] = 9;
             this.IncP_Out();
             string num;
-            if (this.ExtractNumFromString(this.txt_PMoffset.Text, out num))
+            if (ExtractNumFromString(this.txt_PMoffset.Text, out num))
             {
                 try
                 {
@@ -573,7 +522,7 @@ namespace VectorAssistant
         private void TrigLev_incr(IncrDirection dir, double incrcount)
         {
             string num;
-            if (this.ExtractNumFromString(this.txt_trigLev.Text, out num))
+            if (ExtractNumFromString(this.txt_trigLev.Text, out num))
             {
                 try
                 {

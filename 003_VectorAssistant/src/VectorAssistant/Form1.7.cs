@@ -721,7 +721,7 @@ namespace VectorAssistant
             this.eNGToolStripMenuItem.CheckState = System.Windows.Forms.CheckState.Checked;
             this.eNGToolStripMenuItem.Name = "eNGToolStripMenuItem";
             this.eNGToolStripMenuItem.Size = new System.Drawing.Size(97, 22);
-            this.eNGToolStripMenuItem.Text = this.langDef;
+            this.eNGToolStripMenuItem.Text = langDef;
             this.eNGToolStripMenuItem.Click += new System.EventHandler(this.eNGToolStripMenuItem_Click);
             // 
             // gERToolStripMenuItem

@@ -877,9 +877,8 @@ namespace VectorAssistant
                     break;
                 case "tabGPS_2":
                     {
-                        // The antenna test is started before the assistant exits.
+                        // The antenna test ends with PA11, after whose sending the assistant exits.
                         StartGPSAntennaTest();
-                        ExitAssistant();
                     }
                     break;
             }
