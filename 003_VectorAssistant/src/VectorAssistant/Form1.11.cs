@@ -462,7 +462,7 @@ namespace VectorAssistant
         /// </summary>
         private void DecodeVF(string reply)
         {
-            if (txtDielectric.InvokeRequired)
+            if (InvokeRequired)
             {
                 SetComboDel d = new SetComboDel(DecodeVF);
                 try { this.Invoke(d, new object[] { reply }); } catch (Exception) { }
@@ -478,7 +478,7 @@ namespace VectorAssistant
         /// </summary>
         private void DecodeRG(string reply)
         {
-            if (txtRange.InvokeRequired)
+            if (InvokeRequired)
             {
                 SetComboDel d = new SetComboDel(DecodeRG);
                 try { this.Invoke(d, new object[] { reply }); } catch (Exception) { }
@@ -509,7 +509,7 @@ namespace VectorAssistant
         /// </summary>
         private void SetWaitLabel(Label lbl, bool vis)
         {
-            if (lbl.InvokeRequired)
+            if (InvokeRequired)
             {
                 try { Invoke(new SetLblTextDel(SetWaitLabel), new object[] { lbl, vis }); } catch { }
             }

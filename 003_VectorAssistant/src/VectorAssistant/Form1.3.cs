@@ -383,11 +383,12 @@ namespace VectorAssistant
 		
         /// <summary>
         /// Called from the worker thread; marshals to the UI thread, and exceptions from Invoke are
-        /// ignored so the worker never throws from here.
+        /// ignored so the worker never throws from here. The form is asked, not the control: a
+        /// control never shown yet has no handle, and Mono then reports no Invoke as required.
         /// </summary>
         private void SetLblText(Label lbl, bool visible)
 		{
-			if (lbl.InvokeRequired)
+			if (InvokeRequired)
 			{
 				SetLblTextDel d = new SetLblTextDel(SetLblText);
 				try
@@ -405,7 +406,7 @@ namespace VectorAssistant
 		}
         private void SetBtnText(PictureBox btn, bool visible)
         {
-            if (btn.InvokeRequired)
+            if (InvokeRequired)
             {
                 SetBtnTextDel d = new SetBtnTextDel(SetBtnText);
                 try
@@ -426,7 +427,7 @@ namespace VectorAssistant
         /// </summary>
         private void SetImageCal(PictureBox btn, string file)
         {
-            if(btn.InvokeRequired)
+            if(InvokeRequired)
             {
                 SetImageCalCb d = new SetImageCalCb(SetImageCal);
                 try
