@@ -1,3 +1,4 @@
+extern alias assistant;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -187,7 +188,7 @@ namespace Tests
             ManualResetEvent loaded = new ManualResetEvent(false);
             ui = new Thread(() =>
             {
-                Form = new VectorAssistant.Form1();
+                Form = new assistant::VectorAssistant.Form1();
                 Form.Load += (s, e) => loaded.Set();
                 Application.Run(Form);
             });

@@ -4,13 +4,11 @@ using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
 using System.IO.Ports;
-using System.Management;
 using System.Runtime.InteropServices; //to read dll
 using System.Threading;  //to use Sleep function
 using System.IO; //System.IO.StreamWriter
 using System.Resources;
 using System.Net.Security;
-using ZedGraph;
 
 
 
