@@ -407,7 +407,7 @@ namespace VECTOR
                     processed = true;
 					break;
 				case Keys.F4:
-					this.LoadMenuFreq(1);
+					this.LoadMenuPower(1);
                     this.CurrentMenu.Btn2Function(1);
                     processed = true;
 					break;
@@ -670,7 +670,7 @@ namespace VECTOR
                     this.CurrentMenu.Btn2Function(1);
                     break;
                     case 115:// F4
-                    this.LoadMenuFreq(1);
+                    this.LoadMenuPower(1);
                     this.CurrentMenu.Btn2Function(1);
                     break;
                     case 116:// F5
@@ -772,6 +772,8 @@ namespace VECTOR
                 if (!ExecuteClose)
                 {
                     ExecuteClose = true;
+                    // The sensor thread closes the sensor, saves the settings and ends, as on F12.
+                    PMThreadCurrentStatus = PMThreadStatus.CloseSerialSM;
 
                     // The hardware is stopped first, then the timers. The waits let timer handlers
                     // that are already running finish, and they are skipped when the PC is

@@ -941,7 +941,7 @@ namespace VECTOR
                                 break;
                             }
                         }
-                        iRetValue = PresetTimeSamp[Index];
+                        if (Index >= 0) iRetValue = PresetTimeSamp[Index];
                     }
                     break;
                 case 1:  //Mode

@@ -117,7 +117,7 @@ namespace VECTOR
                                     }
                                     else
                                     {
-                                        powdbm = TrigMEMbuffer[indexMEMtrigbuff][TrigMEMbuffer[indexMEMtrigbuff].Length - (PlotPointN - OldIndxIdx) + idx];
+                                        powdbm = TrigMEMbuffer[indexMEMtrigbuff][TrigMEMbuffer[indexMEMtrigbuff].Length - 1 + TrigPnt_buffer[indexMEMtrigbuff] - PlotPointN + idx];
                                     }
                                     // The capture ring stores dBm. The conversion to the watt
                                     // units happens only when the trace is copied to the plot.

@@ -1,10 +1,11 @@
+using System;
 using Stubs;
 
 namespace mcl_pm64
 {
     /// <summary>
     /// Stand-in for the USB power sensor's driver (mcl_pm64.usb_pm). The sensor is found unless
-    /// VECTOR_SIM_POWER_SENSOR is 0, and reads the level of the simulated carrier (dBm).
+    /// VECTOR_SIM_POWER_SENSOR is 0, and reads the level of the simulated carrier (dBm, or mW).
     /// </summary>
     public class usb_pm
     {
@@ -30,9 +31,15 @@ namespace mcl_pm64
             return (short)(open && Simulation.Setting("VECTOR_SIM_POWER_SENSOR", 1) != 0 ? 1 : 0);
         }
 
+        /// <summary>Measuring frequency (MHz); the simulated level is flat over frequency.</summary>
+        public double Freq { get; set; }
+
+        /// <summary>Readings in mW when set, else in dBm.</summary>
+        public bool Format_mW { get; set; }
+
         public double ReadPower()
         {
-            return Simulation.CarrierDbm;
+            return Format_mW ? Math.Pow(10, Simulation.CarrierDbm / 10) : Simulation.CarrierDbm;
         }
 
         public void CloseConnection()
