@@ -67,12 +67,8 @@ namespace VECTOR
         }
 
         delegate void GestBattDel(bool batt, int lev, bool charge);
-        delegate void PlotDel();
-        delegate void PlotInitDel(bool ReInitAmplVector);
-        delegate void ReloadMenuDel(int @var);
         delegate void SetLblTextDel(Label lbl, string txt);
         delegate void SetLblVisibleDel(Label lbl, bool val);
-        delegate void SetTxtDbg(string str);
         delegate void SetWebCb(int param);
         delegate void SetWebCb1(string param);
 
@@ -511,7 +507,6 @@ namespace VECTOR
             }
         }
 
-        delegate void SetParamValueDelegate(string param);
 
         private void SetParamValueCb(string param)
         {
