@@ -15,6 +15,7 @@ namespace Tests
     /// The start of 002_VECTOR: Program's mode loop and the remote-command host in front of the
     /// form it shows, against the instrument stand-in.
     /// </summary>
+    [Collection("Program")]
     public class StartTests
     {
         /// <summary>
@@ -89,8 +90,10 @@ namespace Tests
             using (StartedProgram run = new StartedProgram())
             {
                 VnaForm first = run.WaitForVna(null);
-                // PM (mode 3) has no form joined yet, so the loop opens the VNA window again.
+                // PM (mode 3) opens; its first mode key brings the VNA window back.
                 Assert.Equal("MW03;", run.Host.Execute("MW03;"));
+                Assert.True(SpinWait.SpinUntil(() => run.Host.Execute("MW0;") == "MW03;", 30000));
+                Assert.Equal("MW01;", run.Host.Execute("MW01;"));
                 VnaForm second = run.WaitForVna(first);
                 Assert.Equal(3, first.NewInstrumentModeId);
                 Assert.False(first.FlagCloseSoftware);

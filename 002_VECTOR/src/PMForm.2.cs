@@ -399,6 +399,8 @@ namespace VECTOR
         void StartPMThread()
         {
             PMThread = new Thread(new ThreadStart(PMThreadLoop));
+            // The program can end while the thread still waits for a serial sensor that is not there.
+            PMThread.IsBackground = true;
             RunPMThread = true;
             PMThread.Start();
         }

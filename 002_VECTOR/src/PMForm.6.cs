@@ -83,13 +83,14 @@ namespace VECTOR
         }
 
         /// <summary>
-        /// Reads what the sensor sends as it comes and decodes it: the sample stream and the
-        /// replies to commands.
+        /// Reads what the sensor sends as it comes and decodes it word by word, in the order sent:
+        /// the sample stream and the replies to commands.
         /// </summary>
         private void ListenSerial(object device)
         {
             FTDI ftdi = (FTDI)device;
             AutoResetEvent ev = evHandle;
+            string indata = "";
             while (Listening)
             {
                 ev.WaitOne(CONSTTimeout);
@@ -99,15 +100,22 @@ namespace VECTOR
                 byte[] data = new byte[available];
                 uint read = 0;
                 ftdi.Read(data, available, ref read);
-                string indata = Encoding.ASCII.GetString(data, 0, (int)read);
-                try
+                indata += Encoding.ASCII.GetString(data, 0, (int)read);
+                int start = 0, end;
+                while ((end = indata.IndexOf(';', start)) >= 0)
                 {
-                    Decode_StreamDati(indata);
-                    DecodeUSB_PM_Cmd(indata);
+                    string word = indata.Substring(start, end + 1 - start);
+                    start = end + 1;
+                    try
+                    {
+                        Decode_StreamDati(word);
+                        DecodeUSB_PM_Cmd(word);
+                    }
+                    catch (Exception)
+                    {
+                    }
                 }
-                catch (Exception)
-                {
-                }
+                indata = indata.Substring(start);
             }
         }
 

@@ -13,14 +13,17 @@ namespace VECTOR
     public partial class PMForm : Form, IRemoteCmd
     {
         #region MENU HELPERS
-        /// <summary>Loads a page whose six keys all run buttons; texts are the 12 key captions.</summary>
+        /// <summary>
+        /// Loads a page whose keys run buttons with the key's number (1-6), whatever number the
+        /// caller passes (F3 runs key 2 with 1); texts are the 12 key captions.
+        /// </summary>
         private void LoadPage(string title, MenuList id, Func<int, int> buttons, params string[] texts)
         {
             labelMM.Text = title;
             DimmedButton(0);
             CurrentMenu = new Menu(texts[0], texts[1], texts[2], texts[3], texts[4], texts[5],
                                    texts[6], texts[7], texts[8], texts[9], texts[10], texts[11],
-                                   buttons, buttons, buttons, buttons, buttons, buttons,
+                                   x => buttons(1), x => buttons(2), x => buttons(3), x => buttons(4), x => buttons(5), x => buttons(6),
                                    Fnull, ManageAssistant, Fnull, Fnull, Fnull, Fnull, Fnull, Fnull, Fnull, Fnull);
             SelectedMenu = id;
             LoadMenu(CurrentMenu);
@@ -479,18 +482,18 @@ namespace VECTOR
         private void LoadMenuPower(int SelectedParameter)
         {
             LoadPage("POWER", MenuList.POWER, MenuPowerButton,
-                     "Rel. Level", Relative.UiVal.ToString("+##0.00;-##0.00;+##0.00") + " dBm",
                      "Relative", OnOff(RelativeEnabled),
+                     "Rel. Level", Relative.UiVal.ToString("+##0.00;-##0.00;+##0.00") + " dBm",
                      "Min", OnOff(ViewMin),
                      "Avg", OnOff(ViewAVG),
                      "Max", OnOff(ViewMax),
                      "- Back -", "");
-            if (SelectedParameter == 1)
-                MenuPowerButton(1);
+            if (SelectedParameter == 2)
+                MenuPowerButton(2);
         }
 
         /// <summary>
-        /// Key 2 turns the relative reading on at the present average level (as a power meter's
+        /// Key 1 turns the relative reading on at the present average level (as a power meter's
         /// REL key) or off; keys 3-5 show or hide min, avg and max as the remote PT2-PT4 do.
         /// </summary>
         private int MenuPowerButton(int btn)
@@ -498,14 +501,14 @@ namespace VECTOR
             switch (btn)
             {
                 case 1:
-                    SelectParam(1, "Rel. Level [dBm]", Relative.UiVal.ToString("0.00"), RelativeEnter, RelativeKnob);
-                    break;
-                case 2:
                     if (!RelativeEnabled && PWRavg > RefLevel_dBm_Min)
                         Relative.UiVal = PWRavg;
                     RelativeEnabled = !RelativeEnabled;
                     UpdateOffsetLbl();
                     LoadMenuPower(0);
+                    break;
+                case 2:
+                    SelectParam(2, "Rel. Level [dBm]", Relative.UiVal.ToString("0.00"), RelativeEnter, RelativeKnob);
                     break;
                 case 3:
                 case 4:
@@ -528,7 +531,7 @@ namespace VECTOR
             {
                 Relative.UiVal = value;
                 UpdateOffsetLbl();
-                LoadMenuPowerCb(1);
+                LoadMenuPowerCb(2);
             }
             return 0;
         }
@@ -537,7 +540,7 @@ namespace VECTOR
         {
             Relative.Incr(dir, count);
             UpdateOffsetLbl();
-            LoadMenuPowerCb(1);
+            LoadMenuPowerCb(2);
             return 0;
         }
         #endregion
