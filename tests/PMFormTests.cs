@@ -173,8 +173,11 @@ namespace Tests
             int edge = Array.FindIndex(trace, y => y > -30);
             Assert.InRange(edge, 245, 256);
             Assert.True(trace.Take(edge).All(y => y < -59.9) && trace.Skip(edge).All(y => y > -20.1));
+            // Marker 1 on the maximum, shown as the reading; MK gives the measuring frequency and its level.
             Marker mk = pm.Form.markers[0];
-            Assert.True(mk.Enabled && mk.Selected && mk.FreqVectorIdx.UiVal >= edge && mk.AbscissaValue > -20.1, "marker " + mk.FreqVectorIdx.UiVal + " " + mk.AbscissaValue);
+            Assert.True(mk.Enabled && mk.Selected && mk.FreqVectorIdx.UiVal >= edge);
+            Assert.InRange(Number(pm.Text("lblPower")), -20.05, -19.95);
+            Assert.Matches("^MK01" + pm.Host.Execute("SF0;").Substring(3, 11) + "0*-(19\\.9|20\\.0)\\ddBm;$", pm.Host.Execute("MK01;"));
 
             // Shift and a drag over a fifth of the plot zoom in; the right button zooms out.
             pm.On(() =>

@@ -891,6 +891,10 @@ namespace VECTOR
             try
             {
                 xmloption = new Xmlconfig(FilePath, false);
+                // Missing entries read as 0, so a file without the PM section (written by another
+                // mode first) fails here and gets the present values, as a missing file does.
+                if (!xmloption.ExistNode("/Settings/PM"))
+                    throw new System.Xml.XmlException("No PM settings in " + FilePath);
 
                 MeasuringFrequency.UiVal = Convert.ToDouble(xmloption.Settings["PM"]["FREQ"]["MEAS"].floatValue);
 

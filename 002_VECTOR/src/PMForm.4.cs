@@ -1120,7 +1120,7 @@ namespace VECTOR
                     iRetValue = 1;
                     break;
                 case 2:  //Trigger direction
-                    if (TrigDir == IncrDirection.Down)
+                    if (TrigDir == IncrDirection.Up)
                     {
                         dataout = "00001";
                     }

@@ -58,7 +58,10 @@ namespace VECTOR
             }
         }
 
-        /// <summary>Puts marker MKselect on the trace maximum; AbscissaValue takes its level.</summary>
+        /// <summary>
+        /// Puts marker MKselect on the trace maximum; AbscissaValue takes its level until
+        /// SetMksInMainLoop runs (TrovaMaxDopoTrigger reads it there).
+        /// </summary>
         public void FindMaxMK(int MKselect)
         {
             double[] y = plotterPM.Ydata;
@@ -74,6 +77,7 @@ namespace VECTOR
 
         /// <summary>
         /// The enabled markers read the trace at their point; tracking markers follow the maximum.
+        /// Their abscissa is the measuring frequency (MHz, as the remote MK reports it).
         /// </summary>
         private void SetMksInMainLoop()
         {
@@ -84,6 +88,7 @@ namespace VECTOR
                 {
                     if (markers[i].MaxMinEnable == 2 && markers[i].TrackEnable)
                         FindMaxMK(i);
+                    markers[i].AbscissaValue = MeasuringFrequency.UiVal;
                     if (markers[i].FreqVectorIdx.UiVal >= 0 && markers[i].FreqVectorIdx.UiVal < y.Length)
                     {
                         markers[i].OrdinateValue.Real = y[markers[i].FreqVectorIdx.UiVal];
