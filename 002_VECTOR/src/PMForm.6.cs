@@ -157,7 +157,7 @@ namespace VECTOR
         /// <summary>
         /// Arms the trigger: the capture rings start empty (-1000, off screen as InitPlot's empty
         /// points), the full time axis is shown and the sensor is set up again for the trigger
-        /// mode (ModeWork 1 single, 2 auto).
+        /// mode (ModeWork 1 single, 2 auto; in free run, 0, it only restarts the measurement).
         /// </summary>
         private void StartTrig()
         {
@@ -174,10 +174,10 @@ namespace VECTOR
             TrigPnt_event[0] = TrigPnt_event[1] = 0;
             StartPoint = 0;
             plotterPM.ZoomEnabled = false;
-            plotterPM.ViewTrigger = true;
+            plotterPM.ViewTrigger = (ModeWork != 0);
             plotterPM.TrigLevel = TrigLevel.UiVal;
             ReinitPlot();
-            LblTrigVisibleCb(true);
+            LblTrigVisibleCb(ModeWork != 0);
             GO_command = SubCommand.Init;
             PMThreadCurrentStatus = PMThreadStatus.SetPowerMeterParameter;
         }
