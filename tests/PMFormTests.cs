@@ -17,7 +17,6 @@ namespace Tests
     /// commands, keys and soft keys against the sensor stand-ins (USB sensor, UPM on the FTDI
     /// line), both reading the simulated carrier level.
     /// </summary>
-    [Collection("Program")]
     public class PMFormTests : IClassFixture<PMFormTests.PmWindow>
     {
         private const BindingFlags Members = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;

@@ -15,7 +15,6 @@ namespace Tests
     /// The start of 002_VECTOR: Program's mode loop and the remote-command host in front of the
     /// form it shows, against the instrument stand-in.
     /// </summary>
-    [Collection("Program")]
     public class StartTests
     {
         /// <summary>
