@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using PNA4500DllInterface;
 using PNA4500EncoderInterface;
 using VECTOR;
 using Xunit;
@@ -11,15 +12,15 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    /// TETRA mode shown modally on a UI thread of its own, as the program shows it, with the
-    /// instrument and knob stand-ins behind it and the remote decoder in front of it. The
-    /// simulated carrier is the stand-in's TETRA cell on channel 3700 (392.5125 MHz, -60 dBm).
+    /// TETRA mode shown modally on a UI thread of its own, as the program's mode loop shows it,
+    /// with the instrument and knob stand-ins behind it and the remote-command host in front of
+    /// it. The simulated carrier is the stand-in's TETRA cell on channel 3700 (392.5125 MHz).
     /// </summary>
     public sealed class TetraProgram : IDisposable
     {
         public TetraForm Form;
         private readonly Thread ui;
-        private readonly RemoteCmdDecoder decoder = new RemoteCmdDecoder();
+        private readonly RemoteCmdHost host = new RemoteCmdHost(0);
 
         public TetraProgram()
         {
@@ -34,7 +35,7 @@ namespace Tests
             ui.IsBackground = true;
             ui.Start();
             Assert.True(shown.Wait(60000));
-            decoder.AddRemoteCmdInterfaceItem(Form);
+            host.SetCurrentForm(Form);
         }
 
         public T Ui<T>(Func<T> f) { return (T)Form.Invoke(f); }
@@ -52,7 +53,7 @@ namespace Tests
 
         public string Text(string control) { return Ui(() => Get<Control>(control).Text); }
 
-        public string Remote(string command) { return Ui(() => decoder.DecodeCommand(command, out _)); }
+        public string Remote(string command) { return host.Execute(command); }
 
         public void Key(Keys key) { Ui(() => Form.ManageKeyShortcut(key)); }
 
@@ -83,10 +84,10 @@ namespace Tests
             if (ui.IsAlive)
                 Form.BeginInvoke(new Action(Form.Close));
             Closed();
+            host.Dispose();
         }
     }
 
-    [Collection("Instrument")]
     public class TetraFormTests : IClassFixture<TetraProgram>
     {
         private readonly TetraProgram f;
@@ -214,28 +215,42 @@ namespace Tests
         }
     }
 
-    [Collection("Instrument")]
     public class TetraModeTests
     {
         [Fact]
-        public void ModeKeysCloseWithTheNewModeAndF12EndsTheProgram()
+        public void TetraJoinsTheModeLoopAndTheRemoteHost()
         {
-            using (TetraProgram p = new TetraProgram())
+            DeviceInfoHwClass device = new DeviceInfoHwClass();
+            byte[] identity = new byte[0];
+            int length = 0;
+            PNA4500DllInterfaceClass.DecodeCmdVNALib(0x10, ref identity, ref length);
+            device.InitializeDeviceInfoHw(identity, length);
+            Directory.CreateDirectory(device.FolderPath);
+            using (RemoteCmdHost host = new RemoteCmdHost(0))
             {
-                Assert.Equal("MW07;", p.Remote("MW0;"));
-                // TETRA is this screen; ARP (key 6) is not bought and is refused.
-                Assert.Equal("MW07;", p.Remote("MW07;"));
-                Assert.Equal("MW16;", p.Remote("MW06;"));
-                Assert.Equal("MW03;", p.Remote("MW03;"));
-                Assert.True(p.Closed());
-                Assert.Equal(3, p.Form.NewInstrumentModeId);
-                Assert.False(p.Form.FlagCloseSoftware);
-            }
-            using (TetraProgram p = new TetraProgram())
-            {
-                p.Key(Keys.F12);
-                Assert.True(p.Closed());
-                Assert.True(p.Form.FlagCloseSoftware);
+                Thread loop = new Thread(() => Program.RunModes(host)) { IsBackground = true };
+                loop.SetApartmentState(ApartmentState.STA);
+                loop.Start();
+                Func<TetraForm> tetra = () => Application.OpenForms.OfType<TetraForm>().FirstOrDefault();
+                TetraProgram.WaitFor(() => host.Execute("MW0;") == "MW01;", 60);
+                // The VNA window's TETRA key (mode key 7) opens this screen: the VEM board is there.
+                Assert.Equal("MW07;", host.Execute("MW07;"));
+                TetraProgram.WaitFor(() => host.Execute("MW0;") == "MW07;", 60);
+                TetraForm first = tetra();
+                // ARP (key 6) is not bought and is refused; VNA (key 1) closes TETRA with mode 0.
+                Assert.Equal("MW16;", host.Execute("MW06;"));
+                Assert.Equal("SN3" + first.DeviceInfoHw.NameProduct.PadLeft(16, '0') + ";", host.Execute("SN3;"));
+                Assert.Equal("MW01;", host.Execute("MW01;"));
+                TetraProgram.WaitFor(() => host.Execute("MW0;") == "MW01;", 60);
+                Assert.Equal(0, first.NewInstrumentModeId);
+                Assert.False(first.FlagCloseSoftware);
+
+                host.Execute("MW07;");
+                TetraProgram.WaitFor(() => tetra() != null && tetra() != first && host.Execute("MW0;") == "MW07;", 60);
+                TetraForm second = tetra();
+                second.Invoke(new Func<bool>(() => second.ManageKeyShortcut(Keys.F12)));
+                Assert.True(loop.Join(30000));
+                Assert.True(second.FlagCloseSoftware);
             }
         }
     }

@@ -15,6 +15,7 @@ namespace VECTOR
         {
             { (int)ID_MODE.MODE_VNA, () => new VnaForm() },
             { (int)ID_MODE.MODE_PM, () => new PMForm() },
+            { (int)ID_MODE.MODE_TETRA, () => new TetraForm() },
         };
 
         [STAThread]
