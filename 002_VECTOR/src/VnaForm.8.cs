@@ -321,6 +321,7 @@ namespace VECTOR
         private void LoadMenuMode2(int SelectedParameter)
         {
             this.labelMM.Text = "MODE";
+            this.DimmedButton(0);
             // Buttons 4 and 5 are wired to Fnull, so they do nothing on this page.
             this.CurrentMenu = new Menu(this.LoadMenuOption("ARP", this.DeviceInfoHw.option1, 4, 1), "Antenna Radiation\n\r         Pattern", this.LoadMenuOptionPan("TETRA", 2), this.LoadMenuOptionPan("Measurement", 2), this.LoadMenuOptionPan("PANORAMA", 3), this.LoadMenuOptionPan("Measurement", 3), "", "", "", "", "- Mode -", "1/2", new System.Func<int, int>(this.MenuModeButton_2), new System.Func<int, int>(this.MenuModeButton_2), new System.Func<int, int>(this.MenuModeButton_2), new System.Func<int, int>(this.Fnull), new System.Func<int, int>(this.Fnull), new System.Func<int, int>(this.MenuModeButton_2), new System.Func<IncrDirection, double, int>(this.Fnull), new System.Func<int>(this.ManageAssistant), new System.Func<double, int>(this.Fnull), new System.Func<double, int>(this.Fnull), new System.Func<double, int>(this.Fnull), new System.Func<double, int>(this.SetupParamUp), new System.Func<double, int>(this.SetupParamDown), new System.Func<double, int>(this.Fnull), new System.Func<double, int>(this.Fnull), new System.Func<double, int>(this.Fnull));
             this.SelectedMenu = MenuList.MODE;
