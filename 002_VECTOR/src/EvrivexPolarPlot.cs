@@ -131,22 +131,20 @@ namespace VECTOR
                     continue;
                 Pen pen = new Pen(colorlist[m], 2);
                 List<PointF> seg = new List<PointF>();
-                for (int k = 0; k <= VectorDeg.Length && k <= VectorDBmulti.GetLength(1); k++)
+                for (int k = 0; k < VectorDeg.Length && k < VectorDBmulti.GetLength(1); k++)
                 {
-                    double t = k < VectorDeg.Length && k < VectorDBmulti.GetLength(1) ? LevelToRadius(VectorDBmulti[m, k]) : double.NaN;
-                    if (!double.IsNaN(t))
-                    {
-                        PointF p = Polar(c, t * rad, VectorDeg[k]);
-                        if (modeView == ModeDraw.Point)
-                            g.FillEllipse(new SolidBrush(colorlist[m]), p.X - 2, p.Y - 2, 4, 4);
-                        seg.Add(p);
+                    // An angle without a level on the scale is skipped: the line joins the
+                    // measured angles (a pattern stepped by 15° fills one angle in 15)
+                    double t = LevelToRadius(VectorDBmulti[m, k]);
+                    if (double.IsNaN(t))
                         continue;
-                    }
-                    // An angle without a level on the scale breaks the curve
-                    if (modeView == ModeDraw.Line && seg.Count > 1)
-                        g.DrawLines(pen, seg.ToArray());
-                    seg.Clear();
+                    PointF p = Polar(c, t * rad, VectorDeg[k]);
+                    if (modeView == ModeDraw.Point)
+                        g.FillEllipse(new SolidBrush(colorlist[m]), p.X - 2, p.Y - 2, 4, 4);
+                    seg.Add(p);
                 }
+                if (modeView == ModeDraw.Line && seg.Count > 1)
+                    g.DrawLines(pen, seg.ToArray());
             }
         }
 

@@ -152,15 +152,6 @@ namespace VECTOR
         /// Elenco che definisce le possibilità di attivazione modifica/ricarica e azzeramento della calibrazione corrente
         /// </summary>
         private enum ModifyCalibrationStatus {None, Reset, Reload};
-        /// <summary>
-        /// Enumerativo associato alla finestra sovrapponibile dei cursori
-        /// </summary>
-        public enum CP_View
-        {
-            Disable,
-            Single,
-            Multi
-        }
 
         /// <summary>
         /// Menu animati corrente.

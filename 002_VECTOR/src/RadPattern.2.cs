@@ -820,9 +820,9 @@ namespace VECTOR
                        txtcsv += "!INFO: Antenna Name" + AntennaName + ", Operator " + Operator + Environment.NewLine;
 
                        txtcsv += "!CH, Freq(MHz), DG_" + CP_Deg.UiVal + "(dBm), " + Environment.NewLine;
-                       txtcsv += "DIR,";
-                       // The header is DIR followed by DG0 to DG359, 361 labels, each followed by
-                       // a comma.
+                       txtcsv += "DIR,Freq,Lev,MAX,";
+                       // The header labels the marker, frequency, level and MAX columns, then DG0
+                       // to DG359, each followed by a comma, as the rows below.
                        for (int i = 0; i < 360; i++)
                        {
                        txtcsv += "DG" + i + ",";
@@ -932,7 +932,7 @@ namespace VECTOR
                             string.Format("{0}MHz", CenterFrequency.UiVal.ToString(FREQ_FORMAT)),
                             string.Format("{0}MHz", FrequencySpan.UiVal.ToString(FREQ_FORMAT)),
                             CP_StepDeg.UiVal.ToString()+"°",
-                            CP_TimeList[CP_Time.UiVal].ToString() + "ms",
+                            CP_TimeList[CP_Time.UiVal].ToString() + "sec",
                             LegendStr,
                             EnableAntennaOffset ? AntennaGain.UiVal.ToString() : "0", _degreestr
                             );

@@ -1073,6 +1073,7 @@ namespace VECTOR
        
         #endregion
 
+#if false // repeats fields and enums of RadPattern.cs, .7 and .10: left out of the build
         #region OBJECT VAR
 
         enum MenuList
@@ -1222,5 +1223,6 @@ namespace VECTOR
         #endregion
 
         #endregion
+#endif
     }
 }

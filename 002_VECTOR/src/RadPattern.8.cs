@@ -709,7 +709,7 @@ namespace VECTOR
             if (UseHW)
             {
                 // A failure here calls SoftClose, which sets FlagCloseSoftware before closing.
-                ret = CmdSetParamsBeforeStart((uint)MeasurementConfig, HwFpgaConfigUI, (uint)WinType);
+                ret = CmdSetParamsBeforeStart((uint)MeasurementConfig, HwFpgaConfigUI, WinType);
                 if (ret != 0)
                 {
                     MessageBox.Show("CmdSetParamsBeforeStart() failed", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -890,11 +890,11 @@ namespace VECTOR
                     {
                         if (markers[m].Enabled)
                         {
-                            // The level is the imaginary part of OrdinateValue, always signed with
+                            // The level is the real part of OrdinateValue, always signed with
                             // one decimal: 3.456 gives "+3.5" and 0 gives "+0.0". It is formatted
                             // with the current culture, and RicercaMaxDeg parses it back with the
                             // same culture.
-                            string msg = string.Format("{0}", markers[m].OrdinateValue.Imag.ToString("+##0.0;-##0.0;+##0.0"));
+                            string msg = string.Format("{0}", markers[m].OrdinateValue.Real.ToString("+##0.0;-##0.0;+##0.0"));
                             gridCP.Rows[m].Cells[ndeg].Value = msg;
                         }
                     }
@@ -909,7 +909,7 @@ namespace VECTOR
                             // The polar trace stores each level as its distance below the table
                             // maximum. For example, with AbsoluteMax 11 and a marker at -5 dB the
                             // stored value is 16. The column index is the angle in degrees.
-                            plotRad.VectorDBmulti[m, CP_Deg.UiVal] = AbsoluteMax- markers[m].OrdinateValue.Imag;
+                            plotRad.VectorDBmulti[m, CP_Deg.UiVal] = AbsoluteMax- markers[m].OrdinateValue.Real;
                         }
                     }
                 }
@@ -964,14 +964,11 @@ namespace VECTOR
                     {
                         if (EnableTableCP == CP_Table.Large)
                             gridCP.Rows[i].Cells[max_index].Style.BackColor = Color.Red;
-                        // Each row that holds any value moves min down by one and max up by one.
-                        // With one row spanning -20..10 this gives -21..11 and a GlobalDeltaSpan
-                        // of 32.
-                        min--;
-                        max++;
-                        GlobalDeltaSpan = (int)Math.Floor(Math.Abs(max - min));
-                        AbsoluteMax = max;
-                        AbsoluteMin = min;
+                        // The bounds are the table's min and max widened by one dB each side: a
+                        // table spanning -20..10 gives -21..11 and a GlobalDeltaSpan of 32.
+                        GlobalDeltaSpan = (int)Math.Floor(Math.Abs((max + 1) - (min - 1)));
+                        AbsoluteMax = max + 1;
+                        AbsoluteMin = min - 1;
                         plotRad.DivNumber = 3;
                         SetAntessaOffset();
                     }

@@ -699,7 +699,7 @@ namespace VECTOR
             return t == 3; // densities
         };
         private int SelectedButton = 0;
-        private MenuList SelectedMenu = MenuList.Menu_Main;
+        private MenuList SelectedMenu = MenuList.NONE;
 
         int OutputPowerAtAttenuation0dB = DEFAULT_MAX_OUTPUT_POWER_AT0dB;
         int MaxOutputPowerAttenuation = DEFAULT_MAX_OUTPUT_POWER_ATTENUATION;
@@ -724,14 +724,8 @@ namespace VECTOR
             CP_View_Table
         };
 
-        public enum CP_Table
-        {
-            CP_Enable,
-            CP_Disable
-        };
-
         CP_View CP_ModeView = CP_View.CP_View_Map;
-        CP_Table EnableTableCP = CP_Table.CP_Disable;
+        CP_Table EnableTableCP = CP_Table.Disable;
 
         bool RecalculatePointCP = false; //used for merge
         
