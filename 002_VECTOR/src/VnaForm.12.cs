@@ -1,4 +1,3 @@
-using EVRIVEX_FTD2XX_NET;
 using System;
 using System.CodeDom.Compiler;
 using System.Diagnostics;
@@ -627,7 +626,7 @@ namespace VECTOR
                         if ((status & 1) == 1)
                         {
                             CmdResetStatus(1);
-                            SetLblVisibleCb(lblCalibration, lValue: false);
+                            SetLblVisibleCb(lblCalibration, false);
                             UICalibMode = false;
                         }
                         SetLblText(lblOvl, "");

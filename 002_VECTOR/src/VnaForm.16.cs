@@ -6,23 +6,15 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Threading;
 using System.Security.Principal;
-using FTD2XX_NET;
 using System.Numerics;
 using System.IO.Pipes;
 using System.Security.AccessControl;
 
 
-using TouchDrawing.IO;
 
-using Microsoft.Reporting.WinForms;
-using Microsoft.Reporting;
-using ConnectionInfo = Microsoft.Reporting.WinForms.ConnectionInfo;
 using System.Drawing.Imaging;
 
-using BatteryInterface;
-using SocketServerConsole;
 
-using mcl_pm_ns;
 
 
 
@@ -75,12 +67,8 @@ namespace VECTOR
         }
 
         delegate void GestBattDel(bool batt, int lev, bool charge);
-        delegate void PlotDel();
-        delegate void PlotInitDel(bool ReInitAmplVector);
-        delegate void ReloadMenuDel(int @var);
         delegate void SetLblTextDel(Label lbl, string txt);
         delegate void SetLblVisibleDel(Label lbl, bool val);
-        delegate void SetTxtDbg(string str);
         delegate void SetWebCb(int param);
         delegate void SetWebCb1(string param);
 
@@ -519,7 +507,6 @@ namespace VECTOR
             }
         }
 
-        delegate void SetParamValueDelegate(string param);
 
         private void SetParamValueCb(string param)
         {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using EVRIVEX.RemoteCmdManaging;
 
 namespace VECTOR
 {
@@ -125,7 +124,7 @@ namespace VECTOR
             // current state.
             string CwEnStr = CwDbgFlg ? "Disable" : "Enable";
 
-            DimmedButton(OneOfTen.None);
+            DimmedButton((int)OneOfTen.None);
 
             CurrentMenu = new Menu(
                 CwEnStr, "",
