@@ -14,6 +14,7 @@ namespace VECTOR
         internal static readonly Dictionary<int, Func<Form>> ModeForms = new Dictionary<int, Func<Form>>
         {
             { (int)ID_MODE.MODE_VNA, () => new VnaForm() },
+            { (int)ID_MODE.MODE_ARP, () => new RadPattern() },
         };
 
         [STAThread]

@@ -48,6 +48,26 @@ namespace VECTOR
 
         #endregion
 
+        /// <summary>
+        /// The knob thread turns the CP values: the page is rebuilt on the UI thread, as the other
+        /// menus' *Cb wrappers do.
+        /// </summary>
+        private void LoadCP_Menu1Cb(int val)
+        {
+            if (this.btn1.InvokeRequired)
+            {
+                try
+                {
+                    this.Invoke(new ReloadMenuDel(LoadCP_Menu1Cb), new object[] { val });
+                }
+                catch (Exception)
+                {
+                }
+                return;
+            }
+            LoadCP_Menu1(val);
+        }
+
         #region Markers
 
         private void CreateMarkers()

@@ -646,11 +646,10 @@ namespace VECTOR
                     if (!permission)
                     {
                         string pippo = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ProgramFilesX86);
-                        string filepath = pippo + "\\RENSARA\\RENSARA PNA4500 Assistant";
-                        // With the default UseShellExecute of true, WorkingDirectory is where the
-                        // shell looks for the executable, so the bare "VectorAssistant.exe"
-                        // resolves inside the assistant's folder under Program Files (x86).
-                        Process.Start(new ProcessStartInfo() { WorkingDirectory = filepath, FileName = "VectorAssistant.exe" });
+                        string filepath = Environment.GetEnvironmentVariable("VECTOR_ASSISTANT_DIR") ?? pippo + "\\RENSARA\\RENSARA PNA4500 Assistant";
+                        // The assistant is started by its full path in its folder (VECTOR_ASSISTANT_DIR,
+                        // else under Program Files (x86)).
+                        Process.Start(new ProcessStartInfo() { WorkingDirectory = filepath, FileName = Path.Combine(filepath, "VectorAssistant.exe") });
                         ViewAssistant = true;
                     }
                     // ri-carica il menu in modalità ON/OFF

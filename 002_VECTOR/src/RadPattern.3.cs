@@ -996,7 +996,7 @@ namespace VECTOR
         {
             AntennaGain.Incr(IncrDir, IncrCount);
             AntennaGain.UiVal = Math.Round(AntennaGain.UiVal, 1, MidpointRounding.AwayFromZero);
-            LoadMenuTrace(3);
+            LoadMenuTraceCb(3);
             return 0;
         }
         #endregion

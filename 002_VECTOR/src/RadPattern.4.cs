@@ -614,7 +614,7 @@ namespace VECTOR
             // Raises StartSaveTab after the save mode changes.
             this.StartSaveTab = true;
             // Reloads page 1 with button 2 selected, so the edit box shows the new mode.
-            LoadCP_Menu1(2);
+            LoadCP_Menu1Cb(2);
             return 0;
         }
 
@@ -625,7 +625,7 @@ namespace VECTOR
         private int IncrCPTime(IncrDirection IncrDir, double IncrCount)
         {
             this.CP_Time.Incr(IncrDir, IncrCount);
-            this.LoadCP_Menu1(3);
+            this.LoadCP_Menu1Cb(3);
             return 0;
         }
 
@@ -655,7 +655,7 @@ namespace VECTOR
                 SetGridTable();
                 gridCP.Refresh();
             }
-            this.LoadCP_Menu1(1);
+            this.LoadCP_Menu1Cb(1);
             return 0;
         }
 

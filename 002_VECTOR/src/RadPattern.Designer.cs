@@ -72,7 +72,6 @@ namespace VECTOR
             this.gridCP.RowHeadersVisible = false;
             this.gridCP.Location = new Point(632, 124);
             this.gridCP.Size = new Size(193, 240);
-            this.gridCP.Visible = false;
             this.gridCP.MouseClick += new MouseEventHandler(this.gridCP_MouseClick);
 
             // Soft keys: menu title, six buttons, then the parameter name and its value entry.

@@ -17,6 +17,7 @@ using System.Net.Cache;
 using System.Xml.Serialization;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
+using static VECTORManagement;
 
 namespace VECTOR
 {
@@ -458,7 +459,10 @@ namespace VECTOR
                 // regardless of the window's current size.
                 Bitmap bmp = new Bitmap(plotter.Width, plotter.Height);
                 plotter.DrawToBitmap(bmp, plotter.ClientRectangle);
-                bmp.Save(ImgPath, ImageFormat.Png);
+                // Written through a stream, which opens the (backslash) path like the program's
+                // other files do.
+                using (FileStream file = File.Create(ImgPath))
+                    bmp.Save(file, ImageFormat.Png);
 
                 plotRad.BorderTop = BorderTop;
                 plotRad.Width = origW;

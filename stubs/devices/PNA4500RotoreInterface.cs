@@ -75,8 +75,7 @@ namespace PNA4500RotoreInterface
             {
                 if (!connected) return 0;
                 Advance();
-                double cosine = Math.Cos((angle - bearing) * Math.PI / 180);
-                return 20 * Math.Log10(Math.Max((1 + cosine) / 2, 0.0316));
+                return Simulation.CardioidDb(angle - bearing);
             }
         }
 

@@ -1,14 +1,15 @@
 using System;
 using System.Globalization;
+using System.IO;
 using System.Numerics;
 
 namespace Stubs
 {
     /// <summary>
     /// Stand-in for the world outside the instrument, shared by the device stand-ins: one cable with
-    /// a fault as the load on the measurement ports, and one carrier as the received signal. The
-    /// quantities come from environment variables (VECTOR_SIM_*, listed in the README), read at
-    /// each use, so a try or a test sets them before or while a form runs.
+    /// a fault (or two antennas) as the load on the measurement ports, and one carrier as the
+    /// received signal. The quantities come from environment variables (VECTOR_SIM_*, listed in the
+    /// README), read at each use, so a try or a test sets them before or while a form runs.
     /// </summary>
     internal static class Simulation
     {
@@ -68,11 +69,38 @@ namespace Stubs
             return end + (1 - end * end) * FaultGamma * toFault * toFault;
         }
 
-        /// <summary>Transmission through the cable, less what the fault and the end reflect (S21 = S12).</summary>
+        /// <summary>
+        /// Transmission through the cable, less what the fault and the end reflect (S21 = S12). When
+        /// VECTOR_SIM_ANTENNA_FILE names a file, the ports feed two antennas instead (the radiation
+        /// pattern set-up): the link loss less the gain of the antenna under test at the angle it is
+        /// turned to by hand, the number of degrees that a try or a test writes into that file.
+        /// </summary>
         internal static Complex S21(double frequencyHz)
         {
+            string antennaFile = Setting("VECTOR_SIM_ANTENNA_FILE", "");
+            if (antennaFile != "")
+                return Math.Pow(10, (CardioidDb(TurnedAngle(antennaFile)) - Setting("VECTOR_SIM_LINK_LOSS_DB", 40)) / 20);
             double fault = FaultGamma, end = EndGamma;
             return Math.Sqrt((1 - fault * fault) * (1 - end * end)) * Path(frequencyHz, CableLength);
+        }
+
+        private static double TurnedAngle(string file)
+        {
+            double degrees;
+            try
+            {
+                return double.TryParse(File.ReadAllText(file).Trim(), NumberStyles.Float, CultureInfo.InvariantCulture, out degrees) ? degrees : 0;
+            }
+            catch (IOException)
+            {
+                return 0;
+            }
+        }
+
+        /// <summary>Gain (dB) of an antenna turned by the given degrees from its peak: a cardioid held at -30 dB.</summary>
+        internal static double CardioidDb(double degrees)
+        {
+            return 20 * Math.Log10(Math.Max((1 + Math.Cos(degrees * Math.PI / 180)) / 2, 0.0316));
         }
 
         #endregion
