@@ -576,7 +576,7 @@ namespace VECTOR
                     LoadMenuCalibration(0);
                     break;
                 case 6:
-                    LoadMenuSetup2(0);
+                    LoadMenuSetup2(1);
                     break;
             }
             if (txtParamEdit.SelectionLength == 0) txtParamEdit.SelectAll();
@@ -623,7 +623,7 @@ namespace VECTOR
                     OpenAbout();
                     break;
                 case 6:
-                    LoadMenuSetup(0);
+                    LoadMenuSetup(1);
                     break;
             }
             if (txtParamEdit.SelectionLength == 0) txtParamEdit.SelectAll();

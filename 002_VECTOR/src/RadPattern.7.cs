@@ -901,6 +901,10 @@ namespace VECTOR
             try
             {
                 Xmlconfig x = new Xmlconfig(FilePath, false);
+                // The settings file is shared by the modes: without an ARP section (another mode
+                // wrote the file) this mode gets its defaults, as with no file.
+                if (!x.ExistNode("//ARP"))
+                    throw new InvalidDataException("No ARP settings in " + FilePath);
 
                 #region Frequency
                 // Frequency
