@@ -12,9 +12,6 @@ using PNA4500EncoderInterface;
 using VECTOR;
 using Xunit;
 
-// The form tests run the whole program in this process, on the one instrument stand-in: one at a time.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Tests
 {
     /// <summary>
@@ -318,9 +315,11 @@ namespace Tests
         {
             arp.Key(Keys.F4);
             arp.SoftKey(2);
-            string before = arp.Get<object>("Lev_ModeType").ToString();
+            Func<object> mode = () => arp.Get<DualFontButton>("btn2").Text2;
+            object before = arp.Ui(mode);
             PNA4500EncoderInterfaceClass.Turn(1);
-            ArpProgram.WaitFor(() => arp.Get<object>("Lev_ModeType").ToString() != before);
+            ArpProgram.WaitFor(() => !before.Equals(arp.Ui(mode)));
+            Assert.Equal(arp.Get<object>("Lev_ModeType").ToString(), arp.Ui(mode));
             arp.SoftKey(3);
             for (int i = 0; i < 6; i++)
                 arp.Key(Keys.Down);
