@@ -831,7 +831,7 @@ namespace VectorAssistant
         {
             // Labels may only be touched on the UI thread. From another thread the call re-enters
             // itself through Invoke, which blocks until the UI thread has run it.
-            if (this.labelINFO.InvokeRequired)
+            if (this.InvokeRequired)
             {
                 SetTxtDbg d = new SetTxtDbg(SetTxtInfoCb);
                 try
@@ -849,7 +849,7 @@ namespace VectorAssistant
         }
         private void SetErrorCb(String str, bool vis)
         {
-            if (this.labelErr.InvokeRequired)
+            if (this.InvokeRequired)
             {
                 SetTxtDbg d = new SetTxtDbg(SetErrorCb);
                 try

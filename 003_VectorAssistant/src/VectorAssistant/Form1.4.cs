@@ -690,13 +690,12 @@ namespace VectorAssistant
 
 
         /// <summary>
-        /// The label's InvokeRequired is checked, but the form's Invoke is used. Both belong to the
-        /// same UI thread. The delegate type AddListBoxCbDel is reused because it carries the
-        /// single bool.
+        /// The form's InvokeRequired is checked and its Invoke used. The delegate type
+        /// AddListBoxCbDel is reused because it carries the single bool.
         /// </summary>
         private void WaitDTFCb(bool vis)
         {
-            if (labelWaitDTF.InvokeRequired)
+            if (InvokeRequired)
             {
                 AddListBoxCbDel WaitAJT = new AddListBoxCbDel(WaitDTFCb);
                 try
@@ -721,7 +720,7 @@ namespace VectorAssistant
         /// </summary>
         private void WaitGPSACb(bool vis)
         {
-            if (labelWaitGPSA.InvokeRequired)
+            if (InvokeRequired)
             {
                 AddListBoxCbDel WaitAJT = new AddListBoxCbDel(WaitGPSACb);
                 try
@@ -744,7 +743,7 @@ namespace VectorAssistant
         /// </summary>
         private void WaitPMCb(bool vis)
         {
-            if (labelWaitPM.InvokeRequired)
+            if (InvokeRequired)
             {
                 AddListBoxCbDel WaitAJT = new AddListBoxCbDel(WaitPMCb);
                 try

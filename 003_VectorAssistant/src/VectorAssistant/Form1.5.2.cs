@@ -380,7 +380,7 @@ namespace VectorAssistant
     		private void DecodeCableList(string cablelist)
     		{
 	
-			if (comboVFlist.InvokeRequired) {
+			if (InvokeRequired) {
 				SetComboDel d = new SetComboDel(DecodeCableList);
 				try {
 					this.Invoke(d, new object[] {cablelist});
