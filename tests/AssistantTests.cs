@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -195,6 +196,9 @@ namespace Tests
                 app.Click("btnC2_Click");
                 Assert.Equal("tabDTF", app.Page());
                 Assert.True(AssistantApp.Until(() => app.Text("txtRange") == "12.50", 30000));
+                // Every reply while the list is awaited asks for it again: let the late answers in.
+                int count = -1;
+                Assert.True(AssistantApp.Until(() => { int n = app.Peer.Received.Length; bool quiet = n == count; count = n; Thread.Sleep(3000); return quiet; }, 60000));
                 Assert.Equal("0.66", app.Text("txtDielectric"));
                 ComboBox combo = app.Get<ComboBox>("comboVFlist");
                 Assert.Equal(new object[] { "RG58", "RG213U" }, (object[])app.Form.Invoke(new Func<object>(() => combo.Items.Cast<object>().ToArray())));
