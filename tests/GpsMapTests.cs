@@ -20,7 +20,7 @@ namespace Tests
         public GPSMapCP Form;
         public readonly bool OpenedWithoutOption;
         private readonly RemoteCmdHost host = new RemoteCmdHost(0);
-        private readonly Thread loop;
+        private Thread loop;
 
         public GpsMapFixture()
         {
@@ -28,17 +28,15 @@ namespace Tests
             Environment.SetEnvironmentVariable("VECTOR_SIM_GPS_LON", "-11.25");
             Environment.SetEnvironmentVariable("VECTOR_SIM_GPS_UTC", "2024-05-01T10:00:00");
             Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "StandIn", "VECTOR"));
-            loop = new Thread(() => Program.RunModes(host)) { IsBackground = true };
-            loop.SetApartmentState(ApartmentState.STA);
-            loop.Start();
-            VnaForm vna = WaitForVna(null);
             // GPS map is bought separately: without the option the VNA window stays.
+            VnaForm vna = StartProgram();
             host.Execute("MW04;");
             Thread.Sleep(2000);
             OpenedWithoutOption = host.Execute("MW0;") != "MW01;";
+            vna.Invoke(new Action(() => vna.ManageKeyShortcut(Keys.F12)));
+            Assert.True(loop.Join(30000));
             PNA4500DllInterface.PNA4500DllInterfaceClass.SetPurchasedOptions(8, 0);
-            host.Execute("MW03;");
-            WaitForVna(vna);
+            StartProgram();
             host.Execute("MW04;");
             WaitFor(() => host.Execute("MW0;") == "MW04;", 60);
             Form = Forms<GPSMapCP>().First();
@@ -57,10 +55,14 @@ namespace Tests
             }
         }
 
-        private VnaForm WaitForVna(VnaForm previous)
+        /// <summary>Program's mode loop on a UI thread of its own, up to its VNA window.</summary>
+        private VnaForm StartProgram()
         {
+            loop = new Thread(() => Program.RunModes(host)) { IsBackground = true };
+            loop.SetApartmentState(ApartmentState.STA);
+            loop.Start();
             VnaForm form = null;
-            WaitFor(() => (form = Forms<VnaForm>().FirstOrDefault(x => x != previous)) != null && host.Execute("MW0;") == "MW01;", 60);
+            WaitFor(() => (form = Forms<VnaForm>().FirstOrDefault()) != null && host.Execute("MW0;") == "MW01;", 60);
             return form;
         }
 
@@ -134,7 +136,6 @@ namespace Tests
         }
     }
 
-    [Collection("Program")]
     public class GpsMapTests : IClassFixture<GpsMapFixture>
     {
         private readonly GpsMapFixture f;

@@ -941,7 +941,7 @@ namespace VECTOR
                                 break;
                             }
                         }
-                        iRetValue = PresetTimeSamp[Index];
+                        if (Index >= 0) iRetValue = PresetTimeSamp[Index];
                     }
                     break;
                 case 1:  //Mode
@@ -1120,7 +1120,7 @@ namespace VECTOR
                     iRetValue = 1;
                     break;
                 case 2:  //Trigger direction
-                    if (TrigDir == IncrDirection.Down)
+                    if (TrigDir == IncrDirection.Up)
                     {
                         dataout = "00001";
                     }

@@ -14,6 +14,9 @@ namespace VECTOR
         internal static readonly Dictionary<int, Func<Form>> ModeForms = new Dictionary<int, Func<Form>>
         {
             { (int)ID_MODE.MODE_VNA, () => new VnaForm() },
+            { (int)ID_MODE.MODE_ARP, () => new RadPattern() },
+            { (int)ID_MODE.MODE_PM, () => new PMForm() },
+            { (int)ID_MODE.MODE_TETRA, () => new TetraForm() },
             { (int)ID_MODE.MODE_GPS_MAP, () => new GPSMapCP() },
         };
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading;
 using Stubs;
 
 namespace FTD2XX_NET
@@ -8,9 +9,10 @@ namespace FTD2XX_NET
     /// <summary>
     /// Stand-in for the FTDI USB-serial driver's .NET wrapper (FTD2XX_NET.FTDI), with the members
     /// the program calls. The serial device behind the port is a peer stream that the stand-in of
-    /// that device plugs in (Peer); without one the port is closed. A port opened by description
-    /// finds its device among those on the bus (Devices). A peer's Read gives what the device has
-    /// sent so far, 0 bytes when nothing; the port keeps it until the program reads it.
+    /// that device plugs in (Peer); without one the port is closed. The devices that can be on
+    /// the line are listed in Line; opening one plugs its stand-in in, and what it sends waits in
+    /// the receive queue (Read, GetRxBytesAvailable, the event set by SetEventNotification).
+    /// A device wired to the chip's CBUS pins (ICbusDevice) sees the levels SetBitMode drives.
     /// </summary>
     public class FTDI
     {
@@ -18,8 +20,13 @@ namespace FTD2XX_NET
         {
             FT_OK,
             FT_DEVICE_NOT_OPENED,
-            FT_IO_ERROR,
-            FT_DEVICE_NOT_FOUND
+            FT_IO_ERROR
+        }
+
+        public class FT_DEVICE_INFO_NODE
+        {
+            public string Description = "";
+            public string SerialNumber = "";
         }
 
         public static class FT_BIT_MODES
@@ -27,19 +34,124 @@ namespace FTD2XX_NET
             public const byte FT_BIT_MODE_CBUS_BITBANG = 0x20;
         }
 
-        /// <summary>The devices on the bus by description, each making the peer of the port that opens it.</summary>
-        private static readonly Dictionary<string, Func<FTDI, Stream>> Devices = new Dictionary<string, Func<FTDI, Stream>>
+        public class FT_EVENTS
         {
-            { "GPS RECEIVER", port => Simulation.Setting("VECTOR_SIM_GPS", 1) == 0 ? null : new GpsReceiver(port) },
-        };
+            public const uint FT_EVENT_RXCHAR = 1;
+        }
 
-        private readonly List<byte> received = new List<byte>();
+        /// <summary>The serial devices that can be on the line; each is listed while Present.</summary>
+        internal static readonly List<SerialDevice> Line = new List<SerialDevice> { UpmSensor.Device, GpsReceiver.Device };
 
-        /// <summary>Levels of the CBUS pins driven in CBUS bit-bang mode (bit n: CBUSn high), seen by the peer.</summary>
-        public byte CbusPins { get; private set; }
+        private readonly Queue<byte> received = new Queue<byte>();
+        private Thread pump;
+        private EventWaitHandle rxEvent;
 
         /// <summary>The serial device at the other end of the line.</summary>
         public Stream Peer { get; set; }
+
+        private static List<SerialDevice> Present()
+        {
+            return Line.FindAll(d => d.Present());
+        }
+
+        public FT_STATUS GetNumberOfDevices(ref uint devcount)
+        {
+            devcount = (uint)Present().Count;
+            return FT_STATUS.FT_OK;
+        }
+
+        public FT_STATUS GetDeviceList(FT_DEVICE_INFO_NODE[] devicelist)
+        {
+            List<SerialDevice> devices = Present();
+            for (int i = 0; i < devicelist.Length && i < devices.Count; i++)
+                devicelist[i] = new FT_DEVICE_INFO_NODE { Description = devices[i].Description, SerialNumber = devices[i].SerialNumber };
+            return FT_STATUS.FT_OK;
+        }
+
+        public FT_STATUS OpenBySerialNumber(string serialnumber)
+        {
+            SerialDevice device = Present().Find(d => d.SerialNumber == serialnumber);
+            if (device == null) return FT_STATUS.FT_DEVICE_NOT_OPENED;
+            Peer = device.Open();
+            return FT_STATUS.FT_OK;
+        }
+
+        public FT_STATUS OpenByDescription(string description)
+        {
+            SerialDevice device = Present().Find(d => d.Description == description);
+            if (device == null) return FT_STATUS.FT_DEVICE_NOT_OPENED;
+            Peer = device.Open();
+            return FT_STATUS.FT_OK;
+        }
+
+        /// <summary>In CBUS bit-bang mode the mask's high nibble makes pins outputs, its low nibble sets their levels.</summary>
+        public FT_STATUS SetBitMode(byte ucMask, byte ucBitMode)
+        {
+            if (!IsOpen) return FT_STATUS.FT_DEVICE_NOT_OPENED;
+            ICbusDevice wired = Peer as ICbusDevice;
+            if (wired != null && ucBitMode == FT_BIT_MODES.FT_BIT_MODE_CBUS_BITBANG)
+                wired.CbusPins = (byte)((ucMask >> 4) & ucMask & 0x0F);
+            return FT_STATUS.FT_OK;
+        }
+
+        public FT_STATUS SetBaudRate(uint BaudRate)
+        {
+            return IsOpen ? FT_STATUS.FT_OK : FT_STATUS.FT_DEVICE_NOT_OPENED;
+        }
+
+        /// <summary>The handle is set whenever bytes arrive (the only event kept, FT_EVENT_RXCHAR).</summary>
+        public FT_STATUS SetEventNotification(uint eventmask, EventWaitHandle eventhandle)
+        {
+            rxEvent = eventhandle;
+            return StartPump();
+        }
+
+        public FT_STATUS GetRxBytesAvailable(ref uint RxQueue)
+        {
+            FT_STATUS status = StartPump();
+            lock (received) RxQueue = (uint)received.Count;
+            return status;
+        }
+
+        public FT_STATUS Read(byte[] dataBuffer, uint numBytesToRead, ref uint numBytesRead)
+        {
+            FT_STATUS status = StartPump();
+            lock (received)
+            {
+                for (numBytesRead = 0; numBytesRead < numBytesToRead && received.Count > 0; numBytesRead++)
+                    dataBuffer[numBytesRead] = received.Dequeue();
+            }
+            return status;
+        }
+
+        /// <summary>Moves what the peer sends into the receive queue until the peer closes.</summary>
+        private FT_STATUS StartPump()
+        {
+            Stream peer = Peer;
+            if (peer == null) return FT_STATUS.FT_DEVICE_NOT_OPENED;
+            if (pump != null) return FT_STATUS.FT_OK;
+            pump = new Thread(() =>
+            {
+                byte[] buf = new byte[4096];
+                try
+                {
+                    int n;
+                    while ((n = peer.Read(buf, 0, buf.Length)) > 0)
+                    {
+                        lock (received)
+                            for (int i = 0; i < n; i++) received.Enqueue(buf[i]);
+                        EventWaitHandle handle = rxEvent;
+                        if (handle != null) handle.Set();
+                    }
+                }
+                catch (Exception)
+                {
+                }
+            });
+            pump.IsBackground = true;
+            pump.Start();
+            return FT_STATUS.FT_OK;
+        }
 
         public bool IsOpen
         {
@@ -50,49 +162,9 @@ namespace FTD2XX_NET
         {
             if (Peer != null) Peer.Dispose();
             Peer = null;
+            pump = null;
+            lock (received) received.Clear();
             return FT_STATUS.FT_OK;
-        }
-
-        public FT_STATUS OpenByDescription(string description)
-        {
-            Func<FTDI, Stream> device;
-            Peer = Devices.TryGetValue(description, out device) ? device(this) : null;
-            return Peer == null ? FT_STATUS.FT_DEVICE_NOT_FOUND : FT_STATUS.FT_OK;
-        }
-
-        public FT_STATUS SetBaudRate(uint baudRate)
-        {
-            return Peer == null ? FT_STATUS.FT_DEVICE_NOT_OPENED : FT_STATUS.FT_OK;
-        }
-
-        /// <summary>In CBUS bit-bang mode the mask's high nibble makes pins outputs, its low nibble sets their levels.</summary>
-        public FT_STATUS SetBitMode(byte mask, byte bitMode)
-        {
-            if (Peer == null) return FT_STATUS.FT_DEVICE_NOT_OPENED;
-            if (bitMode == FT_BIT_MODES.FT_BIT_MODE_CBUS_BITBANG)
-                CbusPins = (byte)((mask >> 4) & mask & 0x0F);
-            return FT_STATUS.FT_OK;
-        }
-
-        public FT_STATUS GetRxBytesAvailable(ref uint rxQueue)
-        {
-            if (Peer == null) return FT_STATUS.FT_DEVICE_NOT_OPENED;
-            byte[] chunk = new byte[4096];
-            int n;
-            while ((n = Peer.Read(chunk, 0, chunk.Length)) > 0)
-                for (int i = 0; i < n; i++) received.Add(chunk[i]);
-            rxQueue = (uint)received.Count;
-            return FT_STATUS.FT_OK;
-        }
-
-        public FT_STATUS Read(byte[] dataBuffer, uint numBytesToRead, ref uint numBytesRead)
-        {
-            uint available = 0;
-            FT_STATUS status = GetRxBytesAvailable(ref available);
-            numBytesRead = Math.Min(numBytesToRead, available);
-            received.CopyTo(0, dataBuffer, 0, (int)numBytesRead);
-            received.RemoveRange(0, (int)numBytesRead);
-            return status;
         }
 
         public FT_STATUS Write(byte[] dataBuffer, int numBytesToWrite, ref uint numBytesWritten)
@@ -110,5 +182,20 @@ namespace FTD2XX_NET
             numBytesWritten = (uint)numBytesToWrite;
             return FT_STATUS.FT_OK;
         }
+    }
+
+    /// <summary>A device stand-in wired to the chip's CBUS pins (bit n: CBUSn driven high).</summary>
+    internal interface ICbusDevice
+    {
+        byte CbusPins { set; }
+    }
+
+    /// <summary>A serial device that can be on the FTDI line, as its stand-in describes it.</summary>
+    internal class SerialDevice
+    {
+        public string Description;
+        public string SerialNumber;
+        public Func<bool> Present;
+        public Func<Stream> Open;
     }
 }

@@ -2,29 +2,37 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Text;
+using System.Threading;
 using FTD2XX_NET;
 
 namespace Stubs
 {
     /// <summary>
-    /// Stand-in for the GPS receiver of GPS map mode, the device behind the FTDI port described as
-    /// "GPS RECEIVER": an NMEA 0183 receiver that sends GGA (time, position, fix), RMC (date) and
-    /// GSV (satellites in view) once a second. Its active antenna is fed through the port's CBUS
-    /// pins (CBUS0 3 V, CBUS1 5 V) and gives a fix only with the supply it needs. Position, time,
-    /// satellites and antenna come from the VECTOR_SIM_GPS_* environment variables (README).
+    /// Stand-in for the GPS receiver of GPS map mode, the device on the FTDI line described as
+    /// "GPS RECEIVER" (there unless VECTOR_SIM_GPS is 0): an NMEA 0183 receiver that sends GGA
+    /// (time, position, fix), RMC (date) and GSV (satellites in view) once a second. Its active
+    /// antenna is fed through the chip's CBUS pins (CBUS0 3 V, CBUS1 5 V) and gives a fix only
+    /// with the supply it needs. Position, time, satellites and antenna come from the
+    /// VECTOR_SIM_GPS_* environment variables (README).
     /// </summary>
-    internal class GpsReceiver : Stream
+    internal class GpsReceiver : Stream, ICbusDevice
     {
-        private readonly FTDI port;
+        internal static readonly SerialDevice Device = new SerialDevice
+        {
+            Description = "GPS RECEIVER",
+            SerialNumber = "GPS00001",
+            Present = () => Simulation.Setting("VECTOR_SIM_GPS", 1) != 0,
+            Open = () => new GpsReceiver()
+        };
+
+        private readonly object sync = new object();
         private readonly DateTime opened = DateTime.UtcNow;
         private DateTime nextFix = DateTime.MinValue;
         private byte[] pending = new byte[0];
         private int sent;
+        private bool closed;
 
-        internal GpsReceiver(FTDI port)
-        {
-            this.port = port;
-        }
+        public byte CbusPins { private get; set; }
 
         /// <summary>UTC now: VECTOR_SIM_GPS_UTC (e.g. 2024-05-01T10:00:00) plus the time since opening, else the clock.</summary>
         private DateTime Now()
@@ -35,23 +43,43 @@ namespace Stubs
                 ? start + (DateTime.UtcNow - opened) : DateTime.UtcNow;
         }
 
+        /// <summary>Waits for the next second's sentences; 0 bytes once closed.</summary>
         public override int Read(byte[] buffer, int offset, int count)
         {
-            if (sent == pending.Length && DateTime.UtcNow >= nextFix)
+            lock (sync)
             {
-                pending = Encoding.ASCII.GetBytes(Sentences(Now()));
-                sent = 0;
-                nextFix = DateTime.UtcNow.AddSeconds(1);
+                while (sent == pending.Length && !closed)
+                {
+                    TimeSpan wait = nextFix - DateTime.UtcNow;
+                    if (wait > TimeSpan.Zero)
+                    {
+                        Monitor.Wait(sync, wait);
+                        continue;
+                    }
+                    pending = Encoding.ASCII.GetBytes(Sentences(Now()));
+                    sent = 0;
+                    nextFix = DateTime.UtcNow.AddSeconds(1);
+                }
+                int n = closed ? 0 : Math.Min(count, pending.Length - sent);
+                Array.Copy(pending, sent, buffer, offset, n);
+                sent += n;
+                return n;
             }
-            int n = Math.Min(count, pending.Length - sent);
-            Array.Copy(pending, sent, buffer, offset, n);
-            sent += n;
-            return n;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            lock (sync)
+            {
+                closed = true;
+                Monitor.PulseAll(sync);
+            }
+            base.Dispose(disposing);
         }
 
         private string Sentences(DateTime utc)
         {
-            double supply = (port.CbusPins & 2) != 0 ? 5 : (port.CbusPins & 1) != 0 ? 3 : 0;
+            double supply = (CbusPins & 2) != 0 ? 5 : (CbusPins & 1) != 0 ? 3 : 0;
             bool tracking = supply >= Simulation.Setting("VECTOR_SIM_GPS_ANTENNA_V", 3);
             int inView = (int)Simulation.Setting("VECTOR_SIM_GPS_SATELLITES", 8);
             bool fix = tracking && inView >= 4;
