@@ -17,6 +17,7 @@ namespace VECTOR
             { (int)ID_MODE.MODE_ARP, () => new RadPattern() },
             { (int)ID_MODE.MODE_PM, () => new PMForm() },
             { (int)ID_MODE.MODE_TETRA, () => new TetraForm() },
+            { (int)ID_MODE.MODE_GPS_MAP, () => new GPSMapCP() },
         };
 
         [STAThread]
