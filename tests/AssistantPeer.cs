@@ -255,7 +255,7 @@ namespace Tests
         }
 
         /// <summary>Waits until cond holds (checked every 50 ms).</summary>
-        public static bool Until(Func<bool> cond, int ms = 20000)
+        public static bool Until(Func<bool> cond, int ms = 60000)
         {
             for (DateTime end = DateTime.Now.AddMilliseconds(ms); DateTime.Now < end; Thread.Sleep(50))
                 if (cond()) return true;

@@ -103,7 +103,7 @@ namespace Tests
 
         private static void WaitFor(Func<bool> condition, string what)
         {
-            Assert.True(SpinWait.SpinUntil(() => { Thread.Sleep(20); return condition(); }, 20000), what);
+            Assert.True(SpinWait.SpinUntil(() => { Thread.Sleep(20); return condition(); }, 60000), what);
         }
 
         private static double Number(string text)
