@@ -192,10 +192,6 @@ namespace Tests
         public static T Get<T>(this VnaForm form, string name) { return (T)VnaWindow.Get(form, name); }
     }
 
-    [CollectionDefinition("Program windows")]
-    public class ProgramWindows { }
-
-    [Collection("Program windows")]
     public class VnaTests : IClassFixture<VnaWindow>
     {
         private readonly VnaWindow w;
