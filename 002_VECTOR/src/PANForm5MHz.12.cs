@@ -699,7 +699,8 @@ namespace VECTOR
             Generic,
             TETRA,
             DMR,
-            PMR
+            PMR,
+            N_MODEPAN
         } // MODEPAN
 
         private enum MenuList
@@ -771,8 +772,91 @@ namespace VECTOR
             HanningWin,
             HammingWin,
             BlackmanWin,
-            BlackmanHarrisWin
+            BlackmanHarrisWin,
+            Flat_Top
         } // WindowType
+
+        // The menu function ids are the numbers of the soft keys that run them (0: none).
+        private enum BtnDimmed
+        {
+            NONE
+        } // BtnDimmed
+
+        private enum MeasurementConfiguration
+        {
+            Spectrum = 0x04000000
+        } // MeasurementConfiguration
+
+        private enum MenuMarkFunction
+        {
+            SET_MK_FREQ
+        } // MenuMarkFunction
+
+        private enum MenuScaleFunction
+        {
+            PARENT_MENU = 6,
+            SET_DEFAULT_SCALE = 5,
+            SET_POINT_PER_DIV = 3,
+            SET_REF_LEVEL = 1,
+            SET_REF_POSITION = 2
+        } // MenuScaleFunction
+
+        private enum MenuSetup2Function
+        {
+            NO_FUNCTION = 0,
+            SET_UI_RESFRESH_TIME = 2,
+            STEP_KNOB_RATIO = 1
+        } // MenuSetup2Function
+
+        private enum MenuSetupFunction
+        {
+            SET_FILTER_BW = 1,
+            SET_SWEEP_POINT = 0
+        } // MenuSetupFunction
+
+        private enum MenuTraceFunction
+        {
+            ANTENNA_OFFSET = 3,
+            AVG_DEPTH = 5,
+            MAIN_TRACE = 0,
+            OFFSET_ANTENNA = 4,
+            SCALE = 1,
+            SPECTROGRAM = 6,
+            TRACE_MODE = 2
+        } // MenuTraceFunction
+
+        private enum MenuTraceModeFunction
+        {
+            AVG_DEPTH = 5,
+            MENU_TRACE = 0,
+            PARENT_MENU = 6,
+            RESET_MAX_HOLD = 4,
+            RESET_MIN_HOLD = 3,
+            SET_MAX_HOLD = 2,
+            SET_MIN_HOLD = 1
+        } // MenuTraceModeFunction
+
+        // Option bits of DeviceInfoHw.option1 that open the other modes.
+        private enum PanUsOption : byte
+        {
+            SA_DTF_option = 0x01,
+            GPSAntennaTestOption = 0x08,
+            TetraOption = 0x10,
+            USBAuxOption = 0x04
+        } // PanUsOption
+
+        // Column ids of gridCP: CP<n> and N<n> column numbers, and the fixed columns by position.
+        private static class eINDEX_CPGRID
+        {
+            public const int NGRID_MAIN = 0;
+        } // eINDEX_CPGRID
+
+        private static class eTRACE_COLUMN
+        {
+            public const int TitleFreq = 1;
+            public const int TitleMCC = 4;
+            public const int TitleMNC = 5;
+        } // eTRACE_COLUMN
 
     } // End Derived Class
 } // End Namespace

@@ -295,7 +295,7 @@ namespace VECTOR
         {
             // The bandwidth knob changes the index only in NORMAL mode. In other modes the menu
             // and plot are still refreshed with the unchanged value.
-            if (MODE_pan == MODEPAN.NORMAL)
+            if (MODE_pan == MODEPAN.Generic)
                 BwFilterIdx.Incr(IncrDir, IncrCount);
             LoadMenuSetupCb((int)MenuSetupFunction.SET_FILTER_BW);
             SetLabelFreqPlotCb();

@@ -139,20 +139,6 @@ namespace VECTOR
         private int MeasurementConfig = (int)MeasurementConfiguration.Spectrum; //Spectrum Analyzer mode
         private int WinType = (int)WindowType.Flat_Top;       // set RBW window
 
-        public enum CP_View
-        {
-            Off = 0,
-            Single,
-        };
-
-        public enum CP_Mode
-        {
-               
-            AVG4 = 4,
-            AVG8 = 8,
-            AVG16 = 16,
-        };
-
         // CONSTELLATION variables
 
         private IntParameter CPColor = new IntParameter(0, 0, 1, 7, 0, 1, 1);
@@ -426,7 +412,7 @@ namespace VECTOR
         {
             // The order of checks matters: Off disables channel power entirely, Single shows one
             // band, and any other mode shows multiple bands.
-            if (CP_ModeView == CP_View.Off)
+            if (CP_ModeView == CP_View.Disable)
             {
                 plotter_scan.EnableCP = false;
                 return;

@@ -791,7 +791,7 @@ namespace VECTOR
                                         &&
                                         (!EndTaratura))
                                 {
-                                    if (CP_ModeView != CP_View.OFF)
+                                    if (CP_ModeView != CP_View.Disable)
                                     {
                                         if ((plotter_scan.PowerValues == null)
                                            ||
@@ -897,7 +897,7 @@ namespace VECTOR
                             TimerCP.Reset();
                             StartSaveCPDelegate(GlobalPowerValues);
 
-                            if (PanMode == MODEPAN.AUTOMATIC)
+                            if (PanMode == ModeWork.Auto)
                             {
                                 UpdateBtnColorDelegate(0);
                             }

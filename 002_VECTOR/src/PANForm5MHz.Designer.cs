@@ -132,6 +132,15 @@ public partial class PANForm5MHz : System.Windows.Forms.Form, IRemoteCmd
 	private const int REPORT_SIZE = 128;
 	private const int NCHAR_SC = 32;
 	private const int NCHAR_SN_01 = 16;
+	private const int maxTraceMeasurement = 8;
+	private const int traceBundle = 1;
+	private const int VNA_CMD_GET_OPERATION_ALERT = 1;
+	private const int BATMETER_CHARGE_LBYTE = 8;
+	private const int VNA_CMD_START_FREQ_PARAM = 14;
+	private const int VNA_CMD_STOP_FREQ_PARAM = 15;
+	private const int VNA_CMD_GET_PLUG_UNPLUG_STATUS = 37;
+	private const int SHUTDOWN_FROM_USB_BIT_MASK = 0x08;
+	private const int DAUGHTER_BATTERY_POLLING_DELAY_MS = 50;
 
 	private System.ComponentModel.IContainer components;
 	private System.Windows.Forms.Panel panel1;
@@ -302,6 +311,261 @@ public partial class PANForm5MHz : System.Windows.Forms.Form, IRemoteCmd
 	private int startiAutoSearch;
 	private int TaraturaError;
 	private int counterMedie;
+
+	/// <summary>
+	/// Creates the declared controls and wires the handlers the form holds. Layout for an
+	/// 800 x 480 screen: labels on top, waterfall, spectrum, CP table and polar plot in the area
+	/// ResizePlotterPanorama lays out (x 3..675, y 99..445), soft keys on the right, logo, H keys
+	/// and status along the bottom.
+	/// </summary>
+	private void InitializeComponent()
+	{
+		this.components = new System.ComponentModel.Container();
+		this.panel1 = new System.Windows.Forms.Panel();
+		this.panel2 = new System.Windows.Forms.Panel();
+		this.labelMM = new System.Windows.Forms.Label();
+		this.labelMode = new System.Windows.Forms.Label();
+		this.btn1 = new DualFontButton();
+		this.btn2 = new DualFontButton();
+		this.btn3 = new DualFontButton();
+		this.btn4 = new DualFontButton();
+		this.btn5 = new DualFontButton();
+		this.btn6 = new DualFontButton();
+		this.lblParamName = new System.Windows.Forms.Label();
+		this.txtParamEdit = new System.Windows.Forms.TextBox();
+		this.BtnH1 = new System.Windows.Forms.Button();
+		this.BtnH2 = new System.Windows.Forms.Button();
+		this.BtnH3 = new System.Windows.Forms.Button();
+		this.BtnH4 = new System.Windows.Forms.Button();
+		this.pictureBox2 = new System.Windows.Forms.PictureBox();
+		this.pictureCharge = new System.Windows.Forms.PictureBox();
+		this.pictureBatt = new System.Windows.Forms.PictureBox();
+		this.pictureBoxKeyboard = new System.Windows.Forms.PictureBox();
+		this.zoomPointMinus = new System.Windows.Forms.PictureBox();
+		this.zoomPointPlus = new System.Windows.Forms.PictureBox();
+		this.zoomMinusScan = new System.Windows.Forms.PictureBox();
+		this.zoomPlusScan = new System.Windows.Forms.PictureBox();
+		this.textBox1 = new System.Windows.Forms.TextBox();
+		this.txtDebug = new System.Windows.Forms.TextBox();
+		this.lblCpu = new System.Windows.Forms.Label();
+		this.label1 = new System.Windows.Forms.Label();
+		this.labelLevelBatt = new System.Windows.Forms.Label();
+		this.lblMODE = new System.Windows.Forms.Label();
+		this.lblVEMseriale = new System.Windows.Forms.Label();
+		this.lblAnnnn = new System.Windows.Forms.Label();
+		this.lblDataSerial = new System.Windows.Forms.Label();
+		this.lblTIMER = new System.Windows.Forms.Label();
+		this.lblFreq = new System.Windows.Forms.Label();
+		this.lblFFTres = new System.Windows.Forms.Label();
+		this.lblSpan = new System.Windows.Forms.Label();
+		this.lblDiv = new System.Windows.Forms.Label();
+		this.lblAVG = new System.Windows.Forms.Label();
+		this.TetraFileLoad = new System.Windows.Forms.Label();
+		this.lblCPTime = new System.Windows.Forms.Label();
+		this.lblCHstart = new System.Windows.Forms.Label();
+		this.lblCHstop = new System.Windows.Forms.Label();
+		this.lblCH = new System.Windows.Forms.Label();
+		this.lblGPSLogActive = new System.Windows.Forms.Label();
+		this.timer1 = new System.Windows.Forms.Timer(this.components);
+		this.gridCP = new System.Windows.Forms.DataGridView();
+		this.CH = new System.Windows.Forms.DataGridViewTextBoxColumn();
+		this.Freq = new System.Windows.Forms.DataGridViewTextBoxColumn();
+		this.CP_real = new System.Windows.Forms.DataGridViewTextBoxColumn();
+		this.MAINCH = new System.Windows.Forms.DataGridViewTextBoxColumn();
+		this.MCC = new System.Windows.Forms.DataGridViewTextBoxColumn();
+		this.MNC = new System.Windows.Forms.DataGridViewTextBoxColumn();
+		this.LAC = new System.Windows.Forms.DataGridViewTextBoxColumn();
+		this.plotter3 = new EVRIVEX_FastPlotterControl();
+		this.plotter_scan = new EVRIVEX_PwrPlotterControl();
+		this.evrivexWaterfall1 = new EVRIVEXWaterfall();
+		this.WaterfallPalette = new EvrivexRangeControl();
+		this.plotDeg = new EvrivexPolarPlot();
+		this.SuspendLayout();
+
+		// Top strip: mode, probe serial, TETRA file, CPU, battery, screen keyboard, then the
+		// spectrum read-outs and the zoom keys.
+		System.Windows.Forms.Label[] topLabels = { lblMODE, lblVEMseriale, TetraFileLoad, lblCPTime, lblCpu, lblGPSLogActive, lblFreq, lblSpan, lblFFTres, lblDiv, lblAVG, lblAnnnn, lblDataSerial, lblTIMER };
+		int[] topX = { 5, 160, 320, 520, 5, 160, 5, 160, 300, 430, 520, 600, 600, 600 };
+		int[] topY = { 4, 4, 4, 4, 26, 26, 76, 76, 76, 76, 76, 26, 44, 60 };
+		for (int i = 0; i < topLabels.Length; i++)
+		{
+			topLabels[i].Location = new System.Drawing.Point(topX[i], topY[i]);
+			topLabels[i].AutoSize = true;
+		}
+		this.lblMODE.Text = "MODE: Manual";
+		this.TetraFileLoad.Visible = false;
+		this.lblGPSLogActive.Visible = false;
+		this.lblFreq.Click += new System.EventHandler(this.lblFreq_Click);
+		this.lblSpan.Click += new System.EventHandler(this.lblSpan_Click);
+		this.lblAVG.Click += new System.EventHandler(this.lblAVG_Click);
+		System.Windows.Forms.PictureBox[] zoomKeys = { zoomMinusScan, zoomPlusScan, zoomPointMinus, zoomPointPlus };
+		string[] zoomText = { "Z-", "Z+", "", "" };
+		for (int i = 0; i < zoomKeys.Length; i++)
+		{
+			zoomKeys[i].Location = new System.Drawing.Point(520 + i * 38, 44);
+			zoomKeys[i].Size = new System.Drawing.Size(34, 26);
+			zoomKeys[i].BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+			zoomKeys[i].BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
+			zoomKeys[i].Paint += (sender, e) => System.Windows.Forms.TextRenderer.DrawText(e.Graphics, zoomText[System.Array.IndexOf(zoomKeys, sender)], this.Font, ((System.Windows.Forms.Control)sender).ClientRectangle, System.Drawing.Color.Black);
+		}
+		this.zoomPointMinus.Visible = false;
+		this.zoomPointPlus.Visible = false;
+		this.zoomPointMinus.Click += new System.EventHandler(this.zoomPointMinus_Click);
+		this.zoomPointPlus.Click += new System.EventHandler(this.zoomPointPlus_Click);
+		this.zoomMinusScan.Click += new System.EventHandler(this.zoomMinusScan_Click);
+		this.zoomPlusScan.Click += new System.EventHandler(this.zoomPlusScan_Click);
+		this.pictureBoxKeyboard.Location = new System.Drawing.Point(640, 4);
+		this.pictureBoxKeyboard.Size = new System.Drawing.Size(30, 20);
+		this.pictureBoxKeyboard.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
+		this.pictureBoxKeyboard.Visible = false;
+		this.pictureBoxKeyboard.Click += new System.EventHandler(this.pictureBox1_Click);
+		this.pictureBatt.Location = new System.Drawing.Point(640, 26);
+		this.pictureBatt.Size = new System.Drawing.Size(30, 16);
+		this.pictureBatt.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
+		this.pictureCharge.Location = new System.Drawing.Point(622, 26);
+		this.pictureCharge.Size = new System.Drawing.Size(16, 16);
+		this.pictureCharge.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
+		this.pictureCharge.Visible = false;
+		this.labelLevelBatt.Location = new System.Drawing.Point(636, 44);
+		this.labelLevelBatt.Size = new System.Drawing.Size(38, 14);
+		this.labelLevelBatt.Visible = false;
+
+		// Measurement area; ResizePlotterPanorama and LoadLogo set the final places.
+		this.evrivexWaterfall1.Location = new System.Drawing.Point(50, 100);
+		this.evrivexWaterfall1.Size = new System.Drawing.Size(612, 150);
+		this.WaterfallPalette.Location = new System.Drawing.Point(30, 105);
+		this.WaterfallPalette.Size = new System.Drawing.Size(12, 140);
+		this.WaterfallPalette.HiValChanged += new System.EventHandler(this.evrivexRangeControl1_HiValChanged);
+		this.WaterfallPalette.LowValChanged += new System.EventHandler(this.evrivexRangeControl1_LowValChanged);
+		this.plotter_scan.Location = new System.Drawing.Point(17, 250);
+		this.plotter_scan.Size = new System.Drawing.Size(654, 195);
+		this.plotter_scan.MouseClick += new System.Windows.Forms.MouseEventHandler(this.plotter_scan_MouseClick);
+		this.plotter_scan.MouseMove += new System.Windows.Forms.MouseEventHandler(this.plotter_scan_MouseMove);
+		this.plotter3.Location = new System.Drawing.Point(17, 250);
+		this.plotter3.Size = new System.Drawing.Size(654, 195);
+		this.plotter3.Visible = false;
+		this.plotDeg.Location = new System.Drawing.Point(17, 99);
+		this.plotDeg.Size = new System.Drawing.Size(395, 340);
+		this.plotDeg.Visible = false;
+		System.Windows.Forms.Label[] chLabels = { lblCHstart, lblCH, lblCHstop };
+		foreach (System.Windows.Forms.Label l in chLabels)
+		{
+			l.AutoSize = true;
+			l.BackColor = System.Drawing.Color.Black;
+			l.ForeColor = System.Drawing.Color.White;
+		}
+		this.gridCP.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] { CH, Freq, CP_real, MAINCH, MCC, MNC, LAC });
+		string[] gridColumns = { "CH", "Freq", "CP_real", "MAINCH", "MCC", "MNC", "LAC" };
+		for (int i = 0; i < gridColumns.Length; i++)
+		{
+			this.gridCP.Columns[i].Name = gridColumns[i];
+			this.gridCP.Columns[i].HeaderText = gridColumns[i];
+			this.gridCP.Columns[i].Width = 50;
+		}
+		this.gridCP.Location = new System.Drawing.Point(642, 99);
+		this.gridCP.Size = new System.Drawing.Size(193, 328);
+		this.gridCP.RowHeadersVisible = false;
+		this.gridCP.AllowUserToAddRows = true;
+		this.gridCP.Visible = false;
+		this.gridCP.MouseClick += new System.Windows.Forms.MouseEventHandler(this.gridCP_MouseClick);
+
+		// Soft keys: menu title, six buttons, then the parameter name and its value entry.
+		this.panel1.Location = new System.Drawing.Point(676, 0);
+		this.panel1.Size = new System.Drawing.Size(124, 480);
+		this.labelMM.Location = new System.Drawing.Point(2, 2);
+		this.labelMM.Size = new System.Drawing.Size(120, 20);
+		this.labelMM.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+		DualFontButton[] softKeys = { btn1, btn2, btn3, btn4, btn5, btn6 };
+		for (int i = 0; i < softKeys.Length; i++)
+		{
+			softKeys[i].Location = new System.Drawing.Point(2, 24 + i * 56);
+			softKeys[i].Size = new System.Drawing.Size(120, 52);
+			softKeys[i].TabStop = false;
+		}
+		this.btn1.Click += new System.EventHandler(this.btn1_Click);
+		this.btn2.Click += new System.EventHandler(this.btn2_Click);
+		this.btn3.Click += new System.EventHandler(this.btn3_Click);
+		this.btn4.Click += new System.EventHandler(this.btn4_Click);
+		this.btn5.Click += new System.EventHandler(this.btn5_Click);
+		this.btn6.Click += new System.EventHandler(this.btn6_Click);
+		this.panel2.Location = new System.Drawing.Point(2, 362);
+		this.panel2.Size = new System.Drawing.Size(120, 64);
+		this.lblParamName.Location = new System.Drawing.Point(0, 0);
+		this.lblParamName.Size = new System.Drawing.Size(120, 20);
+		this.lblParamName.Click += new System.EventHandler(this.lblParamName_Click);
+		this.txtParamEdit.Location = new System.Drawing.Point(0, 22);
+		this.txtParamEdit.Size = new System.Drawing.Size(120, 20);
+		this.labelMode.Location = new System.Drawing.Point(0, 44);
+		this.labelMode.Size = new System.Drawing.Size(120, 18);
+		this.panel2.Controls.Add(this.lblParamName);
+		this.panel2.Controls.Add(this.txtParamEdit);
+		this.panel2.Controls.Add(this.labelMode);
+		this.panel1.Controls.Add(this.labelMM);
+		this.panel1.Controls.AddRange(softKeys);
+		this.panel1.Controls.Add(this.panel2);
+
+		// Bottom strip: logo and product name (placed by LoadLogo), H keys (CP table, angle step,
+		// timed CP save, Auto/Manual), debug read-out.
+		this.pictureBox2.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
+		this.label1.AutoSize = true;
+		System.Windows.Forms.Button[] hKeys = { BtnH1, BtnH2, BtnH3, BtnH4 };
+		string[] hText = { "CP TAB", "NEXT DEG", "START SAVE", "AUTOMATIC" };
+		for (int i = 0; i < hKeys.Length; i++)
+		{
+			hKeys[i].Location = new System.Drawing.Point(160 + i * 100, 446);
+			hKeys[i].Size = new System.Drawing.Size(96, 32);
+			hKeys[i].Text = hText[i];
+			hKeys[i].TabStop = false;
+		}
+		this.BtnH1.Click += new System.EventHandler(this.btnTrace1_Click);
+		this.BtnH2.Click += new System.EventHandler(this.btnTrace2_Click);
+		this.BtnH3.Click += new System.EventHandler(this.btnTrace3_Click);
+		this.BtnH4.Click += new System.EventHandler(this.btnTrace4_Click);
+		this.txtDebug.Location = new System.Drawing.Point(560, 452);
+		this.txtDebug.Size = new System.Drawing.Size(112, 20);
+		this.txtDebug.Visible = false;
+		this.textBox1.Location = new System.Drawing.Point(17, 330);
+		this.textBox1.Size = new System.Drawing.Size(654, 100);
+		this.textBox1.Multiline = true;
+		this.textBox1.Visible = false;
+
+		// Battery, CPU load and markers are refreshed every second once Form1_Load has run.
+		this.timer1.Interval = 1000;
+		this.timer1.Tick += new System.EventHandler(this.timer1_Tick);
+
+		this.ClientSize = new System.Drawing.Size(800, 480);
+		this.Controls.AddRange(topLabels);
+		this.Controls.AddRange(zoomKeys);
+		this.Controls.Add(this.pictureBoxKeyboard);
+		this.Controls.Add(this.pictureCharge);
+		this.Controls.Add(this.pictureBatt);
+		this.Controls.Add(this.labelLevelBatt);
+		this.Controls.AddRange(chLabels);
+		this.Controls.Add(this.textBox1);
+		this.Controls.Add(this.gridCP);
+		this.Controls.Add(this.plotDeg);
+		this.Controls.Add(this.WaterfallPalette);
+		this.Controls.Add(this.evrivexWaterfall1);
+		this.Controls.Add(this.plotter_scan);
+		this.Controls.Add(this.plotter3);
+		this.Controls.Add(this.panel1);
+		this.Controls.AddRange(hKeys);
+		this.Controls.Add(this.pictureBox2);
+		this.Controls.Add(this.label1);
+		this.Controls.Add(this.txtDebug);
+		this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
+		this.MaximizeBox = false;
+		this.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
+		this.KeyPreview = true;
+		this.Text = "PANORAMA";
+		this.Load += new System.EventHandler(this.Form1_Load);
+		this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Form1_FormClosing);
+		this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.Form1_KeyDown);
+		this.Resize += new System.EventHandler(this.Form1_Resize);
+		this.Paint += new System.Windows.Forms.PaintEventHandler(this.PANForm5MHz_Paint);
+		this.ResumeLayout(false);
+		this.PerformLayout();
+	}
 
 	/// <summary>
 	/// Free any resources being used.

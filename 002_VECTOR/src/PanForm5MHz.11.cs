@@ -248,7 +248,7 @@ namespace VECTOR
                 // warning.
                 if (EnableTableCP != CP_Table.MaxTab)
                 {
-                    TimerCP.Enabled = true;
+                    TimerCP.Start();
                     UpdateBtnColorDelegate(1);
                 }
                 else
