@@ -401,7 +401,7 @@ namespace VECTOR
             {
                 case 0:
                     int cfManual = (int)(CenterFreqManual.UiVal * 1e6);
-                    int freqStep = (int)(FilterBwPresetStep[BwFilterIdx.UiVal] * 1000.0);
+                    int freqStep = FilterBwPreset[BwFilterIdx.UiVal];
                     data = GloabalSpan.UiVal.ToString("D11") + cfManual.ToString("D11") + freqStep.ToString("D11"); ;
                     ret = 1;
 
@@ -649,7 +649,6 @@ namespace VECTOR
                 e.Graphics.FillRectangle(BrushBkgnd, new Rectangle((int)(WaterfallPalette.Location.X - SzLabelF.Width - dist), (WaterfallPalette.Location.Y + WaterfallPalette.HiValPixel - Font.Height / 2), (int)(SzLabelF.Width), (int)(SzLabelF.Height)));
                 e.Graphics.DrawString(strMax, this.Font, BrushForeMarker, WaterfallPalette.Location.X - SzLabelF.Width - dist, WaterfallPalette.Location.Y + WaterfallPalette.HiValPixel - Font.Height / 2);
 
-                this.Refresh();
                 UpdateLabelPalette = false;
             }
         }

@@ -280,7 +280,7 @@ namespace VECTOR
                 // The column header must line up with the grid cells written below it. That means
                 // 5 fixed titles, then N1..N32, then DIR, then CP0..CP359. If the grid's column
                 // order changes, this header has to change with it.
-                msg += "!CH, Freq(MHz), CP_" + CP_Deg.UiVal.ToString() + "(dBm), MAIN CH, MNC, MNC, LAC, ";
+                msg += "!CH, Freq(MHz), CP_" + CP_Deg.UiVal.ToString() + "(dBm), MAIN CH, MCC, MNC, LAC, ";
                 for (int j=0; j < 32; j++)
                 {
                     msg += "N" + (j + 1).ToString() + ",";

@@ -724,7 +724,7 @@ namespace VECTOR
                     if (markers[j].Enabled)
                     {
                         markers[j].Selected = true;
-                        SelectedMarker = j;
+                        SelectedMarker = j + 1;
                         return false;
                     }
             }

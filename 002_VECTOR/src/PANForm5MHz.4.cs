@@ -1067,7 +1067,7 @@ namespace VECTOR
                         {
                             atLeastOneMarkerEnabled1_4 = true; /* Marker5 Enabled */
                         }
-                        if (markers[i].Enabled)
+                        if (markers[i].Selected)
                         {
                             atLeastOneMarkerSelected1_4 = true;
                         }
@@ -1077,7 +1077,7 @@ namespace VECTOR
                         {
                             atLeastOneMarkerEnabled2_5 = true; /* Marker6 Enabled */
                         }
-                        if (markers[i].Enabled)
+                        if (markers[i].Selected)
                         {
                             atLeastOneMarkerSelected2_5 = true;
                         }
@@ -1087,7 +1087,7 @@ namespace VECTOR
                         {
                             atLeastOneMarkerEnabled3_6 = true; /* Marker7 Enabled */
                         }
-                        if (markers[i].Enabled)
+                        if (markers[i].Selected)
                         {
                             atLeastOneMarkerSelected3_6 = true;
                         }
@@ -1097,7 +1097,7 @@ namespace VECTOR
                         {
                             atLeastOneMarkerEnabled4_7 = true; /* Marker8 Enabled */
                         }
-                        if (markers[i].Enabled)
+                        if (markers[i].Selected)
                         {
                             atLeastOneMarkerSelected4_7 = true;
                         }

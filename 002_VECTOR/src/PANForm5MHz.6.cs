@@ -179,10 +179,12 @@ namespace VECTOR
 
         int IncrCPMode(IncrDirection IncrDir, double IncrCount)
         {
-            // The mode always steps upward and is capped at MAX, whatever IncrDir says. Repeated
-            // presses stop at MAX rather than wrapping round.
-            CP_ModeType = (CP_Mode)(CP_ModeType) + 1;
-            if (CP_ModeType > CP_Mode.MAX)
+            // The mode steps in IncrDir's direction and stops at MAX and AVG16 rather than
+            // wrapping round.
+            CP_ModeType = (CP_Mode)(CP_ModeType) + (IncrDir == IncrDirection.Up ? 1 : -1);
+            if (CP_ModeType > CP_Mode.AVG16)
+                CP_ModeType = CP_Mode.AVG16;
+            if (CP_ModeType < CP_Mode.MAX)
                 CP_ModeType = CP_Mode.MAX;
 
             InitGlobalPower();
@@ -217,12 +219,11 @@ namespace VECTOR
             if (IncrDir == IncrDirection.Down)
                 CP_ModeView = (CP_View)(CP_ModeView) - 1;
 
-            // The view is clamped to the range Multi to Disable, which assumes Multi is the lowest
-            // enum value and Disable the highest.
-            if (CP_ModeView > CP_View.Disable)
-                CP_ModeView = CP_View.Disable;
-            if (CP_ModeView < CP_View.Multi)
+            // The view is clamped to the range Disable to Multi.
+            if (CP_ModeView > CP_View.Multi)
                 CP_ModeView = CP_View.Multi;
+            if (CP_ModeView < CP_View.Disable)
+                CP_ModeView = CP_View.Disable;
 
 
             InitPlot(false);

@@ -743,7 +743,7 @@ namespace VECTOR
                     if (!touchkeyStarted)
                     {
                         touchkeyStarted = true;
-                        knobkeyTimeOut.Start();
+                        knobkeyTimeOut.Restart();
                     }
                 }
                 // manage Knob key end condition

@@ -303,7 +303,7 @@ namespace VECTOR
                 Font GridFont = plotDeg.GridFont;
                 int W = plotDeg.Width;
                 int H = plotDeg.Height;
-                int B = plotDeg.BorderBottom;
+                int B = plotDeg.BorderBottom, BT = plotDeg.BorderTop, BR = plotDeg.BorderRight, BL = plotDeg.BorderLeft;
 
                 // Set Plotter param
                 EvrivexPolarPlot plotDump = new EvrivexPolarPlot();
@@ -344,12 +344,10 @@ namespace VECTOR
                 plotDeg.NoteColor = NoteColor;
                 plotDeg.FontAxis = AxisFont;
                 plotDeg.GridFont = GridFont;
-                // Only BorderBottom was saved, so all four borders are restored to that single
-                // value.
                 plotDeg.BorderBottom = B;
-                plotDeg.BorderTop = B;
-                plotDeg.BorderRight = B;
-                plotDeg.BorderLeft = B;
+                plotDeg.BorderTop = BT;
+                plotDeg.BorderRight = BR;
+                plotDeg.BorderLeft = BL;
 
                 plotDeg.Refresh();
             }

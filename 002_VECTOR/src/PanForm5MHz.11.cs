@@ -839,7 +839,7 @@ namespace VECTOR
             {
                 case 0:
 
-                    value = FilterBwPresetStep[BwFilterIdx.UiVal];
+                    value = FilterBwPreset[BwFilterIdx.UiVal];
                     return 1;
                 default:
                     return retVal;
@@ -858,7 +858,7 @@ namespace VECTOR
 
                     // Returns the preset that was actually selected after the search, which may
                     // differ from the requested value.
-                    retVal = FilterBwPresetStep[BwFilterIdx.UiVal];
+                    retVal = FilterBwPreset[BwFilterIdx.UiVal];
                     break;
             }
             return retVal;
