@@ -808,7 +808,9 @@ namespace VECTOR
             }
 
             markers[MKselect].FreqVectorIdx.UiVal = idx;
-            markers[MKselect].AbscissaValue = plotter_scan.Ydata[idx];
+            markers[MKselect].AbscissaValue = (SpectrumPoint.UiVal < PointDiv.Length - 1)
+                ? StartFreqZoom + (StopFreqZoom - StartFreqZoom) * idx / PointDiv[SpectrumPoint.UiVal]
+                : StartFrequency.UiVal + (StopFrequency.UiVal - StartFrequency.UiVal) * idx / PointDiv[SpectrumPoint.UiVal];
 
         }
         public void FindMaxMK(int MKselect)
@@ -825,7 +827,9 @@ namespace VECTOR
             }
 
             markers[MKselect].FreqVectorIdx.UiVal = idx;
-            markers[MKselect].AbscissaValue = plotter_scan.Ydata[idx];
+            markers[MKselect].AbscissaValue = (SpectrumPoint.UiVal < PointDiv.Length - 1)
+                ? StartFreqZoom + (StopFreqZoom - StartFreqZoom) * idx / PointDiv[SpectrumPoint.UiVal]
+                : StartFrequency.UiVal + (StopFrequency.UiVal - StartFrequency.UiVal) * idx / PointDiv[SpectrumPoint.UiVal];
 
         }
         //------------------------------------------------------------------------------  

@@ -466,7 +466,6 @@ public partial class PANForm5MHz : System.Windows.Forms.Form, IRemoteCmd
 		this.gridCP.Size = new System.Drawing.Size(193, 328);
 		this.gridCP.RowHeadersVisible = false;
 		this.gridCP.AllowUserToAddRows = true;
-		this.gridCP.Visible = false;
 		this.gridCP.MouseClick += new System.Windows.Forms.MouseEventHandler(this.gridCP_MouseClick);
 
 		// Soft keys: menu title, six buttons, then the parameter name and its value entry.
@@ -565,6 +564,9 @@ public partial class PANForm5MHz : System.Windows.Forms.Form, IRemoteCmd
 		this.Paint += new System.Windows.Forms.PaintEventHandler(this.PANForm5MHz_Paint);
 		this.ResumeLayout(false);
 		this.PerformLayout();
+		// The window exists before Form1_Load starts the acquisition threads, so their calls
+		// are marshalled to this thread from the start.
+		this.CreateHandle();
 	}
 
 	/// <summary>

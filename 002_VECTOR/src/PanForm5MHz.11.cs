@@ -535,8 +535,10 @@ namespace VECTOR
                     if (!shutdownPC) Thread.Sleep(1000);
                 }
 
-                // The knob thread is stopped first, then the VNA thread, then hardware management.
+                // The knob thread is stopped first, then the VNA and rotor threads, then hardware
+                // management.
                 StopVnaThread();
+                StopRotoreThread();
                 PNA4500DllInterfaceClass.StopHwManagemt();
 
                 timer1.Enabled = false;

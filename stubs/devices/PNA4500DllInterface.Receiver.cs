@@ -27,6 +27,7 @@ namespace PNA4500DllInterface
         private const int TrueIf1Hz = 728000000;
         private const double CalibrationToneHz = 400e6, CalibrationToneDbm = -40;
         private const double TetraChannelBandwidth = 18000, TetraSlotMs = 85.0 / 6;
+        private const int DefaultChannelStep = 25000;
 
         private static double tuneHz;
         private static int if1Hz = TrueIf1Hz;
@@ -123,8 +124,9 @@ namespace PNA4500DllInterface
 
         /// <summary>
         /// Spectrum set-up: the 32-byte request holds length, FPGA config, flags, start, stop,
-        /// channel bandwidth and step, then points (UInt16) and point size; the 24-byte one (no
-        /// channels) start, stop at 12 and 16 and points at 20. The reply is the command id, a status
+        /// channel bandwidth and step, then points (UInt16) and point size (no step: the default
+        /// raster of 25 kHz channels, the TETRA one); the 24-byte one (no channels) start, stop at
+        /// 12 and 16 and points at 20. The reply is the command id, a status
         /// and the spectrum point and channel counts the next reads return.
         /// </summary>
         private static int SpectrumParams(ref byte[] buf, ref int len)
@@ -134,6 +136,8 @@ namespace PNA4500DllInterface
             spanStop = BitConverter.ToInt32(buf, 16);
             cpBandwidth = withChannels ? BitConverter.ToInt32(buf, 20) : 0;
             cpStep = withChannels ? BitConverter.ToInt32(buf, 24) : 0;
+            if (withChannels && cpStep <= 0)
+                cpStep = DefaultChannelStep;
             int points = BitConverter.ToUInt16(buf, withChannels ? 28 : 20);
             spectrumPoints = points > 0 ? points : 2048;
             peakHold = null;
