@@ -151,8 +151,8 @@ namespace VECTOR
                     // 2i+1 through RadianToDegree, so it must hold at least twice FreqTable.Length
                     // values. "E" with the invariant culture always uses a dot, e.g. -3.5 is
                     // written as "-3.500000E+000".
-                    Output += this.ToLogMag(localMeasData[i * 2]).ToString("E", CultureInfo.InvariantCulture) + "  ";
-                    Output += this.RadianToDegree(localMeasData[i * 2 + 1]).ToString("E", CultureInfo.InvariantCulture)
+                    Output += ToLogMag(localMeasData[i * 2]).ToString("E", CultureInfo.InvariantCulture) + "  ";
+                    Output += RadianToDegree(localMeasData[i * 2 + 1]).ToString("E", CultureInfo.InvariantCulture)
                               + " " + Environment.NewLine;
                 }
 
@@ -1394,12 +1394,12 @@ namespace VECTOR
                     // The process is not yet run => Start the VectorAssistant App
                     if (!isRunning)
                     {
-                        string strcmdPath = Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86) + "\\RENSARA\\RENSARA PNA4500 Assistant";
+                        string strcmdPath = Environment.GetEnvironmentVariable("VECTOR_ASSISTANT_DIR") ?? Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86) + "\\RENSARA\\RENSARA PNA4500 Assistant";
 
                         // Run assistant
                         System.Diagnostics.ProcessStartInfo start = new System.Diagnostics.ProcessStartInfo();
                         start.WorkingDirectory = strcmdPath;
-                        start.FileName = "VectorAssistant.exe";
+                        start.FileName = Path.Combine(strcmdPath, "VectorAssistant.exe");
                         System.Diagnostics.Process.Start(start);
                         this.ViewAssistant = true;
                     }
