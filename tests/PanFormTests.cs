@@ -502,6 +502,8 @@ namespace Tests
             Assert.Equal("AVG = 4", Ui(() => Get<Label>("lblAVG").Text));
             program.Host.Execute("TP900001;");
             Assert.StartsWith("PP0", program.Host.Execute("PP0;"));
+            // the plot as PNG bytes in hex
+            Assert.StartsWith("SS089504E47", program.Host.Execute("SS0;"));
         }
 
         [Fact]

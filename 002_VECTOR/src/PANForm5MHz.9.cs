@@ -996,7 +996,9 @@ namespace VECTOR
             try
             {
                 Xmlconfig xml = new Xmlconfig(FilePath, false);
-
+                // A file that other modes wrote but this one never did is taken as a missing one.
+                if (!xml.ExistNode("//PAN"))
+                    throw new FileNotFoundException("No PAN settings", FilePath);
 
                 //READ FREQ
                 StartFrequency.LoadFromString(xml.Settings["PAN"]["FREQ"]["START"].Value);

@@ -257,7 +257,7 @@ namespace VECTOR
                 g.DrawString(CenterFreq, new Font("Tahoma", 10), Brushes.Black, boxFreq);
                 g.DrawString(SpanLimit, new Font("Tahoma", 10), Brushes.Black, boxSpan);
                 g.Flush();
-                bmp.Save(ImgPath, System.Drawing.Imaging.ImageFormat.Png);
+                using (FileStream png = File.Create(ImgPath)) bmp.Save(png, System.Drawing.Imaging.ImageFormat.Png);
 
                 // Restore SA-DISTANCE values
                 plotter_scan.BorderTop = backup_distance;
@@ -331,7 +331,7 @@ namespace VECTOR
                 // Draw bitmap file
                 Bitmap bmp = new Bitmap(plotDump.Width, plotDump.Height);
                 plotDump.DrawToBitmap(bmp, plotDump.ClientRectangle);
-                bmp.Save(ImgPath, System.Drawing.Imaging.ImageFormat.Png);
+                using (FileStream png = File.Create(ImgPath)) bmp.Save(png, System.Drawing.Imaging.ImageFormat.Png);
 
                 // Restore values
                 plotDeg.Width = W;
