@@ -487,8 +487,13 @@ namespace Tests
             Assert.StartsWith("391.2625;", new Xmlconfig(path, false).Settings["PAN"]["FREQ"]["CENTERMANUAL"].Value);
             Tune("TETRA", 3700);
             Call("SwSettingsLoad", path, false, false);
-            File.Delete(path);
             Assert.Equal(3650, UiVal("TetraChannel"));
+            // A file of the other modes only: the settings in use are kept and written to it
+            File.WriteAllText(path, "<Settings><VNA><SPAN>29</SPAN></VNA></Settings>");
+            Call("SwSettingsLoad", path, true, false);
+            Assert.Equal(3650, UiVal("TetraChannel"));
+            Assert.Equal("150000", new Xmlconfig(path, false).Settings["PAN"]["SETUP"]["GLOABALSPAN"].Value);
+            File.Delete(path);
         }
 
         [Fact]
