@@ -257,7 +257,7 @@ namespace VECTOR
                 g.DrawString(CenterFreq, new Font("Tahoma", 10), Brushes.Black, boxFreq);
                 g.DrawString(SpanLimit, new Font("Tahoma", 10), Brushes.Black, boxSpan);
                 g.Flush();
-                bmp.Save(ImgPath, System.Drawing.Imaging.ImageFormat.Png);
+                using (FileStream png = File.Create(ImgPath)) bmp.Save(png, System.Drawing.Imaging.ImageFormat.Png);
 
                 // Restore SA-DISTANCE values
                 plotter_scan.BorderTop = backup_distance;
@@ -303,7 +303,7 @@ namespace VECTOR
                 Font GridFont = plotDeg.GridFont;
                 int W = plotDeg.Width;
                 int H = plotDeg.Height;
-                int B = plotDeg.BorderBottom;
+                int B = plotDeg.BorderBottom, BT = plotDeg.BorderTop, BR = plotDeg.BorderRight, BL = plotDeg.BorderLeft;
 
                 // Set Plotter param
                 EvrivexPolarPlot plotDump = new EvrivexPolarPlot();
@@ -331,7 +331,7 @@ namespace VECTOR
                 // Draw bitmap file
                 Bitmap bmp = new Bitmap(plotDump.Width, plotDump.Height);
                 plotDump.DrawToBitmap(bmp, plotDump.ClientRectangle);
-                bmp.Save(ImgPath, System.Drawing.Imaging.ImageFormat.Png);
+                using (FileStream png = File.Create(ImgPath)) bmp.Save(png, System.Drawing.Imaging.ImageFormat.Png);
 
                 // Restore values
                 plotDeg.Width = W;
@@ -344,12 +344,10 @@ namespace VECTOR
                 plotDeg.NoteColor = NoteColor;
                 plotDeg.FontAxis = AxisFont;
                 plotDeg.GridFont = GridFont;
-                // Only BorderBottom was saved, so all four borders are restored to that single
-                // value.
                 plotDeg.BorderBottom = B;
-                plotDeg.BorderTop = B;
-                plotDeg.BorderRight = B;
-                plotDeg.BorderLeft = B;
+                plotDeg.BorderTop = BT;
+                plotDeg.BorderRight = BR;
+                plotDeg.BorderLeft = BL;
 
                 plotDeg.Refresh();
             }
