@@ -414,17 +414,18 @@ namespace VECTOR {
                 }
 
                 // A new instance is started only when none is running. It starts from its install
-                // folder under Program Files (x86), with that folder as the working directory.
+                // folder (VECTOR_ASSISTANT_DIR, else under Program Files (x86)), with that folder as
+                // the working directory.
                 if (!foundproc)
                 {
-                    string pathAssistantRensara = System.Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86) + @"\PROTECS\RENSARA PNA4500 Assistant";
+                    string pathAssistantRensara = Environment.GetEnvironmentVariable("VECTOR_ASSISTANT_DIR") ?? System.Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86) + @"\PROTECS\RENSARA PNA4500 Assistant";
 
                     System.Diagnostics.Process myproc = new System.Diagnostics.Process();
                     myproc.StartInfo =
          new System.Diagnostics.ProcessStartInfo
          {
              WorkingDirectory = pathAssistantRensara,
-             FileName = "VectorAssistant.exe"
+             FileName = System.IO.Path.Combine(pathAssistantRensara, "VectorAssistant.exe")
          };
                     myproc.Start();
 

@@ -116,11 +116,12 @@ namespace VECTOR
 
                 if (!assistFound)
                 {
-                    // The assistant is expected under the 32-bit Program Files folder. If the exe
+                    // The assistant is expected in VECTOR_ASSISTANT_DIR, else under the 32-bit
+                    // Program Files folder. If the exe
                     // is missing, Process.Start throws Win32Exception, which is a SystemException
                     // and is silently swallowed below.
-                    string pathconfig = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ProgramFilesX86) + @"\PROTECS\RENSARA PNA4500 Assistant";
-                    Process.Start(new ProcessStartInfo() { WorkingDirectory = pathconfig, FileName = "VectorAssistant.exe" });
+                    string pathconfig = Environment.GetEnvironmentVariable("VECTOR_ASSISTANT_DIR") ?? System.Environment.GetFolderPath(System.Environment.SpecialFolder.ProgramFilesX86) + @"\PROTECS\RENSARA PNA4500 Assistant";
+                    Process.Start(new ProcessStartInfo() { WorkingDirectory = pathconfig, FileName = System.IO.Path.Combine(pathconfig, "VectorAssistant.exe") });
                     ViewAssistant = true;
                 }
 
