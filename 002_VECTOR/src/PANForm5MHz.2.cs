@@ -116,11 +116,12 @@ namespace VECTOR
 
                 if (!assistFound)
                 {
-                    // The assistant is expected under the 32-bit Program Files folder. If the exe
+                    // The assistant is expected in VECTOR_ASSISTANT_DIR, else under the 32-bit
+                    // Program Files folder. If the exe
                     // is missing, Process.Start throws Win32Exception, which is a SystemException
                     // and is silently swallowed below.
-                    string pathconfig = System.Environment.GetFolderPath(System.Environment.SpecialFolder.ProgramFilesX86) + @"\PROTECS\RENSARA PNA4500 Assistant";
-                    Process.Start(new ProcessStartInfo() { WorkingDirectory = pathconfig, FileName = "VectorAssistant.exe" });
+                    string pathconfig = Environment.GetEnvironmentVariable("VECTOR_ASSISTANT_DIR") ?? System.Environment.GetFolderPath(System.Environment.SpecialFolder.ProgramFilesX86) + @"\PROTECS\RENSARA PNA4500 Assistant";
+                    Process.Start(new ProcessStartInfo() { WorkingDirectory = pathconfig, FileName = System.IO.Path.Combine(pathconfig, "VectorAssistant.exe") });
                     ViewAssistant = true;
                 }
 
@@ -280,7 +281,7 @@ namespace VECTOR
                 // The column header must line up with the grid cells written below it. That means
                 // 5 fixed titles, then N1..N32, then DIR, then CP0..CP359. If the grid's column
                 // order changes, this header has to change with it.
-                msg += "!CH, Freq(MHz), CP_" + CP_Deg.UiVal.ToString() + "(dBm), MAIN CH, MNC, MNC, LAC, ";
+                msg += "!CH, Freq(MHz), CP_" + CP_Deg.UiVal.ToString() + "(dBm), MAIN CH, MCC, MNC, LAC, ";
                 for (int j=0; j < 32; j++)
                 {
                     msg += "N" + (j + 1).ToString() + ",";

@@ -791,7 +791,7 @@ namespace VECTOR
                                         &&
                                         (!EndTaratura))
                                 {
-                                    if (CP_ModeView != CP_View.OFF)
+                                    if (CP_ModeView != CP_View.Disable)
                                     {
                                         if ((plotter_scan.PowerValues == null)
                                            ||
@@ -897,7 +897,7 @@ namespace VECTOR
                             TimerCP.Reset();
                             StartSaveCPDelegate(GlobalPowerValues);
 
-                            if (PanMode == MODEPAN.AUTOMATIC)
+                            if (PanMode == ModeWork.Auto)
                             {
                                 UpdateBtnColorDelegate(0);
                             }
@@ -996,7 +996,9 @@ namespace VECTOR
             try
             {
                 Xmlconfig xml = new Xmlconfig(FilePath, false);
-
+                // A file that other modes wrote but this one never did is taken as a missing one.
+                if (!xml.ExistNode("//PAN"))
+                    throw new FileNotFoundException("No PAN settings", FilePath);
 
                 //READ FREQ
                 StartFrequency.LoadFromString(xml.Settings["PAN"]["FREQ"]["START"].Value);
