@@ -1177,7 +1177,7 @@ namespace VECTOR
         private int SetUITimeIncr(IncrDirection IncrDir, double IncrCount)
         {
             UIResfreshTime.Incr(IncrDir, IncrCount);
-            LoadMenuSetup2Cb(1);
+            LoadMenuSetup2Cb(2);
             return 0;
         }
 
@@ -1202,7 +1202,7 @@ namespace VECTOR
                 UIResfreshTime.UiVal = Val;
             }
 
-            LoadMenuSetup2Cb(1);
+            LoadMenuSetup2Cb(2);
             return 0;
         }
 
@@ -1214,9 +1214,9 @@ namespace VECTOR
             switch (SelectedButton)
             {
                 case 1:
-                    SetUITimeIncr(IncrDirection.Up, 1); break;
-                case 2:
                     SetStepKnobRatioIncr(IncrDirection.Up, 1); break;
+                case 2:
+                    SetUITimeIncr(IncrDirection.Up, 1); break;
                 case 3:
                     break;
                 case 4:
@@ -1230,9 +1230,9 @@ namespace VECTOR
             switch (SelectedButton)
             {
                 case 1:
-                    SetUITimeIncr(IncrDirection.Down, 1); break;
-                case 2:
                     SetStepKnobRatioIncr(IncrDirection.Down, 1); break;
+                case 2:
+                    SetUITimeIncr(IncrDirection.Down, 1); break;
                 case 3:
                     break;
                 case 4:
@@ -1244,7 +1244,7 @@ namespace VECTOR
         private int SetStepKnobRatioIncr(IncrDirection IncrDir, double IncrCount)
         {
             StepKnobRatio.Incr(IncrDir, IncrCount);
-            LoadMenuSetup2Cb(2);
+            LoadMenuSetup2Cb(1);
             return 0;
         }
         #endregion

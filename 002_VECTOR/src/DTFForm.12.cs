@@ -30,7 +30,7 @@ namespace VECTOR
                 StepKnobRatio.UiVal = NumberInt;
             }
 
-            LoadMenuSetup2Cb(2);
+            LoadMenuSetup2Cb(1);
 
             return 0;
         }
@@ -764,7 +764,7 @@ namespace VECTOR
 
             string strTmp = markers[m, k].AbscissaValue.ToString(FREQ_FORMAT_MARKER);
             UInt32 freq = (UInt32)(Convert.ToDouble(strTmp) * freqDivisor);
-            data1 = TraceSelected.ToString("D1") + freq.ToString(format);
+            data1 = p1.ToString("D1") + freq.ToString(format);
             if (markers[m, k].Enabled)
             {
                 strVal = FormatMkMeasString(markers[m, k].OrdinateValue.Real, markers[m, k].OrdinateUnit);
@@ -782,7 +782,6 @@ namespace VECTOR
             return ret;
         }
 
-        private delegate void SetTxtDbg(string param);
         private void DisplaySelMarkerFreqCb(string param)
         {
             if (lblParamName.InvokeRequired)

@@ -72,14 +72,14 @@ namespace VECTOR
     }
 
     /// <summary>
-    /// Builds the sweep frequency list for the non-DTF modes; returns null in DTF mode. Without
+    /// Builds the sweep frequency list for the live modes; returns null in file mode. Without
     /// calibration mode the table has exactly SweepPointN points; in calibration mode it grows by
     /// one or two points for every calibration breakpoint that falls inside a step.
     /// </summary>
     private uint[] GenerateFreqTable()
     {
       
-      if (DtfMode == DTFMode.DTF)
+      if (DtfMode == DTFMode.FromFile)
       {
         return null;
       }
@@ -162,14 +162,14 @@ namespace VECTOR
     }
 
     /// <summary>
-    /// Same as GenerateFreqTable but built from the values loaded from file, and only in DTF mode;
+    /// Same as GenerateFreqTable but built from the values loaded from file, and only in file mode;
     /// returns null in any other mode. The same edge cases apply, with numberOfPointsFromFile in
     /// place of SweepPointN.
     /// </summary>
     private uint[] GenerateFreqTableFromFile()
     {
 
-      if (DtfMode != DTFMode.DTF)
+      if (DtfMode != DTFMode.FromFile)
       {
         return null;
       }
@@ -777,7 +777,6 @@ namespace VECTOR
       }
     }
 
-    delegate void ReloadMenuDel(int val);
     private void LoadMenuDtfCb(int val)
     {
       if (btn1.InvokeRequired == true)
@@ -934,7 +933,6 @@ namespace VECTOR
         LoadMenuSingleMarker(val);
       }
     }
-    delegate void LoadMenuDelegate(int param);
 
     private void UpdateTraceButtonTextCb(int param)
     {
@@ -1030,7 +1028,6 @@ namespace VECTOR
       }
     }
 
-    delegate void PlotInitDel(bool value);
 
     private void InitPlotCb(bool ReInitAmplVector)
     {

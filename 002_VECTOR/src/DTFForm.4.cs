@@ -7,18 +7,11 @@ using PNA4500EncoderInterface;
 
 namespace VECTOR
 {
-   public partial class DTFForm : Form, BM_Platform.IRemoteCmd
+   public partial class DTFForm : Form, IRemoteCmd
    {
-      //DTF
-      public enum DTFMode{
-         Lowpass
-      }
-      public enum DTFWindow{
-         Nominal
-      }
-
       public DTFForm()
       {
+         InitializeVariables();
          InitializeComponent();
          CmdGetDeviceInfoHw(ref DeviceInfoHw);
 

@@ -46,9 +46,9 @@ namespace VECTOR
 				#endregion
 				
 				#region Set Reference
-				// In Auto mode the frequency table comes from the file, and is regenerated only
+				// In file mode the frequency table comes from the file, and is regenerated only
 				// when the hardware start, stop or point count differs from the file values.
-				if (DtfMode == DTFMode.Auto) {
+				if (DtfMode == DTFMode.FromFile) {
 					if (StartFrequency.HwVal != StartFrequencyFromFile ||
 					    StopFrequency.HwVal != StopFrequencyFromFile ||
 					    numberOfPointsFromFile != SweepPointN.HwVal) {
@@ -135,7 +135,7 @@ namespace VECTOR
 					if (TraceStateVector[settingId] == TraceState.ON) {
 						#region
 						int FunctionOffsetN = 0;
-						if (TraceAdvOptionVector[settingId] == TraceAdvOption.Unspecified) {
+						if (TraceAdvOptionVector[settingId] == TraceAdvOption.None) {
 							switch (TraceMeasVector[settingId]) {
 								case TraceMeas.S11:
 								case TraceMeas.Z:
@@ -205,11 +205,9 @@ namespace VECTOR
 											bufferPhase[j] = (float)RadianToDegree(user_buff[UserBufferOfsN]);
 											UserBufferOfsN++;
 											if (enableCopyTrace) {
-												// These reads happen after both increments, so they
-												// take the pair that follows the one just converted.
-												// On the last point they read past the block.
-												GlobalMeasData[j * 2] = user_buff[UserBufferOfsN];
-												GlobalMeasData[j * 2 + 1] = user_buff[UserBufferOfsN + 1];
+												// The pair just converted, for SaveTrace.
+												GlobalMeasData[j * 2] = user_buff[UserBufferOfsN - 2];
+												GlobalMeasData[j * 2 + 1] = user_buff[UserBufferOfsN - 1];
 											}
 										}
 										else {

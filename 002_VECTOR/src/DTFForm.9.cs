@@ -11,7 +11,6 @@ namespace VECTOR
 {
     public partial class DTFForm : Form, IRemoteCmd
     {
-        enum DTFMode { FromFile, Current }
 
         #region Other form
 

@@ -832,7 +832,7 @@ namespace VECTOR
                     break;
                 case 3:
                     lblParamName.Text = string.Format("Scale {0}", this.FormatScaleString2(TraceSelected - 1));
-                    txtParamEdit.Text = PointPerDiv_SWR[PointPerDivIdx[GetTraceMeasId(TraceFormatVector[TraceSelected - 1]), TraceSelected - 1].UiVal].ToString("##0.0");
+                    txtParamEdit.Text = PointPerDivPreset[GetTraceMeasId(TraceFormatVector[TraceSelected - 1])][PointPerDivIdx[GetTraceMeasId(TraceFormatVector[TraceSelected - 1]), TraceSelected - 1].UiVal].ToString("##0.0");
                     CurrentMenu.EnterFunction = SetPointPerDivIdx;
                     CurrentMenu.KnobFunction = SetPointPerDivIdxIncr;
                     SetButtonUnderline(SelectedParameter);

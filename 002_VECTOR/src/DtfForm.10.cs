@@ -240,7 +240,7 @@ namespace VECTOR
                             // Distance is sweep index times resolution; index 25 at resolution 0.2
                             // gives 5. In FM mode the resolution read from file is used instead.
                             double DistFromFile = (double)mk.FreqVectorIdx.UiVal * (double)meterResolution;
-                            if (DtfMode == DtfModes.FM)
+                            if (DtfMode == DTFMode.FromFile)
                             {
                                 DistFromFile = (double)mk.FreqVectorIdx.UiVal * (double)meterResolutionFromFile;
                             }
@@ -777,7 +777,7 @@ namespace VECTOR
             if (SelectedMarker > 0)
 
             {
-                if (DtfMode == DtfModes.FM)
+                if (DtfMode == DTFMode.FromFile)
                 {
                     Resolution = this.meterResolutionFromFile;
                     Range_tempVar = this.RangeFromFile.UiVal;
@@ -827,7 +827,7 @@ namespace VECTOR
                         Marker mk = markers[i, j];
                         double StartFreq = this.StartFrequency.UiVal;
                         double StopFreq = this.StopFrequency.UiVal;
-                        if (DtfMode == DtfModes.FM)
+                        if (DtfMode == DTFMode.FromFile)
                         {
                             StartFreq = this.StartFrequencyFromFile;
                             StopFreq = this.StopFrequencyFromFile;
@@ -858,7 +858,7 @@ namespace VECTOR
             double retVal = freq;
             double StartFreq = this.StartFrequency.UiVal;
             double StopFreq = this.StopFrequency.UiVal;
-            if (DtfMode == DtfModes.FM)
+            if (DtfMode == DTFMode.FromFile)
             {
                 StartFreq = this.StartFrequencyFromFile;
                 StopFreq = this.StopFrequencyFromFile;
@@ -901,12 +901,13 @@ namespace VECTOR
                         return 0;
                     }
 
-                    freq = CheckMkFrequency(freq);
+                    // The typed value is a distance: it is held inside 0..range.
+                    freq = Math.Max(0, Math.Min(freq, DtfMode == DTFMode.FromFile ? RangeFromFile.UiVal : Range.UiVal));
 
                     // Convert.ToInt16 rounds half to even: 24.6 at resolution 1 gives 25, and 24.5
                     // gives 24. In FM mode the index is recomputed with the resolution from file.
                     markers[trace, mk].FreqVectorIdx.UiVal = Convert.ToInt16(freq / (double)meterResolution);
-                    if (DtfMode == DtfModes.FM)
+                    if (DtfMode == DTFMode.FromFile)
                     {
                         markers[trace, mk].FreqVectorIdx.UiVal = Convert.ToInt16(freq / (double)meterResolutionFromFile);
                     }
@@ -926,7 +927,7 @@ namespace VECTOR
         {
             int MaxPointN;
             MaxPointN = SweepPointN.UiVal;
-            if (DtfMode == DtfModes.FM)
+            if (DtfMode == DTFMode.FromFile)
             {
                 MaxPointN = (int)numberOfPointsFromFile;
             }
@@ -1195,7 +1196,7 @@ namespace VECTOR
             else
             {
                 double DistFromFile = (double)mk.FreqVectorIdx.UiVal * (double)meterResolution;
-                if (DtfMode == DtfModes.FM)
+                if (DtfMode == DTFMode.FromFile)
                 {
                     DistFromFile = (double)mk.FreqVectorIdx.UiVal * (double)meterResolutionFromFile;
                 }

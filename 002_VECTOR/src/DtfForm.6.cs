@@ -18,7 +18,7 @@ namespace VECTOR
         #region Sw controls
         private void SwSettingsCheck()
         {
-            if (TraceSelected <= 0 || TraceSelected >= 4)
+            if (TraceSelected <= 0 || TraceSelected > 4)
                 TraceSelected = 1;
 
             // Frequencies are checked against MinFreq and a hard ceiling of 3000; a start
@@ -105,13 +105,12 @@ namespace VECTOR
             // use that starting value.
             int a = GetTraceMeasId(TraceFormatVector[i]);
 
-            // The enum checks test element 0 but write to element i.
-            if (!Enum.IsDefined(typeof(TraceState), TraceStateVector[0]))
+            if (!Enum.IsDefined(typeof(TraceState), TraceStateVector[i]))
                 TraceStateVector[i] = TraceState.OFF;
 
-            if (!Enum.IsDefined(typeof(TraceMeas), TraceMeasVector[0]))
+            if (!Enum.IsDefined(typeof(TraceMeas), TraceMeasVector[i]))
                 TraceMeasVector[i] = TraceMeas.Unassigned;
-            if (!Enum.IsDefined(typeof(TraceFormat), TraceFormatVector[0]))
+            if (!Enum.IsDefined(typeof(TraceFormat), TraceFormatVector[i]))
                 TraceFormatVector[i] = TraceFormat.Unassigned;
 
             // Unassigned values from the checks above are then replaced with S11 and LogMag.
