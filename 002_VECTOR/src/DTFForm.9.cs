@@ -1228,7 +1228,9 @@ namespace VECTOR
             // plotter.
             Bitmap img = new Bitmap(plotterPrint.Width, plotterPrint.Height);
             plotterPrint.DrawToBitmap(img, plotterPrint.ClientRectangle);
-            img.Save(ImgPath, System.Drawing.Imaging.ImageFormat.Png);
+            // Written through a file stream, so the path resolves as every other file of the form.
+            using (FileStream file = File.Create(ImgPath))
+                img.Save(file, System.Drawing.Imaging.ImageFormat.Png);
 
             // restore
             plotter1.BorderTop = ptop;
