@@ -17,6 +17,7 @@ using System.Net.Cache;
 using System.Xml.Serialization;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
+using static VECTORManagement;
 
 namespace VECTOR
 {
@@ -458,7 +459,10 @@ namespace VECTOR
                 // regardless of the window's current size.
                 Bitmap bmp = new Bitmap(plotter.Width, plotter.Height);
                 plotter.DrawToBitmap(bmp, plotter.ClientRectangle);
-                bmp.Save(ImgPath, ImageFormat.Png);
+                // Written through a stream, which opens the (backslash) path like the program's
+                // other files do.
+                using (FileStream file = File.Create(ImgPath))
+                    bmp.Save(file, ImageFormat.Png);
 
                 plotRad.BorderTop = BorderTop;
                 plotRad.Width = origW;
@@ -691,7 +695,7 @@ namespace VECTOR
             return t == 3; // densities
         };
         private int SelectedButton = 0;
-        private MenuList SelectedMenu = MenuList.Menu_Main;
+        private MenuList SelectedMenu = MenuList.NONE;
 
         int OutputPowerAtAttenuation0dB = DEFAULT_MAX_OUTPUT_POWER_AT0dB;
         int MaxOutputPowerAttenuation = DEFAULT_MAX_OUTPUT_POWER_ATTENUATION;
@@ -716,14 +720,8 @@ namespace VECTOR
             CP_View_Table
         };
 
-        public enum CP_Table
-        {
-            CP_Enable,
-            CP_Disable
-        };
-
         CP_View CP_ModeView = CP_View.CP_View_Map;
-        CP_Table EnableTableCP = CP_Table.CP_Disable;
+        CP_Table EnableTableCP = CP_Table.Disable;
 
         bool RecalculatePointCP = false; //used for merge
         
