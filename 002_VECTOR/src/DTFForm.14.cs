@@ -46,6 +46,8 @@ namespace VECTOR
             // The windows of DTFWindow: None and Hann.
             dtfWindowLen = 2;
             SettingFilePath = "Settings.xml";
+            // The file sweep's point count until a file is loaded (the ctor sets its frequencies).
+            numberOfPointsFromFile = 201;
             CalibDiscFrequencies = new uint[0];
             UIAlcCalibrationPoint = new AlcCalibrationPoint();
             HWAlcCalibrationPoint = new AlcCalibrationPoint();
