@@ -78,6 +78,10 @@ namespace VECTOR
 
                 // Any missing or malformed key throws out of this block to the catch. Fields set
                 // before the failing key keep their new values, and the rest keep their old ones.
+                // Missing keys read as 0 or empty, so a file without this mode's section (written by
+                // another mode) is sent to the catch here.
+                if (!settings.ExistNode("//GPSM"))
+                    throw new FileNotFoundException("No GPSM settings", FilePath);
                 StartFrequency.LoadFromString(settings.Settings["GPSM"]["FREQ"]["START"].Value);
                 StopFrequency.LoadFromString(settings.Settings["GPSM"]["FREQ"]["STOP"].Value);
 
@@ -273,6 +277,7 @@ namespace VECTOR
                 }
 
                 lblAntModel.Text = AntennaModel;
+                ActiveAutoLog = settings.Settings["GPSM"]["SETUP"]["AUTOSAVE"].boolValue;
 
 
                 // Table_CP_lbl is called after EnableTableCP is loaded, so the button text
@@ -453,7 +458,6 @@ namespace VECTOR
 
                 settings.Settings["GPSM"]["SETUP"]["ANTMOD"].Value = AntennaModel;
 
-                // AUTOSAVE is written here but not read back by SwSettingsLoad.
                 settings.Settings["GPSM"]["SETUP"]["AUTOSAVE"].boolValue = ActiveAutoLog;
 
                 String MKParam;

@@ -309,11 +309,6 @@ namespace VECTOR
 
         //Scan Variables
 
-        enum TraceState { Live, View, Blank };
-        enum TraceMeas { Scalar, Linear, Logarhitmic, Swr, Gd };
-        enum TraceFormat { Lin, Log, dBm, Power };
-        enum TraceDisplayMode { Off, Normal, DataMemory, DataMinusMemory };
-
         TraceState       TraceStateVector;
         TraceMeas         TraceMeasVector;
         TraceFormat     TraceFormatVector;
@@ -368,7 +363,6 @@ namespace VECTOR
 
         bool SwapMode;
 
-        enum TracePwrUnits { dBm, Watt };
         TracePwrUnits TracePwrUnitsVector;
 
         MODEPAN MODE_pan;
@@ -616,7 +610,9 @@ namespace VECTOR
                 g.Flush();
                 // If saving throws, the catch below skips the restore steps and the live plotter
                 // keeps its print size and colours.
-                bmp.Save(ImgPath, System.Drawing.Imaging.ImageFormat.Png);
+                // Written through a file stream, which takes the program's backslash paths on Mono too.
+                using (FileStream png = File.Create(ImgPath))
+                    bmp.Save(png, System.Drawing.Imaging.ImageFormat.Png);
                 
                 // ripristino le informazioni del plotter originale modificate per la stampa
                 plotter_scan.BorderTop = BorderTop;
@@ -721,9 +717,8 @@ namespace VECTOR
                 FileText += Environment.NewLine;
                 #endregion
 
-                // The "P" line carries ScanPointN, but the lines that follow hold every Ydata
-                // sample. The two counts are not forced to match.
-                FileText += "P" + ScanPointN.UiVal.ToString() + Environment.NewLine;
+                // The "P" line carries the count of the Ydata samples that follow.
+                FileText += "P" + plotter_scan.Ydata.Length.ToString() + Environment.NewLine;
                 for (int i = 0; i < plotter_scan.Ydata.Length; i++)
                 {
                     // Samples use invariant-culture scientific notation, so the file reads the

@@ -462,6 +462,16 @@ namespace VECTOR
         }
 
         /// <summary>
+        /// Frequency (MHz) of a trace index, the inverse of FindIdxMk.
+        /// </summary>
+        private double FindFreqMk(int indx)
+        {
+            if (SpectrumPoint.UiVal < (PointDiv.Length - 1))
+                return StartFreqZoom + indx * (StopFreqZoom - StartFreqZoom) / PointDiv[SpectrumPoint.UiVal];
+            return StartFrequency.UiVal + indx * (StopFrequency.UiVal - StartFrequency.UiVal) / PointDiv[SpectrumPoint.UiVal];
+        }
+
+        /// <summary>
         /// Clamps a marker frequency into StartFrequency..StopFrequency; values inside are returned
         /// unchanged.
         /// </summary>
@@ -858,6 +868,7 @@ namespace VECTOR
                     // Timers are stopped first so no tick touches the battery device or plot while
                     // hardware is being released; the sleep lets an in-flight read finish.
                     timer2.Enabled = false;
+                    CloseGps();
                     timer1.Enabled = false;
                     System.Threading.Thread.Sleep(DELAY_LETTURA_VEM);
                     // Settings are saved before the hardware threads stop, so the values written

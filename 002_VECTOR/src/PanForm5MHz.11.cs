@@ -248,7 +248,7 @@ namespace VECTOR
                 // warning.
                 if (EnableTableCP != CP_Table.MaxTab)
                 {
-                    TimerCP.Enabled = true;
+                    TimerCP.Start();
                     UpdateBtnColorDelegate(1);
                 }
                 else
@@ -535,8 +535,10 @@ namespace VECTOR
                     if (!shutdownPC) Thread.Sleep(1000);
                 }
 
-                // The knob thread is stopped first, then the VNA thread, then hardware management.
+                // The knob thread is stopped first, then the VNA and rotor threads, then hardware
+                // management.
                 StopVnaThread();
+                StopRotoreThread();
                 PNA4500DllInterfaceClass.StopHwManagemt();
 
                 timer1.Enabled = false;
@@ -839,7 +841,7 @@ namespace VECTOR
             {
                 case 0:
 
-                    value = FilterBwPresetStep[BwFilterIdx.UiVal];
+                    value = FilterBwPreset[BwFilterIdx.UiVal];
                     return 1;
                 default:
                     return retVal;
@@ -858,7 +860,7 @@ namespace VECTOR
 
                     // Returns the preset that was actually selected after the search, which may
                     // differ from the requested value.
-                    retVal = FilterBwPresetStep[BwFilterIdx.UiVal];
+                    retVal = FilterBwPreset[BwFilterIdx.UiVal];
                     break;
             }
             return retVal;

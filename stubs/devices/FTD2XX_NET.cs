@@ -12,6 +12,7 @@ namespace FTD2XX_NET
     /// that device plugs in (Peer); without one the port is closed. The devices that can be on
     /// the line are listed in Line; opening one plugs its stand-in in, and what it sends waits in
     /// the receive queue (Read, GetRxBytesAvailable, the event set by SetEventNotification).
+    /// A device wired to the chip's CBUS pins (ICbusDevice) sees the levels SetBitMode drives.
     /// </summary>
     public class FTDI
     {
@@ -28,13 +29,18 @@ namespace FTD2XX_NET
             public string SerialNumber = "";
         }
 
+        public static class FT_BIT_MODES
+        {
+            public const byte FT_BIT_MODE_CBUS_BITBANG = 0x20;
+        }
+
         public class FT_EVENTS
         {
             public const uint FT_EVENT_RXCHAR = 1;
         }
 
         /// <summary>The serial devices that can be on the line; each is listed while Present.</summary>
-        internal static readonly List<SerialDevice> Line = new List<SerialDevice> { UpmSensor.Device };
+        internal static readonly List<SerialDevice> Line = new List<SerialDevice> { UpmSensor.Device, GpsReceiver.Device };
 
         private readonly Queue<byte> received = new Queue<byte>();
         private Thread pump;
@@ -67,6 +73,24 @@ namespace FTD2XX_NET
             SerialDevice device = Present().Find(d => d.SerialNumber == serialnumber);
             if (device == null) return FT_STATUS.FT_DEVICE_NOT_OPENED;
             Peer = device.Open();
+            return FT_STATUS.FT_OK;
+        }
+
+        public FT_STATUS OpenByDescription(string description)
+        {
+            SerialDevice device = Present().Find(d => d.Description == description);
+            if (device == null) return FT_STATUS.FT_DEVICE_NOT_OPENED;
+            Peer = device.Open();
+            return FT_STATUS.FT_OK;
+        }
+
+        /// <summary>In CBUS bit-bang mode the mask's high nibble makes pins outputs, its low nibble sets their levels.</summary>
+        public FT_STATUS SetBitMode(byte ucMask, byte ucBitMode)
+        {
+            if (!IsOpen) return FT_STATUS.FT_DEVICE_NOT_OPENED;
+            ICbusDevice wired = Peer as ICbusDevice;
+            if (wired != null && ucBitMode == FT_BIT_MODES.FT_BIT_MODE_CBUS_BITBANG)
+                wired.CbusPins = (byte)((ucMask >> 4) & ucMask & 0x0F);
             return FT_STATUS.FT_OK;
         }
 
@@ -158,6 +182,12 @@ namespace FTD2XX_NET
             numBytesWritten = (uint)numBytesToWrite;
             return FT_STATUS.FT_OK;
         }
+    }
+
+    /// <summary>A device stand-in wired to the chip's CBUS pins (bit n: CBUSn driven high).</summary>
+    internal interface ICbusDevice
+    {
+        byte CbusPins { set; }
     }
 
     /// <summary>A serial device that can be on the FTDI line, as its stand-in describes it.</summary>
