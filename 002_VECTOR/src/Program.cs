@@ -16,6 +16,7 @@ namespace VECTOR
             { (int)ID_MODE.MODE_VNA, () => new VnaForm() },
             { (int)ID_MODE.MODE_ARP, () => new RadPattern() },
             { (int)ID_MODE.MODE_PM, () => new PMForm() },
+            { (int)ID_MODE.MODE_DTF, () => new DTFForm() },
             { (int)ID_MODE.MODE_TETRA, () => new TetraForm() },
             { (int)ID_MODE.MODE_GPS_MAP, () => new GPSMapCP() },
             { (int)ID_MODE.MODE_PANORAMA, () => new PANForm5MHz() },
