@@ -115,6 +115,8 @@ namespace Tests
         /// <summary>The serial sensor, free running.</summary>
         private void Serial()
         {
+            // The switch is taken by the sensor thread between its steps: a user waits for the reading.
+            WaitFor(() => pm.Get<PMForm.PMThreadStatus>("PMThreadCurrentStatus") == PMForm.PMThreadStatus.ReadPower, "reading before the switch");
             pm.Host.Execute("PT500000;");
             WaitFor(() => pm.Text("lblSensor").EndsWith("UPM00001"), "serial sensor open: " + pm.Text("lblSensor") + " " + pm.Get<PMForm.PMThreadStatus>("PMThreadCurrentStatus") + " " + pm.Get<int>("ModeWork"));
             pm.Host.Execute("PT100000;");

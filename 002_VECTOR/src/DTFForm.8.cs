@@ -251,17 +251,17 @@ namespace VECTOR
                         }
                     }
 
-                    // No running instance was found, so the assistant is started from its install
-                    // folder under Program Files (x86). WorkingDirectory is set to that folder so
-                    // the relative FileName resolves there.
+                    // No running instance was found, so the assistant is started from its folder
+                    // (VECTOR_ASSISTANT_DIR, else its install folder under Program Files (x86)),
+                    // with that folder as the working directory.
                     if (!found)
                     {
-                        string s = System.Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86) +
+                        string s = Environment.GetEnvironmentVariable("VECTOR_ASSISTANT_DIR") ?? System.Environment.GetFolderPath(Environment.SpecialFolder.ProgramFilesX86) +
                             "\\RENSARA\\RENSARA PNA4500 Assistant";
 
                         System.Diagnostics.ProcessStartInfo startInfo = new System.Diagnostics.ProcessStartInfo();
                         startInfo.WorkingDirectory = s;
-                        startInfo.FileName = "VectorAssistant.exe";
+                        startInfo.FileName = System.IO.Path.Combine(s, "VectorAssistant.exe");
                         System.Diagnostics.Process.Start(startInfo);
 
                         ViewAssistant = true;
