@@ -89,9 +89,12 @@ namespace Tests
             using (StartedProgram run = new StartedProgram())
             {
                 VnaForm first = run.WaitForVna(null);
-                // PM (mode 3) opens; its first mode key brings the VNA window back.
+                // PM (mode 3) opens, then TETRA from its mode keys (the probe answers); the first
+                // mode key brings the VNA window back.
                 Assert.Equal("MW03;", run.Host.Execute("MW03;"));
                 Assert.True(SpinWait.SpinUntil(() => run.Host.Execute("MW0;") == "MW03;", 30000));
+                Assert.Equal("MW07;", run.Host.Execute("MW07;"));
+                Assert.True(SpinWait.SpinUntil(() => run.Host.Execute("MW0;") == "MW07;", 30000));
                 Assert.Equal("MW01;", run.Host.Execute("MW01;"));
                 VnaForm second = run.WaitForVna(first);
                 Assert.Equal(3, first.NewInstrumentModeId);

@@ -118,6 +118,14 @@ namespace VECTOR
             return name;
         }
 
+        /// <summary>Any non-negative reply to VNA_GET_VEM_HW means the pan500 probe is there.</summary>
+        private void FoundPan500()
+        {
+            byte[] reply = new byte[1];
+            int size = reply.Length;
+            DeviceInfoHw.pan500 = (byte)(PNA4500DllInterface.PNA4500DllInterfaceClass.DecodeCmdVNALib(VNA_GET_VEM_HW, ref reply, ref size) >= 0 ? 1 : 0);
+        }
+
         private string LoadMenuOptionPan(string name, int btn)
         {
             if (DeviceInfoHw.pan500 == 0)
@@ -129,6 +137,7 @@ namespace VECTOR
         {
             int num = 0;
             SelectedButton = btn;
+            FoundPan500();
             if (btn >= 6)
             {
                 LoadMenuMode2(0);
@@ -146,6 +155,7 @@ namespace VECTOR
         {
             int num = 0;
             SelectedButton = btn;
+            FoundPan500();
             if (btn >= 6)
             {
                 LoadMenuMode1(0);

@@ -749,6 +749,8 @@ namespace VECTOR
         private int MenuModeButton_1(int btn)
         {
             SelectedButton = btn;
+            // The VEM probe is asked again before the mode keys read pan500.
+            FoundPan500();
             int cs = 0;
             if (btn < 6)
             {
@@ -765,6 +767,8 @@ namespace VECTOR
         private int MenuModeButton_2(int btn)
         {
             SelectedButton = btn;
+            // The VEM probe is asked again before the mode keys read pan500.
+            FoundPan500();
             int cs = 0;
             if (btn < 6)
             {
