@@ -102,6 +102,9 @@ namespace VectorAssistant
         private bool mk_l5;
 
         // view on screen of retun loss or Loss             
+#if false // repeats declarations of another part of Form1: left out of the build
+        private bool ActiveSVWR;
+#endif
         private bool ActiveSmith;
         private bool ActivePhase;
 
@@ -124,6 +127,10 @@ namespace VectorAssistant
         // PM
         private MogeWorkPM ModeGOPM;
 
+#if false // repeats declarations of another part of Form1: left out of the build
+        private bool ViewMin;
+        private bool ViewMax;
+#endif
 
         // controls
         private IContainer components;

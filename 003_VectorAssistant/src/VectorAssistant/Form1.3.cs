@@ -10,6 +10,35 @@ namespace VectorAssistant
 
 	public partial class Form1 : Form
 	{
+#if false // repeats declarations of another part of Form1: left out of the build
+        /// <summary>
+        /// Compared with every RecvTcpBuffer result to detect a failed read.
+        /// </summary>
+        private const string ErrTCPString = "???;";
+        private const string DefaultIP = "127.0.0.1";
+        private const string DefaultPORT = "1893";
+        /// <summary>
+        /// Pause in milliseconds before mode and DTF replies are acted on.
+        /// </summary>
+        private const int CONSTTimeout = 1000;		
+		public const string langDef = "ENG";
+        // Vars
+        private bool RunTCPTread;
+        private string IPaddress;
+        private string IPPort;
+        private short STATITCP;
+        public ResourceManager resourceManager;
+        public string language;
+        /// <summary>
+        /// Producer index into the command ring; entries are written at this slot before IncP_Out.
+        /// </summary>
+        private int pnt_out;
+        /// <summary>
+        /// Consumer index, advanced by EprasRoutine after each reply.
+        /// </summary>
+        private int pnt_in;
+        private ListPage IndexPage;
+#endif
 		public Bitmap imgOff_l;
 		public Bitmap imgOff_h;
 		public Bitmap imgOn_l;
@@ -20,9 +49,66 @@ namespace VectorAssistant
 		/// </summary>
 		int WaitModeOn;
 		int ModeActivated;
+#if false // repeats declarations of another part of Form1: left out of the build
+        private calinProgress CalProgress;
+        private int CALS11_step;
+        private int CALS21_step;
+#endif
         private bool WaitForVL;
 
+#if false // repeats declarations of another part of Form1: left out of the build
+        private ToolStripMenuItem eNGToolStripMenuItem;
+        private ToolStripMenuItem gERToolStripMenuItem;
+        private ToolStripMenuItem eSPToolStripMenuItem;
+        private ToolStripMenuItem fRAToolStripMenuItem;
+        private ToolStripMenuItem iTAToolStripMenuItem;
+        private ToolStripMenuItem cHIToolStripMenuItem;
+        private PictureBox btnS11_1go;
+        private PictureBox btnS11_2go;
+        private PictureBox btnS11_3go;
+        private PictureBox btnS21_1go;
+        private PictureBox btnS21_2go;
+        private PictureBox btnS21_3go;
+        private Label lblCalS11_D;
+        private Label lblCalS11_C;
+        private Label lblCalS11_B;
+        private PictureBox btn_calS11_4;
+        private PictureBox btn_calS11_3;
+        private PictureBox btn_calS11_2;
+        private PictureBox btnBack_s11_0;
+        private PictureBox btnBack_S11_1;
+        private PictureBox btnBack_S11_2;
+        private PictureBox btnBack_S11_3;
+        private PictureBox btnBack_S11_4;
+        private PictureBox btnBack_S21_0;
+        private PictureBox btnBack_S21_1;
+        private PictureBox btnBack_S21_2;
+        private PictureBox btnBack_S21_3;
+        private PictureBox btnBack_S21_4;
+        private PictureBox btnBack_err;
+        private PictureBox btnBack_DTF;
+        private PictureBox btnGo_DTF;
+        private PictureBox btnBack_S11;
+        private PictureBox btnBack_S21;
+#endif
         private Label labelCal21_2;
+#if false // repeats declarations of another part of Form1: left out of the build
+        private PictureBox btn_calS21_2;
+        private PictureBox btnBack_GPSA;
+        private PictureBox btnNextGPSA;
+        private PictureBox btnBack_GPSA_b;
+        private PictureBox btnBack_SpecAn;
+        private PictureBox btnNext_SpecAn;
+        private PictureBox btnBack_GPSmap1;
+        private PictureBox btnNext_GPSmap2;
+        private PictureBox btnBack_GPSmap2;
+        private PictureBox btnBack_PM0;
+        private PictureBox btnBack_PM2;
+        private PictureBox btnNext_PM2;
+        private PictureBox btnBack_PM1;
+        private PictureBox btnNext_PM1;
+        private PictureBox btnBack_PM3;
+#endif
 
         private PictureBox btnAntenna_back;
         private PictureBox btnFilter_back;
@@ -30,6 +116,21 @@ namespace VectorAssistant
         private PictureBox btnSpectrum_back;
         private PictureBox btnInHouse_back;
         private PictureBox imageCalS11;
+#if false // repeats declarations of another part of Form1: left out of the build
+        // OSK variable
+        private bool EnableOnScreenKeyboard;
+        private OnScreenKeyboardInterface OskInterface;
+        private string SettingFilePath;
+        private string SWvector_ver;
+        private string SN;
+        private string Company_Name;
+        private string Product_Name;
+        private string DefaultPresetDir;
+
+        private string[] cmd_out;
+        private string[] cmd_in;
+        private int[] length_cmd_out;
+#endif
 
         /// <summary>
         /// Background loop driving the instrument link. STATITCP: 0 connects and reads identity, 1

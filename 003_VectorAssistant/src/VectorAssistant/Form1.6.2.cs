@@ -775,5 +775,470 @@ namespace VectorAssistant
 				}
 			}
 		}
+#if false // older copies of Form1.6.cs members: left out of the build
+		
+		//Watt
+		void check_Watt_Click(object sender, EventArgs e)
+		{
+			ResourceManager rm = new System.Resources.ResourceManager
+				("VectorAssistant.Resource1", System.Reflection.Assembly.GetExecutingAssembly());
+			
+			// Both the Watt and the dBm handlers toggle the same flag, so clicking either one
+			// swaps the unit, even if it is already selected.
+			if(Watt_on==false)
+			{
+				check_Watt.Image = ((System.Drawing.Bitmap)
+									(rm.GetObject("dot_on")));
+				check_dBm.Image = ((System.Drawing.Bitmap)
+								   (rm.GetObject("dot_off")));
+				Watt_on = true;
+			}
+			else
+			{
+				check_Watt.Image = ((System.Drawing.Bitmap)
+									(rm.GetObject("dot_off")));
+				check_dBm.Image = ((System.Drawing.Bitmap)
+								   (rm.GetObject("dot_on")));
+				Watt_on = false;
+			}
+		}
+
+		void check_dBm_Click(object sender, EventArgs e)
+		{
+			ResourceManager rm = new System.Resources.ResourceManager
+				("VectorAssistant.Resource1", System.Reflection.Assembly.GetExecutingAssembly());
+			
+			if(Watt_on==false)
+			{
+				check_Watt.Image = ((System.Drawing.Bitmap)
+									(rm.GetObject("dot_on")));
+				check_dBm.Image = ((System.Drawing.Bitmap)
+								   (rm.GetObject("dot_off")));
+				Watt_on = true;
+			}
+			else
+			{
+				check_Watt.Image = ((System.Drawing.Bitmap)
+									(rm.GetObject("dot_off")));
+				check_dBm.Image = ((System.Drawing.Bitmap)
+								   (rm.GetObject("dot_on")));
+				Watt_on = false;
+			}
+		}
+		
+		void Watt_incr(IncrDirection dir, double incrcount)
+		{
+			string serr;
+			if(ExtractNumFromString(txtPM_Watt.Text, out serr))
+			{
+				try
+				{
+					this.pm_watt.Incr(dir, incrcount);
+
+					txtPM_Watt.Text = Scale_watt[pm_watt.UiVal].ToString();
+				}
+				catch(Exception)
+				{
+			
+				}
+			}
+		}
+		
+		void btn_Watt_l_Click(object sender, EventArgs e)
+		{
+			Watt_incr(IncrDirection.Down, 1);
+		}
+		
+		void btn_Watt_r_Click(object sender, EventArgs e)
+		{
+			Watt_incr(IncrDirection.Up, 1);
+		}
+		
+		//dBm
+		void dBmPM_incr(IncrDirection dir, double incrcount)
+		{
+			string serr;
+			if(ExtractNumFromString(txtPM_dBm.Text, out serr))
+			{
+				try
+				{
+					this.pm_dBm.Incr(dir, incrcount);
+
+					txtPM_dBm.Text = Scale_dBm[pm_dBm.UiVal].ToString();
+				}
+				catch(Exception)
+				{
+			
+				}
+			}
+		}
+		
+		void btn_dBm_l_Click(object sender, EventArgs e)
+		{
+			dBmPM_incr(IncrDirection.Down, 1);
+		}
+		
+		void btn_dBm_r_Click(object sender, EventArgs e)
+		{
+			dBmPM_incr(IncrDirection.Up, 1);
+		}
+		
+		void timePM_incr(IncrDirection dir, double incrcount)
+		{
+			string serr;
+			if(ExtractNumFromString(txtPM_time.Text, out serr))
+			{
+				try
+				{
+					this.pm_time.Incr(dir, incrcount);
+					txtPM_time.Text = Scale_time_str[pm_time.UiVal];
+					
+					// Values up to 500 are labelled per millisecond, and larger ones per second.
+					if(Scale_time[pm_time.UiVal]<=500)
+					lbl_timediv.Text = resourceManager.GetString("lbl_msdiv");
+					else
+					lbl_timediv.Text = resourceManager.GetString("lbl_sdiv");
+
+				}
+				catch(Exception)
+				{
+			
+				}
+			}
+		}
+
+		void btn_time_l_Click(object sender, EventArgs e)
+		{
+			timePM_incr(IncrDirection.Down, 1);
+		}
+		
+		void btn_time_r_Click(object sender, EventArgs e)
+		{
+			timePM_incr(IncrDirection.Up, 1);
+		}
+		
+		void check_Avg_Click(object sender, EventArgs e)
+		{
+			ResourceManager rm = new System.Resources.ResourceManager
+				("VectorAssistant.Resource1", System.Reflection.Assembly.GetExecutingAssembly());
+			
+			if(ViewAVG==false)
+			{
+				check_Avg.Image = ((System.Drawing.Bitmap)
+								   (rm.GetObject("dot_on")));
+				ViewAVG = true;
+			}
+			else
+			{
+				check_Avg.Image = ((System.Drawing.Bitmap)
+								   (rm.GetObject("dot_off")));
+				ViewAVG = false;
+			}
+		}
+
+		void check_peak_Click(object sender, EventArgs e)
+		{
+			ResourceManager rm = new System.Resources.ResourceManager
+				("VectorAssistant.Resource1", System.Reflection.Assembly.GetExecutingAssembly());
+			
+			if(ViewMax==false)
+			{
+				check_peak.Image = ((System.Drawing.Bitmap)
+									(rm.GetObject("dot_on")));
+				ViewMax = true;
+			}
+			else
+			{
+				check_peak.Image = ((System.Drawing.Bitmap)
+									(rm.GetObject("dot_off")));
+				ViewMax = false;
+			}
+		}
+
+		void check_Min_Click(object sender, EventArgs e)
+		{
+			ResourceManager rm = new System.Resources.ResourceManager
+				("VectorAssistant.Resource1", System.Reflection.Assembly.GetExecutingAssembly());
+			
+			if(ViewMin==false)
+			{
+				check_Min.Image = ((System.Drawing.Bitmap)
+								   (rm.GetObject("dot_on")));
+				ViewMin = true;
+			}
+			else
+			{
+				check_Min.Image = ((System.Drawing.Bitmap)
+								   (rm.GetObject("dot_off")));
+				ViewMin = false;
+			}
+		}
+		
+		/// <summary>
+		/// The trigger level and trigger direction controls are shown only in the Normal and Single
+		/// modes; Continue hides them.
+		/// </summary>
+		void ViewTrigParam(bool view)
+		{
+			lbl_pm2_i.Visible = view; 
+			lbl_pm2_l.Visible = view; 
+			lbl_pm2_m.Visible = view;
+			
+			btn_triglev_l.Visible = view; 
+			btn_triglev_r.Visible = view; 
+			txt_trigLev.Visible = view; 
+
+			btn_trigdir_l.Visible = view; 
+			btn_trigdir_r.Visible = view; 
+			txt_TrigDir.Visible = view;
+		}
+
+		void check_Normal_Click(object sender, EventArgs e)
+		{
+			ResourceManager rm = new System.Resources.ResourceManager
+				("VectorAssistant.Resource1", System.Reflection.Assembly.GetExecutingAssembly());
+			
+			// Clicking the selected mode again does not clear it; it falls back to Continue, so
+			// exactly one mode is always on.
+			if(ModeGOPM!=MogeWorkPM.Normal)
+			{
+				check_Normal.Image = ((System.Drawing.Bitmap)
+									  (rm.GetObject("dot_on")));
+				check_Single.Image = ((System.Drawing.Bitmap)
+									  (rm.GetObject("dot_off")));
+				check_Continue.Image = ((System.Drawing.Bitmap)
+										(rm.GetObject("dot_off")));
+				ModeGOPM = MogeWorkPM.Normal;
+				
+				ViewTrigParam(true);
+			}
+			else
+			{
+				check_Normal.Image = ((System.Drawing.Bitmap)
+									  (rm.GetObject("dot_off")));
+				check_Single.Image = ((System.Drawing.Bitmap)
+									  (rm.GetObject("dot_off")));
+				check_Continue.Image = ((System.Drawing.Bitmap)
+										(rm.GetObject("dot_on")));
+				ModeGOPM = MogeWorkPM.Continue;
+				
+				ViewTrigParam(false);
+			}
+		}
+		
+		void check_Single_Click(object sender, EventArgs e)
+		{
+			ResourceManager rm = new System.Resources.ResourceManager
+				("VectorAssistant.Resource1", System.Reflection.Assembly.GetExecutingAssembly());
+			
+			if(ModeGOPM!=MogeWorkPM.Single)
+			{
+				check_Normal.Image = ((System.Drawing.Bitmap)
+									  (rm.GetObject("dot_off")));
+				check_Single.Image = ((System.Drawing.Bitmap)
+									  (rm.GetObject("dot_on")));
+				check_Continue.Image = ((System.Drawing.Bitmap)
+										(rm.GetObject("dot_off")));
+				ModeGOPM = MogeWorkPM.Single;
+				ViewTrigParam(true);
+			}
+			else
+			{
+				check_Normal.Image = ((System.Drawing.Bitmap)
+									  (rm.GetObject("dot_off")));
+				check_Single.Image = ((System.Drawing.Bitmap)
+									  (rm.GetObject("dot_off")));
+				check_Continue.Image = ((System.Drawing.Bitmap)
+										(rm.GetObject("dot_on")));
+				ModeGOPM = MogeWorkPM.Continue;
+				
+				ViewTrigParam(false);
+			}
+		}
+		
+		void check_Continue_Click(object sender, EventArgs e)
+		{
+			ResourceManager rm = new System.Resources.ResourceManager
+				("VectorAssistant.Resource1", System.Reflection.Assembly.GetExecutingAssembly());
+			
+			// Clicking Continue when it is already selected switches to Single and brings the
+			// trigger controls back.
+			if(ModeGOPM!=MogeWorkPM.Continue)
+			{
+				check_Normal.Image = ((System.Drawing.Bitmap)
+									  (rm.GetObject("dot_off")));
+				check_Single.Image = ((System.Drawing.Bitmap)
+									  (rm.GetObject("dot_off")));
+				check_Continue.Image = ((System.Drawing.Bitmap)
+										(rm.GetObject("dot_on")));
+				ModeGOPM = MogeWorkPM.Continue;
+				
+				ViewTrigParam(false);
+			}
+			else
+			{
+				check_Normal.Image = ((System.Drawing.Bitmap)
+									  (rm.GetObject("dot_off")));
+				check_Single.Image = ((System.Drawing.Bitmap)
+									  (rm.GetObject("dot_on")));
+				check_Continue.Image = ((System.Drawing.Bitmap)
+										(rm.GetObject("dot_off")));
+				ModeGOPM = MogeWorkPM.Single;
+				
+				ViewTrigParam(true);
+			}
+		}
+		
+		void btnBack_PM2_Click(object sender, EventArgs e)
+		{
+			tabPage.SelectedTab = tabPM_1;
+			CNT_SelectedGUI = 0;
+		}
+
+		void btnNext_PM2_Click(object sender, EventArgs e)
+		{
+			Go_PM_cmd_2();
+			
+			tabPage.SelectedTab = tabPM_3;
+			CNT_SelectedGUI = 0;
+		}
+
+		void Go_PM_cmd_2()
+		{
+			if(ViewMin==false)
+			{
+				cmd_out[pnt_out] = "PT200000;";//view minimum off
+			}
+			else
+			{
+				cmd_out[pnt_out] = "PT200001;";//view minimum on
+			}
+			length_cmd_out[pnt_out] = 9; 
+			IncP_Out();
+			
+			if(ViewAVG==false)
+			{
+				cmd_out[pnt_out] = "PT300000;";//view average off
+			}
+			else
+			{
+				cmd_out[pnt_out] = "PT300001;";//view average on
+			}
+			length_cmd_out[pnt_out] = 9; 
+			IncP_Out();
+
+			if(ViewMax==false)
+			{
+				cmd_out[pnt_out] = "PT400000;";//view maximum off
+			}
+			else
+			{
+				cmd_out[pnt_out] = "PT400001;";//view maximum on
+			}
+			length_cmd_out[pnt_out] = 9; 
+			IncP_Out();
+			
+			// If ModeGOPM holds none of these three values, the slot keeps whatever was there
+			// before, and it is still counted and queued.
+			switch(ModeGOPM)
+			{
+				case MogeWorkPM.Continue:
+					cmd_out[pnt_out] = "PT100000;";//continues work
+					break;
+				case MogeWorkPM.Single:
+					cmd_out[pnt_out] = "PT100001;";//single work
+					break;
+				case MogeWorkPM.Normal:
+					cmd_out[pnt_out] = "PT100002;";//normal work
+					break;
+			}
+			length_cmd_out[pnt_out] = 9; 
+			IncP_Out();
+
+			string serr;
+			if(ExtractNumFromString(txt_trigLev.Text, out serr))
+			{
+				// The level is sent in hundredths: 12.5 becomes 1250, padded to "01250". A value
+				// of 100000 or more, or a negative one, is sent as is and does not fit the
+				// five-digit field.
+				Int32 num = (Int32)(Convert.ToDouble(serr)*100);
+			
+				string str = num.ToString();
+
+
+				string s_number;
+				if(str.Length<5)
+				{
+					s_number = str.PadLeft(5,'0');
+				}
+				else
+				{
+					s_number = str;
+				}
+
+				cmd_out[pnt_out] = "PS1" + s_number + ";";//trig-level
+				length_cmd_out[pnt_out] = 9; 
+				IncP_Out();
+			}
+
+			// Any direction other than Falling is sent as rising.
+			if(TrigDir==TrigerDirection.Falling)
+			{
+				cmd_out[pnt_out] = "PS200001;";//trig-slop falling
+			}
+			else
+			{
+				cmd_out[pnt_out] = "PS200000;";//trig-slop rising 
+			}
+			length_cmd_out[pnt_out] = 9; 
+			IncP_Out();
+		}
+		void check_PMProtecs_Click(object sender, EventArgs e)
+		{
+			ResourceManager rm = new System.Resources.ResourceManager
+				("VectorAssistant.Resource1", System.Reflection.Assembly.GetExecutingAssembly());
+			// Protection and the other option are mutually exclusive. Either handler flips between
+			// the two.
+			if(PM_Protecs_on==false)
+			{
+				check_PMProtecs.Image = ((System.Drawing.Bitmap)
+										 (rm.GetObject("dot_on")));
+				check_PMMC.Image = ((System.Drawing.Bitmap)
+									(rm.GetObject("dot_off")));
+				PM_Protecs_on = true;
+			}
+			else
+			{
+				check_PMProtecs.Image = ((System.Drawing.Bitmap)
+										 (rm.GetObject("dot_off")));
+				check_PMMC.Image = ((System.Drawing.Bitmap)
+									(rm.GetObject("dot_on")));
+				PM_Protecs_on = false;
+			}
+		}
+		
+		void check_PMMC_Click(object sender, EventArgs e)
+		{
+			ResourceManager rm = new System.Resources.ResourceManager
+				("VectorAssistant.Resource1", System.Reflection.Assembly.GetExecutingAssembly());
+			
+			if(PM_Protecs_on==false)
+			{
+				check_PMProtecs.Image = ((System.Drawing.Bitmap)
+										 (rm.GetObject("dot_on")));
+				check_PMMC.Image = ((System.Drawing.Bitmap)
+									(rm.GetObject("dot_off")));
+				PM_Protecs_on = true;
+			}
+			else
+			{
+				check_PMProtecs.Image = ((System.Drawing.Bitmap)
+										 (rm.GetObject("dot_off")));
+				check_PMMC.Image = ((System.Drawing.Bitmap)
+									(rm.GetObject("dot_on")));
+				PM_Protecs_on = false;
+			}
+		}
+#endif
 	}
 }

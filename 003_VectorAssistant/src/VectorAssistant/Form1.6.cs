@@ -11,15 +11,76 @@ namespace VectorAssistant
 
     public partial class Form1 : System.Windows.Forms.Form
     {
+#if false // repeats declarations of another part of Form1: left out of the build
+        public ResourceManager resourceManager;
+        private int CNT_SelectedGUI;
+        private int pnt_out;
+        private double[] cableval;
+#endif
         private int Npoint_DTF;
+#if false // repeats declarations of another part of Form1: left out of the build
+        private Form1.MogeWorkPM ModeGOPM;
+#endif
         private IncrDirection TrigDir;
+#if false // repeats declarations of another part of Form1: left out of the build
+        private IContainer components;
+        private System.Windows.Forms.TabControl tabPage;
+        private System.Windows.Forms.TextBox txtRange;
+        private System.Windows.Forms.TextBox txtDielectric;
+        private System.Windows.Forms.ComboBox comboVFlist;
+        private System.Windows.Forms.TabPage tabPM_1;
+        private System.Windows.Forms.TabPage tabPM_2;
+        private System.Windows.Forms.TabPage tabPM_3;
+        private System.Windows.Forms.PictureBox check_Min;
+        private System.Windows.Forms.PictureBox check_Normal;
+        private System.Windows.Forms.PictureBox check_Single;
+        private System.Windows.Forms.PictureBox check_Continue;
+        private System.Windows.Forms.PictureBox check_peak;
+        private System.Windows.Forms.PictureBox check_Avg;
+        private System.Windows.Forms.Label lbl_timediv;
+        private System.Windows.Forms.TextBox txtPM_time;
+        private System.Windows.Forms.TextBox txtPM_Watt;
+        private System.Windows.Forms.TextBox txtPM_dBm;
+        private System.Windows.Forms.PictureBox check_dBm;
+        private System.Windows.Forms.PictureBox check_Watt;
+        private System.Windows.Forms.TextBox txt_PMoffset;
+        private System.Windows.Forms.PictureBox check_PMMC;
+        private System.Windows.Forms.PictureBox check_PMProtecs;
+        private System.Windows.Forms.Label lbl_pm2_m;
+        private System.Windows.Forms.TextBox txt_trigLev;
+        private System.Windows.Forms.Label lbl_pm2_i;
+        private CustomButton btn_triglev_r;
+        private CustomButton btn_triglev_l;
+        private System.Windows.Forms.TextBox txt_TrigDir;
+        private System.Windows.Forms.Label lbl_pm2_l;
+        private CustomButton btn_trigdir_r;
+        private CustomButton btn_trigdir_l;
+#endif
         private System.Windows.Forms.Label labelWaitDTF;
         private System.Windows.Forms.Label labelWaitGPSA;
         private System.Windows.Forms.Label labelWaitPM;
         private System.Windows.Forms.Label labelWaitS11;
         private System.Windows.Forms.Label labelWaitS21;
         private System.Windows.Forms.Label labelWaitGPSM;
+#if false // repeats declarations of another part of Form1: left out of the build
+        private string[] cmd_out;
+        private int[] length_cmd_out;
+        private bool Watt_on;
+#endif
         private bool PM_Protecs_on;
+#if false // repeats declarations of another part of Form1: left out of the build
+        private bool ViewAVG;
+        private bool ViewMin;
+        private bool ViewMax;
+        private IntParameter pm_watt;
+        private int[] Scale_watt;
+        private IntParameter pm_dBm;
+        private int[] Scale_dBm;
+        private IntParameter pm_time;
+        private string[] Scale_time_str;
+        private IntParameter pm_offset;
+        private DoubleParameter TrigLevel;
+#endif
 
         /// <summary>
         /// check_Watt and check_dBm act as a pair, and both handlers flip Watt_on whichever dot is
