@@ -12,6 +12,62 @@ namespace VECTOR
 {
     public partial class DTFForm : Form, IRemoteCmd
     {
+#if false // repeats declarations of another part of the class: left out of the build
+
+        private const int MEAS_STATUS_MASK_MEAS = (int)0x20;
+        private const string TO_STR__RANGE = "F2";
+        private const string TO_STR__DIELECTRIC = "F3";
+        private const string STR_FMT__RANGE = "{0}m";
+        private const string STR_FMT__DIELECTRIC = "{0}VF";
+        private const double freqDivisor = 1000000.0;
+        private EVRIVEX_FastPlotterControl plotter1;
+        private Button btnTrace2;
+        private Button btnTrace4;
+        private Button btnTrace3;
+        private Button btnTrace1;
+        private DualFontButton btn1;
+        private DualFontButton btn2;
+        private DualFontButton btn3;
+        private DualFontButton btn4;
+        private DualFontButton btn5;
+        private DualFontButton btn6;
+        private Label label1;
+        private PictureBox pictureBox2;
+        public DeviceInfoHwClass DeviceInfoHw;
+
+        /// <summary>
+        /// This is a 1-based trace number from 1 to 4, and the trace arrays are indexed with
+        /// TraceSelected - 1.
+        /// </summary>
+        private int TraceSelected = 1;
+        private TraceState[] TraceStateVector;
+        private TraceMeas[] TraceMeasVector;
+        private TraceFormat[] TraceFormatVector;
+        private TraceDisplayMode[] TraceDisplayModeVector;
+        private List<double[]> PointPerDivPreset;
+        /// <summary>
+        /// The first index is the measurement id from GetTraceMeasId and the second is the trace
+        /// from 0 to 3.
+        /// </summary>
+        private IntParameter[,] PointPerDivIdx;
+        private DoubleParameter[,] RefLevel;
+        private DoubleParameter[,] RefPosition;
+        private DoubleParameter StartFrequency = new DoubleParameter();
+        private DoubleParameter StopFrequency = new DoubleParameter();
+        private double StartFrequencyFromFile;
+        private double StopFrequencyFromFile;
+        private uint[] FreqTable;
+        private MenuList SelectedMenu = MenuList.TOP;
+
+        private int OutputPowerAtAttenuation0dB;
+        private IntParameter OutputPowerAttenuation = new IntParameter();
+        private IntParameter OutputPower = new IntParameter();
+        private DoubleParameter Dielectric = new DoubleParameter();
+        private DoubleParameter RangeFromFile;
+        private DoubleParameter Range = new DoubleParameter();
+        private DTFMode DtfMode = DTFMode.Auto;
+ 
+#endif
 
         /// <summary>
         /// This builds the four-trace plot from live settings and puts DtfMode back to Auto on

@@ -138,6 +138,22 @@ namespace VECTOR
         // Pan Measurement
         private int MeasurementConfig = (int)MeasurementConfiguration.Spectrum; //Spectrum Analyzer mode
         private int WinType = (int)WindowType.Flat_Top;       // set RBW window
+#if false // repeats enums of PANForm5MHz.12.cs: left out of the build
+
+        public enum CP_View
+        {
+            Off = 0,
+            Single,
+        };
+
+        public enum CP_Mode
+        {
+               
+            AVG4 = 4,
+            AVG8 = 8,
+            AVG16 = 16,
+        };
+#endif
 
         // CONSTELLATION variables
 

@@ -131,6 +131,17 @@ namespace VECTOR
         /// Elenco che definisce le possibilità di attivazione modifica/ricarica e azzeramento della calibrazione corrente
         /// </summary>
         private enum ModifyCalibrationStatus {None, Reset, Reload};
+#if false // repeats declarations of another part of the class: left out of the build
+        /// <summary>
+        /// Enumerativo associato alla finestra sovrapponibile dei cursori
+        /// </summary>
+        public enum CP_View
+        {
+            Disable,
+            Single,
+            Multi
+        }
+#endif
 
         /// <summary>
         /// Menu animati corrente.
