@@ -118,11 +118,15 @@ namespace Tests
                 Assert.Equal(new uint[] { 3720, 393012500, 383012500, 222, 10, 4323 },
                              new[] { cell.neighbours._main_carrier[1], cell.neighbours._dl_freq[1], cell.neighbours._ul_freq[1], cell.neighbours._mcc[1], cell.neighbours._mnc[1], cell.neighbours._la[1] });
                 Assert.Equal(0u, cell.neighbours._main_carrier[3]);
+                // The cell's level is the power of the tuned channel.
+                Environment.SetEnvironmentVariable("VECTOR_SIM_CARRIER_DBM", "-70");
+                TetraProgram.WaitFor(() => f.Text("txtDebug").Contains("Level -70.0dBm"));
             }
             finally
             {
                 foreach (string name in names)
                     Environment.SetEnvironmentVariable("VECTOR_SIM_TETRA_" + name, null);
+                Environment.SetEnvironmentVariable("VECTOR_SIM_CARRIER_DBM", null);
             }
         }
 
@@ -177,6 +181,7 @@ namespace Tests
             string[] record = lines.Last().Split(',');
             Assert.Equal(new[] { "1", "382512500", "392512500", "901", "1", "1001" }, record.Take(6));
             Assert.Equal(new[] { "392512500", "0" }, record.Skip(10));
+            Assert.InRange(double.Parse(record[9], System.Globalization.CultureInfo.InvariantCulture), -60.5, -59.5);
         }
 
         [Fact]

@@ -1027,7 +1027,7 @@ namespace VECTOR
                         SetTrace(plotter2, AverageTrace(MeasData), MeasCount);
                         SetTrace(plotter3, MeasData1, MeasCount1);
                         if (PwrCount > 0)
-                            ChannelPower = PwrValues[0] + (float)AntennaGain.UiVal;
+                            ChannelPower = PwrValues[PwrCount / 2] + (float)AntennaGain.UiVal;
                     }
 
                     TetraInfo tinfo = new TetraInfo();
