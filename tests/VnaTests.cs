@@ -635,6 +635,7 @@ namespace Tests
             Assert.Equal(12.5, w.Ui("StartFrequency"));
             WebPageHost.Send("KEYTRACE");
             Assert.Contains(";Measure;Format;", WebPageHost.Send("UPDATEGUI"));
+            Assert.Contains(";Marker 1;", WebPageHost.Send("KEYMKR"));
             string png = WebPageHost.Send("GETPLOT;7").TrimEnd(';');
             Assert.True(File.Exists(Path.Combine(w.WebRoot, png)));
         }
@@ -671,6 +672,12 @@ namespace Tests
             w.Call("SetPrintColors", other);
             Assert.Equal(System.Drawing.Color.FromArgb(0, 0, 127), other.RefDrawColorVector[1]);
             Assert.Equal(before, w.On(f => f.Get<EVRIVEX_FastPlotterControl>("plotter1").RefDrawColorVector[1]));
+            // Each trace is drawn in its key's colour (the selected key shows it as background).
+            Assert.True(w.On(f => Enumerable.Range(1, 4).All(i =>
+            {
+                Button key = f.Get<Button>("btnTrace" + i);
+                return (key.ForeColor == System.Drawing.Color.Black ? key.BackColor : key.ForeColor).ToArgb() == f.Get<EVRIVEX_FastPlotterControl>("plotter1").DataDrawColorVector[i - 1].ToArgb();
+            })));
         }
     }
 }

@@ -42,8 +42,8 @@ namespace VECTOR
         public TraceMeas[] TraceMeasVector = new TraceMeas[TraceNumber];
         public string[] MeasUnitStr = { "", "", "", "" };
         public string[] TraceDescriptionVector = { "", "", "", "" };
-        public Color[] DataDrawColorVector = { Color.Yellow, Color.Cyan, Color.Magenta, Color.Lime };
-        public Color[] RefDrawColorVector = { Color.Olive, Color.Teal, Color.Purple, Color.Green };
+        public Color[] DataDrawColorVector = { Color.Yellow, Color.Cyan, Color.Lime, Color.Coral };
+        public Color[] RefDrawColorVector = { Color.Olive, Color.Teal, Color.Green, Color.Sienna };
         public bool[] TraceCursorEnabledVector = new bool[TraceNumber];
         public int[] TraceCursorIndexVector = new int[TraceNumber];
         public int CurveSelectedLeftIdx = 0; //trace whose scale is written on the left axis

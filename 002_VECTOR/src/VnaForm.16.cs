@@ -383,7 +383,7 @@ namespace VECTOR
             }
             else
             {
-                MenuMarkerNormal_Button_1(param);
+                LoadMenuNormalMarker_1();
             }
         }
 
