@@ -245,6 +245,19 @@ namespace Tests
         }
 
         [Fact]
+        public void HeaderStartKeyFollowsALogStartedOrStoppedElsewhere()
+        {
+            f.Key(Keys.F3);
+            f.Soft(1);
+            Assert.Equal("STOP", f.Text("BtnH2"));
+            f.Remote("PA10;");
+            Assert.Equal("START", f.Text("BtnH2"));
+            f.Remote("PA11;");
+            Assert.Equal("STOP", f.Text("BtnH2"));
+            f.Remote("PA10;");
+        }
+
+        [Fact]
         public void LogMenuSetsIntervalSupplyDirectionAndHeight()
         {
             f.Key(Keys.F3);

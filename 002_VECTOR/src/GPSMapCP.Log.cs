@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Text;
@@ -250,6 +251,21 @@ namespace VECTOR
         {
             lblGPSLogActive.Text = LogProcessStatus == GPSProcessStatus.IDLE ? "OFF" :
                 LogProcessStatus.ToString() + " " + counterLog.ToString() + " points";
+            // The START/STOP header key follows the log, whichever way it was started or stopped.
+            if (LogProcessStatus == GPSProcessStatus.RUN)
+            {
+                BtnH2.Text = "STOP";
+                BtnH2.BackColor = Color.Yellow;
+                BtnH2.ForeColor = Color.Black;
+            }
+            else if (LogProcessStatus == GPSProcessStatus.IDLE)
+            {
+                BtnH2.Text = "START";
+                BtnH2.BackColor = Color.DimGray;
+                BtnH2.ForeColor = Color.White;
+                BtnH3.BackColor = Color.DimGray;
+                BtnH3.ForeColor = Color.White;
+            }
         }
 
         /// <summary>

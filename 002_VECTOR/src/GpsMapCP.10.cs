@@ -650,22 +650,6 @@ namespace VECTOR
                 {
                     StopLog();
                 }
-                /* Colore Pulsante "Start/Stop" */
-                if (LogProcessStatus == GPSProcessStatus.RUN)
-                {
-                    BtnH2.Text = "STOP";
-                    BtnH2.BackColor = Color.Yellow;
-                    BtnH2.ForeColor = Color.Black;
-                }
-                else if (LogProcessStatus == GPSProcessStatus.IDLE)
-                {
-                    BtnH2.Text = "START";
-                    BtnH2.BackColor = Color.DimGray;
-                    BtnH2.ForeColor = Color.White;
-
-                    BtnH3.BackColor = Color.DimGray;
-                    BtnH3.ForeColor = Color.White;
-                }
             }
             catch (SystemException ex)
             {
