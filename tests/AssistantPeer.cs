@@ -223,6 +223,21 @@ namespace Tests
             }));
         }
 
+        /// <summary>A letter key as the message loop brings it to a control: key down, then its character.</summary>
+        public void Press(string control, Keys key)
+        {
+            Form.Invoke(new Action(() =>
+            {
+                Control c = Get<Control>(control);
+                MethodInfo wndProc = typeof(Control).GetMethod("WndProc", BindingFlags.Instance | BindingFlags.NonPublic);
+                foreach (Message m in new[] { Message.Create(c.Handle, 0x100, (IntPtr)key, IntPtr.Zero), Message.Create(c.Handle, 0x102, (IntPtr)char.ToLower((char)key), IntPtr.Zero) })
+                {
+                    Message msg = m;
+                    if (!c.PreProcessMessage(ref msg)) wndProc.Invoke(c, new object[] { msg });
+                }
+            }));
+        }
+
         public void Focus(string control)
         {
             Form.Invoke(new Action(() => Get<Control>(control).Focus()));

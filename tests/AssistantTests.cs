@@ -23,6 +23,18 @@ namespace Tests
             }
         }
 
+        /// <summary>The four steps of the S11 calibration page, each shown once the last is answered.</summary>
+        private static void CalibrateS11(AssistantApp app)
+        {
+            string[] steps = { "btn_calS11_1_Click", "btn_calS11_2_Click", "btn_calS11_3_Click", "btn_calS11_4_Click" };
+            string[] next = { "btn_calS11_2", "btn_calS11_3", "btn_calS11_4" };
+            for (int i = 0; i < steps.Length; i++)
+            {
+                app.Click(steps[i]);
+                if (i < next.Length) Assert.True(AssistantApp.Until(() => app.Visible(next[i])));
+            }
+        }
+
         [Fact]
         public void IdentityIsReadAtStart()
         {
@@ -153,13 +165,7 @@ namespace Tests
                                  "MS300D;", "MS400D;", "MS1S11;", "MS100A;", "MF101;", "SC120010;", "MS2S11;", "MF207;", "SC220001;");
                 app.Click("btnCalS11_Click");
                 Assert.Equal("CALS11", app.Page());
-                string[] steps = { "btn_calS11_1_Click", "btn_calS11_2_Click", "btn_calS11_3_Click", "btn_calS11_4_Click" };
-                string[] next = { "btn_calS11_2", "btn_calS11_3", "btn_calS11_4" };
-                for (int i = 0; i < steps.Length; i++)
-                {
-                    app.Click(steps[i]);
-                    if (i < next.Length) Assert.True(AssistantApp.Until(() => app.Visible(next[i])));
-                }
+                CalibrateS11(app);
                 Sent(app, "CL10;", "CL11;", "CL12;", "CL13;", "CL14;");
             }
         }
@@ -185,6 +191,23 @@ namespace Tests
                 Sent(app, "CL20;", "CL21;", "CL24;");
                 // After S21 the wizard goes on with the S11 calibration.
                 Assert.True(AssistantApp.Until(() => app.Page() == "CALS11"));
+            }
+        }
+
+        [Fact]
+        public void S11CalibrationAfterS21StartsWithoutDone()
+        {
+            using (var app = new AssistantApp())
+            {
+                app.Click("btnCalS11_Click");
+                CalibrateS11(app);
+                Assert.True(app.Visible("lbl_CalS11Done"));
+                app.Key(Keys.F2);
+                app.Click("btnF1_Click");
+                app.Click("btnCalS21_Click");
+                app.Click("btn_calS21_2_Click");
+                Assert.True(AssistantApp.Until(() => app.Page() == "CALS11"));
+                Assert.False(app.Visible("lbl_CalS11Done"));
             }
         }
 
@@ -341,6 +364,23 @@ namespace Tests
                 app.SetText("textBoxFreqStop", "2.4");
                 app.Click("btnS11_1go_Click");
                 Sent(app, "SF003000000000;", "SF100002400000;");
+            }
+        }
+
+        [Fact]
+        public void UnitKeyLeavesOnlyTheScaledValue()
+        {
+            using (var app = new AssistantApp())
+            {
+                app.Click("btnA1_Click");
+                app.Click("btnS11_0_B_Click");
+                app.SetText("textBoxFreqStart", "100");
+                app.Focus("textBoxFreqStop");
+                app.SetText("textBoxFreqStop", "0.45");
+                app.Press("textBoxFreqStop", Keys.G);
+                Assert.Equal("450", app.Text("textBoxFreqStop"));
+                app.Click("btnS11_1go_Click");
+                Sent(app, "SF000100000000;", "SF100450000000;");
             }
         }
     }

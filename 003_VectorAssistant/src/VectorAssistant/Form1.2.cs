@@ -641,8 +641,9 @@ namespace VectorAssistant
             {
                 InitializeS21_2();
             }
-            // Every time this tab is entered, the four step buttons go back to "done_off" and
-            // CALS11_step to 0. Leaving the tab and returning restarts the calibration sequence.
+            // Every time this tab is entered, the four step buttons go back to "done_off", the done
+            // label hides and CALS11_step goes to 0. Leaving the tab and returning restarts the
+            // calibration sequence.
             if (tabPage.SelectedTab == CALS11)
             {
                 System.Resources.ResourceManager resources = new System.Resources.ResourceManager("VectorAssistant.Resource1", System.Reflection.Assembly.GetExecutingAssembly());
@@ -651,6 +652,7 @@ namespace VectorAssistant
                 btn_calS11_3.Image = (Bitmap)resources.GetObject("done_off");
                 btn_calS11_4.Image = (Bitmap)resources.GetObject("done_off");
                 imageCalS11.Image = (Bitmap)resources.GetObject("open1");
+                lbl_CalS11Done.Visible = false;
                 CALS11_step = 0;
             }
         }

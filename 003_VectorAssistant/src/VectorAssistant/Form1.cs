@@ -173,16 +173,16 @@ namespace VectorAssistant
                 // The typed value is read in the unit of the M key (factor 1). G, K and H rescale
                 // it by powers of 1000 relative to that unit.
                 case 71: // G = 10^3
-                    MeasFunction(1000);
+                    e.SuppressKeyPress = MeasFunction(1000);
                     break;
                 case 77: // M = 10^0
-                    MeasFunction(1);
+                    e.SuppressKeyPress = MeasFunction(1);
                     break;
                 case 75: // K = 10^-3
-                    MeasFunction(0.001);
+                    e.SuppressKeyPress = MeasFunction(0.001);
                     break;
                 case 72: // H = 10^-6
-                    MeasFunction(1e-06);
+                    e.SuppressKeyPress = MeasFunction(1e-06);
                     break;
                 // These codes fall into an empty case, and there is no default. Listed or not,
                 // such keys do nothing here.
@@ -303,9 +303,10 @@ namespace VectorAssistant
         /// Applies a unit multiplier to the focused entry on the current wizard page, then moves
         /// focus to the next entry. Dispatch is on the tab's Text, so changing a tab caption
         /// silently disables this. Only a positive result replaces the text: an unparsable, zero or
-        /// negative entry is left as typed, but focus still moves on.
+        /// negative entry is left as typed, but focus still moves on. True on the pages it serves,
+        /// where the unit key is then not typed into the entry.
         /// </summary>
-        private void MeasFunction(double coef)
+        private bool MeasFunction(double coef)
         {
             double param = 0;
             switch (tabPage.SelectedTab.Text)
@@ -614,7 +615,10 @@ namespace VectorAssistant
                         }
                     }
                     break;
+                default:
+                    return false;
             }
+            return true;
         }   //  Differenti in base all'ultimo parametro selezionato
 
         /// <summary>
