@@ -225,6 +225,19 @@ namespace Tests
         }
 
         [Fact]
+        public void TypedFrequencyPastTheRangeIsHeldAtTheSensorsLimit()
+        {
+            Serial();
+            pm.On(() => pm.Form.ManageKeyShortcut(Keys.F2));
+            pm.On(() =>
+            {
+                pm.Ctl("txtParamEdit").Text = "99999";
+                return pm.Call("Form1_KeyDown", pm.Form, new KeyEventArgs(Keys.Return));
+            });
+            Assert.Equal("SF003000000000;", pm.Host.Execute("SF0;"));
+        }
+
+        [Fact]
         public void UnboughtModesStayRefusedAndPresetsKeepThePmSection()
         {
             pm.On(() => pm.Form.ManageKeyShortcut(Keys.F1));

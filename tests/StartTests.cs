@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -102,6 +103,30 @@ namespace Tests
 
                 run.PressF12(second);
                 Assert.True(second.FlagCloseSoftware);
+            }
+        }
+
+        [Fact]
+        public void F12InPmWithTheSerialSensorEndsItsThreadBeforeTheLoop()
+        {
+            using (StartedProgram run = new StartedProgram())
+            {
+                run.WaitForVna(null);
+                run.Host.Execute("MW03;");
+                Assert.True(SpinWait.SpinUntil(() => run.Host.Execute("MW0;") == "MW03;", 30000));
+                PMForm pm = Application.OpenForms.OfType<PMForm>().First();
+                Func<string, object> field = name => typeof(PMForm).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(pm);
+                Func<bool> reading = () => field("PMThreadCurrentStatus").ToString() == "ReadPower";
+                Assert.True(SpinWait.SpinUntil(reading, 30000));
+                run.Host.Execute("PT500000;");
+                Assert.True(SpinWait.SpinUntil(() => field("myFtdiDevice") != null && reading(), 30000));
+
+                // F12 comes while the window is busy for a second: the sensor thread closes the
+                // sensor while the window closes, and the program can end.
+                Thread sensor = (Thread)field("PMThread");
+                pm.BeginInvoke(new Action(() => { Thread.Sleep(1000); pm.ManageKeyShortcut(Keys.F12); }));
+                Assert.True(run.Loop.Join(30000));
+                Assert.False(sensor.IsAlive);
             }
         }
 

@@ -569,7 +569,7 @@ namespace VECTOR
 		                                        }
 		                                        else
 		                                        {
-                                                    timer2.Enabled = true;
+                                                    BeginInvoke(new MyDelegate(() => timer2.Enabled = true));
 		                                            LblErrorVisibleCb(false);
 		                                            PMThreadCurrentStatus = PMThreadStatus.SetPowerMeterParameter;
                                                     DisplaySensorModelCb(DeviceInfoHw.Company + " Sensor:" + SerialPortName);

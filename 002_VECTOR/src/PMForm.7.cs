@@ -282,7 +282,7 @@ namespace VECTOR
         {
             if (SelectedButton == 1)
             {
-                RemoteCmdSetLoFreq(0, (uint)Math.Round(value * 1e6));
+                RemoteCmdSetLoFreq(0, (uint)Math.Round(Math.Max(MinFreq, Math.Min(MaxFreq, value)) * 1e6));
             }
             else
             {
