@@ -122,11 +122,13 @@ namespace Tests
                 Assert.True(SpinWait.SpinUntil(() => field("myFtdiDevice") != null && reading(), 30000));
 
                 // F12 comes while the window is busy for a second: the sensor thread closes the
-                // sensor while the window closes, and the program can end.
+                // sensor while the window closes, and the program can end. The settings go, so
+                // that the next test does not start on the serial sensor.
                 Thread sensor = (Thread)field("PMThread");
                 pm.BeginInvoke(new Action(() => { Thread.Sleep(1000); pm.ManageKeyShortcut(Keys.F12); }));
                 Assert.True(run.Loop.Join(30000));
                 Assert.False(sensor.IsAlive);
+                File.Delete(Path.Combine(pm.DeviceInfoHw.FolderPath, "Settings.xml"));
             }
         }
 
