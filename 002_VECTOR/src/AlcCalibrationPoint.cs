@@ -38,15 +38,18 @@ namespace VECTOR
 			DAC = SourceCalPoint.DAC;
 		}
 		/// <summary>
-		/// Compares all four fields by value, but dereferences both sides, so comparing with null
-		/// throws a NullReferenceException.
+		/// Compares all four fields by value; a null side equals only another null.
 		/// </summary>
 		public static bool operator != (AlcCalibrationPoint x, AlcCalibrationPoint y)
 		{
+			if (ReferenceEquals(x, y)) return false;
+			if (ReferenceEquals(x, null) || ReferenceEquals(y, null)) return true;
 			return x.CalibrationType != y.CalibrationType || x.Frequency != y.Frequency || x.DDS != y.DDS || x.DAC != y.DAC;
 		}
 		public static bool operator ==(AlcCalibrationPoint x, AlcCalibrationPoint y)
 		{
+			if (ReferenceEquals(x, y)) return true;
+			if (ReferenceEquals(x, null) || ReferenceEquals(y, null)) return false;
 			return x.CalibrationType == y.CalibrationType && x.Frequency == y.Frequency && x.DDS == y.DDS && x.DAC == y.DAC;
 		}
 		public override int GetHashCode()
