@@ -883,10 +883,11 @@ namespace VECTOR
             int Denominator = (SweepTimeDefault);
 
             // At or below the minimum, the per-point time drops to the filter minimum and
-            // SweepTime.UiVal is not altered here.
+            // SweepTime.UiVal is recalculated from it.
             if (SweepTime.UiVal <= (Numerator / Denominator))
             {
                 MeasPointTime.UiVal = MinMeasTimeVector[BwFilterIdx.UiVal];
+                ReCalcSweepTime();
                 return;
             }
 
