@@ -132,9 +132,8 @@ namespace VECTOR
           {
             if (FreqTable_Temp[k] < CalibDiscFrequencies[j] - 1 && FreqTable_Temp[k + 1] > (CalibDiscFrequencies[j] - 1))
             {
-              // The array grows by two even when only B-1 is written (next point equals B). The
-              // unused slot stays 0 and ends up at the front after the sort.
-              Array.Resize(ref FreqTable, FreqTable.Length + 2);
+              // The array grows by two, or by one when only B-1 is written (next point equals B).
+              Array.Resize(ref FreqTable, FreqTable.Length + (FreqTable_Temp[k + 1] != CalibDiscFrequencies[j] ? 2 : 1));
               FreqTable[f] = Convert.ToUInt32(CalibDiscFrequencies[j] - 1);
               f++;
               if (FreqTable_Temp[k + 1] != CalibDiscFrequencies[j])
@@ -156,7 +155,7 @@ namespace VECTOR
         // The last temporary point is written at f, after every inserted point.
         FreqTable[f] = FreqTable_Temp[FreqTable_Temp.Length - 1];
       }
-      // Sorting puts any zero-filled spare slots first and restores ascending order.
+      // Sorting restores ascending order.
       Array.Sort(FreqTable);
       return FreqTable;
     }
@@ -209,7 +208,7 @@ namespace VECTOR
           {
             if (FreqTable_Temp[k] < CalibDiscFrequencies[j] - 1 && FreqTable_Temp[k + 1] > (CalibDiscFrequencies[j] - 1))
             {
-              Array.Resize(ref FreqTable, FreqTable.Length + 2);
+              Array.Resize(ref FreqTable, FreqTable.Length + (FreqTable_Temp[k + 1] != CalibDiscFrequencies[j] ? 2 : 1));
               FreqTable[f] = Convert.ToUInt32(CalibDiscFrequencies[j] - 1);
               f++;
               if (FreqTable_Temp[k + 1] != CalibDiscFrequencies[j])
