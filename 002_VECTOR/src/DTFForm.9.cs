@@ -996,8 +996,9 @@ namespace VECTOR
                     int totSample = 0;
                     foreach (string item in list)
                     {
-                        // Only the first character is tested. An empty line makes this IndexOf
-                        // throw, so the load ends in the catch with S11 still null.
+                        // Only the first character is tested. Empty lines are skipped.
+                        if (item.Length == 0)
+                            continue;
                         if (item.IndexOf('!', 0, 1) >= 0)
                         {
                             // A line of the form "!Dielectric x" stores x, read from column 12
@@ -1021,7 +1022,7 @@ namespace VECTOR
                         }
                         else
                         {
-                            // Every line that starts with neither '!' nor '#' counts as a sample
+                            // Every non-empty line that starts with neither '!' nor '#' counts as a sample
                             // and reserves three slots.
                             totSample++;
                         }
@@ -1046,6 +1047,8 @@ namespace VECTOR
                         space = 0;
                         strarr = list[i];
 
+                        if (strarr.Length == 0)
+                            continue;
                         if (strarr.IndexOf('!', 0, 1) >= 0)
                             continue; // this is a comment
                         if (strarr.IndexOf('#', 0, 1) >= 0)
