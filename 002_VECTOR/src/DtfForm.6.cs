@@ -298,6 +298,8 @@ namespace VECTOR
         #endregion
 
         #region Dieletric
+        private bool dieletricReloading = false;
+
         private void LoadDieletrics()
         {
             string section;
@@ -321,7 +323,15 @@ namespace VECTOR
                 TotPageDieletric = ((int)NCable / 3) + 1;
             }
             catch (System.Exception)
-            { SaveDieletrics(); LoadDieletrics(); }
+            {
+                if (!dieletricReloading)
+                {
+                    dieletricReloading = true;
+                    SaveDieletrics();
+                    LoadDieletrics();
+                    dieletricReloading = false;
+                }
+            }
         }
         private void SaveDieletrics()
         {
@@ -446,6 +456,7 @@ namespace VECTOR
 
                 // The file is opened in append mode. The header columns come from plotter1.info2
                 // so they match the values logged later.
+                Directory.CreateDirectory(Path.GetDirectoryName(LogDebugBatFile));
                 TextWriter writer = new StreamWriter(LogDebugBatFile, true);
                 try
                 {
@@ -492,12 +503,13 @@ namespace VECTOR
             {
                 int resKnob = PNA4500EncoderInterface.PNA4500EncoderInterfaceClass.OpenKnobConnection();
                 KnobConnected = (resKnob == 0);
-                // A knob that fails to open is fatal: the form closes, but Form1_Load keeps
-                // running after Close().
+                // A knob that fails to open is fatal: the form closes and loading ends.
                 if (!KnobConnected)
                 {
                     MessageBox.Show("VNA_KnobOpenConnection() returns " + resKnob.ToString(), "Keyboard error");
                     Close();
+                    LoadForm.Close();
+                    return;
                 }
                 else
                 {
@@ -510,13 +522,15 @@ namespace VECTOR
             if (UseHW)
             {
                 // This hardware parameter step must succeed before StartHwManagemt. Failure
-                // triggers a close, yet execution still continues into StartHwManagemt.
+                // triggers a close and ends loading.
                 int resCmdSetParamsBeforeStart =  CmdSetParamsBeforeStart((uint)MeasurementConfig,HwFpgaConfig,0);
                 if (resCmdSetParamsBeforeStart != 0)
                 {
                     MessageBox.Show("CmdSetParamsBeforeStart() failed", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     FlagCloseSoftware = true;
                     Close();
+                    LoadForm.Close();
+                    return;
                 }
                 int resStartHwManagemt = PNA4500DllInterfaceClass.StartHwManagemt();
                 String ApiErrorCode = "DTF StartHwManagemt " ;
