@@ -75,6 +75,7 @@ namespace VECTOR
                     // The knob is rebound per field, so turning it edits whichever setting was
                     // pressed last.
                     CurrentMenu.KnobFunction = (dir, coeff) => SetModeViewIncr(dir, coeff);
+                    CurrentMenu.EnterFunction = (v) => Fnull(v);
                     txtParamEdit.Text = Mode_CP_lbl();
                     txtParamEdit.SelectAll();
                     SetButtonUnderline(SelectedButton);
@@ -83,6 +84,7 @@ namespace VECTOR
                     this.lblParamName.Text = "CP Color";                   
                     txtParamEdit.Text = CPcolorList[CPColor.UiVal].Name;
                     CurrentMenu.KnobFunction = (dir, coeff) => SetCPcolortIncr(dir, coeff);
+                    CurrentMenu.EnterFunction = (v) => Fnull(v);
                     LoadColorCP();
                     SetButtonUnderline(SelectedButton);
                     break;
@@ -96,6 +98,7 @@ namespace VECTOR
                     // Enter commits the typed text through InfoAntModel, which rebuilds the menu
                     // on the same field.
                     CurrentMenu.EnterFunction = (v) => InfoAntModel(v);
+                    CurrentMenu.KnobFunction = (dir, coeff) => Fnull(dir, coeff);
                     if (this.txtParamEdit.SelectionLength == 0) this.txtParamEdit.SelectAll();
                     SetButtonUnderline(3);
                     StartOSK1(true);
@@ -106,6 +109,7 @@ namespace VECTOR
                         txtParamEdit.Text = this.Operator;
                     this.ActiveControl = this.txtParamEdit;
                     CurrentMenu.EnterFunction = (v) => InfoOperator(v);
+                    CurrentMenu.KnobFunction = (dir, coeff) => Fnull(dir, coeff);
                     if (this.txtParamEdit.SelectionLength == 0) this.txtParamEdit.SelectAll();
                     SetButtonUnderline(4);
                     StartOSK1(true);
@@ -116,6 +120,7 @@ namespace VECTOR
                         txtParamEdit.Text = this.Company;
                     this.ActiveControl = this.txtParamEdit;
                     CurrentMenu.EnterFunction = (v) => InfoCompany(v);
+                    CurrentMenu.KnobFunction = (dir, coeff) => Fnull(dir, coeff);
                     if (this.txtParamEdit.SelectionLength == 0) this.txtParamEdit.SelectAll();
                     SetButtonUnderline(5);
                     StartOSK1(true);
