@@ -1070,7 +1070,7 @@ namespace VECTOR
                     markers[markerNumber].Enabled = false;
                     markers[markerNumber].Selected = false;
                     // This is reset before the search, so SelectedMarker stays 0 if every marker
-                    // is now off. Note that i is written here as a 0-based index, while
+                    // is now off. The 0-based i is stored as i + 1, because
                     // DisplaySelMarkerFreq reads SelectedMarker as 1-based.
                     SelectedMarker = 0;
 
@@ -1080,7 +1080,7 @@ namespace VECTOR
                         if (markers[i].Enabled == true)
                         {
                             markers[i].Selected = true;
-                            SelectedMarker = i;
+                            SelectedMarker = i + 1;
                             return false;
                         }
                     }
@@ -1552,6 +1552,7 @@ namespace VECTOR
                     lblParamName.Text = "Antenna Dir";
                     txtParamEdit.Text = CP_StepDeg.UiVal.ToString() + "°";
                     CurrentMenu.EnterFunction = CPSetEnter;
+                    CurrentMenu.KnobFunction = Fnull;
                     txtParamEdit.SelectAll();
                     SetButtonUnderline(SelectedButton);
                     break;
@@ -1559,6 +1560,7 @@ namespace VECTOR
                     lblParamName.Text = "Ground Height";
                     txtParamEdit.Text = Ground_Height.UiVal.ToString() + "cm";
                     CurrentMenu.EnterFunction = GroundSetEnter;
+                    CurrentMenu.KnobFunction = Fnull;
                     txtParamEdit.SelectAll();
                     SetButtonUnderline(SelectedButton);
                     break;
