@@ -644,11 +644,12 @@ namespace VECTOR
                                     SerialVEM = SNT;
                                     ForceSendSweepTable = true;
 
-                                    CmdGetIF1FreqAndGlbOffsetLevel(ref FreqAutoTaratura, ref ValueAutotaratura, ref FrequenzaTaratura);
-
-                                    FreqValue728dll.UiVal = FreqAutoTaratura;
-                                    OffsetLevdll.UiVal = ValueAutotaratura;
-                                    maschera = true;
+                                    if (CmdGetIF1FreqAndGlbOffsetLevel(ref FreqAutoTaratura, ref ValueAutotaratura, ref FrequenzaTaratura) >= 0)
+                                    {
+                                        FreqValue728dll.UiVal = FreqAutoTaratura;
+                                        OffsetLevdll.UiVal = ValueAutotaratura;
+                                        maschera = true;
+                                    }
                                     reportError = 0;
                                     ErrorStr = "PAN500:" + SerialVEM;
                                     UpdateVemSerialCb(ErrorStr);
@@ -945,6 +946,7 @@ namespace VECTOR
                                             {
                                                 plotter_scan.YdataMaxH = new double[PointDiv[SpectrumPoint.UiVal]];
                                                 YDemodDataMaxH = new double[PointDiv[SpectrumPoint.UiVal]];
+                                                ResetMaxHoldFlag_Demod = true;
                                             }
 
                                             if ((plotter_scan.PowerValuesMaxHold == null) || (nPowerChannels != plotter_scan.PowerValuesMaxHold.Length))
@@ -1015,6 +1017,7 @@ namespace VECTOR
                                             {
                                                 plotter_scan.YdataMinH = new double[PointDiv[SpectrumPoint.UiVal]];
                                                 YDemodDataMinH = new double[PointDiv[SpectrumPoint.UiVal]];
+                                                ResetMinHoldFlag_Demod = true;
                                             }
 
                                             if ((plotter_scan.PowerValuesMinHold == null) || (nPowerChannels != plotter_scan.PowerValuesMinHold.Length))
