@@ -492,8 +492,8 @@ namespace VECTOR
         }
 
         /// <summary>
-        /// A missing or unreadable Kn00.xml is recreated with USEKNOB=1 and then read again, so the
-        /// default is "use knob". If the file cannot be written either, the retry repeats.
+        /// A missing or unreadable Kn00.xml is recreated with USEKNOB=1 and true is returned, the value
+        /// the new file holds; true is also returned when the file cannot be written.
         /// </summary>
         private bool LoadUseKnobStatus()
         {
@@ -510,7 +510,7 @@ namespace VECTOR
             catch (Exception)
             {
                 SaveUseKeyboardStatus();
-                RetVal = LoadUseKnobStatus();
+                RetVal = true;
             }
 
             return RetVal;
@@ -534,7 +534,7 @@ namespace VECTOR
             catch (Exception)
             {
                 SaveUseHwStatus();
-                RetVal = LoadUseHwStatus();
+                RetVal = true;
             }
 
             return RetVal;
@@ -601,7 +601,7 @@ namespace VECTOR
             catch (Exception)
             {
                 SaveServiceStatus();
-                LoadDebugStatus();
+                RetVal = false;
             }
 
             return RetVal;
@@ -653,7 +653,7 @@ namespace VECTOR
             catch (Exception)
             {
                 SaveServiceStatus();
-                LoadBatteryDebugStatus();
+                RetVal = false;
             }
 
             return RetVal;
@@ -721,7 +721,7 @@ namespace VECTOR
             catch (Exception)
             {
                 SaveServiceStatus();
-                LoadServiceStatus();
+                RetVal = false;
             }
 
             return RetVal;
