@@ -146,9 +146,10 @@ namespace VECTOR
                 if (KnobConnected == false)
                 {
                     MessageBox.Show("VNA_KnobOpenConnection() returns " + ret.ToString(), "Keyboard error");
-                    // Close is called from inside Load; the rest of Load still runs after this,
-                    // including hardware start.
+                    // Close is called from inside Load, so loading ends here.
                     Close();
+                    LoadForm.Close();
+                    return;
                 }
                 else
                 {
@@ -171,9 +172,10 @@ namespace VECTOR
                 if (ret != 0)
                 {
                     MessageBox.Show("CmdSetParamsBeforeStart() failed", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                    // SoftClose sets FlagCloseSoftware and closes, but execution continues in this
-                    // method.
+                    // SoftClose sets FlagCloseSoftware and closes; loading ends here.
                     SoftClose();
+                    LoadForm.Close();
+                    return;
                 }
                 ret = PNA4500DllInterfaceClass.StartHwManagemt();
                 string s = "VNA StartHwManagemt ";
@@ -913,7 +915,7 @@ namespace VECTOR
 
                 // ret stays -1 when the battery handle is not open, so the battery display and the
                 // shutdown check are skipped.
-                if (ret == 0)
+                if (ret == 1)
                 {
                     GestioneBatt(bconnect_status, num, bExt_1PPS);
 
