@@ -58,8 +58,9 @@ namespace VECTOR
                 if (ProcessOskRunning() == false)    //if process is not running, start it
                 {
                     oskProcess = System.Diagnostics.Process.Start(@"C:\Windows\System32\OSK.EXE");
-                    // Runs straight after Start without waiting, so the window may not exist yet;
-                    // a handle of zero is then posted to.
+                    // Waits until the new process is idle for input, so its window exists before
+                    // the handle is looked up.
+                    oskProcess.WaitForInputIdle();
                     int oskFormWindowHandle = FindWindow("TFirstForm", "hvkFirstForm");
                    
                     // Messages are posted, not sent, so nothing waits for them or checks that they
