@@ -184,7 +184,7 @@ namespace VECTOR
         }
         /// <summary>
         /// Reads the knob flag from Kn00.xml in the device folder; if the file cannot be read, a
-        /// default file with the flag set to 1 is written and the read is repeated, so a missing
+        /// default file with the flag set to 1 is written and that value is used, so a missing
         /// file means the knob is used.
         /// </summary>
         private bool LoadUseKnobStatus()
@@ -204,7 +204,7 @@ namespace VECTOR
             catch (Exception)
             {
                 SaveUseKeyboardStatus();
-                ret = LoadUseKnobStatus();
+                ret = true;
             }
 
             return ret;
@@ -230,7 +230,7 @@ namespace VECTOR
             catch (Exception)
             {
                 SaveUseHwStatus();
-                ret = LoadUseHwStatus();
+                ret = true;
             }
 
             return ret;
@@ -291,7 +291,7 @@ namespace VECTOR
             catch (Exception)
             {
                 SaveServiceStatus();
-                LoadDebugStatus();
+                ret = false;
             }
             return ret;
         }
@@ -338,7 +338,7 @@ namespace VECTOR
             catch (Exception)
             {
                 SaveServiceStatus();
-                LoadBatteryDebugStatus();
+                ret = false;
             }
             return ret;
         }
@@ -393,7 +393,7 @@ namespace VECTOR
             catch (Exception)
             {
                 SaveServiceStatus();
-                LoadServiceStatus();
+                ret = false;
             }
             return ret;
         }
@@ -729,6 +729,8 @@ namespace VECTOR
                     string infomsg = string.Format("VNA_KnobOpenConnection() returns {0}", knobstatus);
                     MessageBox.Show(infomsg, "Keyboard error");
                     Close();
+                    LoadForm.Close();
+                    return;
                 }
                 else
                     StartKnobThread();
@@ -747,6 +749,8 @@ namespace VECTOR
                 {
                     MessageBox.Show("CmdSetParamsBeforeStart() failed", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     SoftClose();
+                    LoadForm.Close();
+                    return;
                 }
 
                 int Vna2errCode = PNA4500DllInterfaceClass.StartHwManagemt();
