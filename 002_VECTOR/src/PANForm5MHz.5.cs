@@ -273,7 +273,7 @@ namespace VECTOR
                 plotDeg.StepGridplot = 360 / CP_StepDeg.UiVal / 2; // 360 deg -step /2 = 180 = campiono radiale
                 // The array is created fresh on every call, so earlier channel lists are thrown
                 // away.
-                plotDeg.VectTetra = new EvrivexPolarPlot.TETRADEG[plotDeg.StepGridplot * 2];
+                plotDeg.VectTetra = new EvrivexPolarPlot.TETRADEG[Math.Max(plotDeg.StepGridplot * 2, 359 / CP_StepDeg.UiVal + 1)];
               
                     for (cd = index; cd < gridCP.Columns.Count; cd++)
                     {
@@ -315,7 +315,7 @@ namespace VECTOR
 
                         // Only rows with content in column 4 go onto the polar plot. Other rows
                         // still get their DEG value.
-                        if (gridCP.Rows[cr].Cells[4].Value!=null && gridCP.Rows[cr].Cells[4].Value != (object)"")
+                        if (posMax >= 0 && gridCP.Rows[cr].Cells[4].Value!=null && gridCP.Rows[cr].Cells[4].Value != (object)"")
                         {
                             //SOLO MODO TETRA
                             pos = posMax / CP_StepDeg.UiVal;
