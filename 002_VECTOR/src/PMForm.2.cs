@@ -331,7 +331,7 @@ namespace VECTOR
                         if (Startemit == false)
                         {
                             Startemit = true;
-                            KeyBtn_timer.Start();
+                            KeyBtn_timer.Restart();
                         }
                     }
                     else
@@ -741,7 +741,8 @@ namespace VECTOR
             // here on this thread: 0 is the USB sensor driver, 1 is the serial FTDI link.
             if (PMselect == 0)
             {
-                PowerMeter.CloseConnection();
+                if (PowerMeter != null)
+                    PowerMeter.CloseConnection();
             }
             else if (PMselect == 1)
             {
@@ -847,9 +848,15 @@ namespace VECTOR
                 // Pwr is still in mW, so the limits are 0.1 mW and 32000 mW; it is divided by 1000
                 // only for display and is changed for the caller as well.
                 if (Pwr < 0.1)
+                {
+                    Pwr = Pwr / 1000;
                     ValueStr = "LOW";
+                }
                 else if (Pwr > 32000)
+                {
+                    Pwr = Pwr / 1000;
                     ValueStr = "HIGH";
+                }
                 else
                 {
                     Pwr = Pwr / 1000;
