@@ -120,7 +120,7 @@ namespace VECTOR
             catch (Exception)
             {
                 SaveUseKeyboardStatus();
-                res = LoadUseKnobStatus();
+                res = true;
             }
 
             return res;
@@ -163,7 +163,7 @@ namespace VECTOR
             catch (Exception)
             {
                 SaveUseHwStatus();
-                res = LoadUseHwStatus();
+                res = true;
             }
 
             return res;
@@ -538,12 +538,13 @@ namespace VECTOR
                 retVal = PNA4500EncoderInterface.PNA4500EncoderInterfaceClass.OpenKnobConnection();
                 KnobConnected = (retVal == 0) ? true : false;
 
-                // Without the knob the form is closed when the knob is required, but the rest of
-                // this method still runs.
+                // Without the knob the form is closed when the knob is required, and loading ends.
                 if (!KnobConnected)
                 {
                     MessageBox.Show("VNA_KnobOpenConnection() returns " + retVal.ToString(), "Keyboard error");
                     Close();
+                    LoadForm.Close();
+                    return;
                 }
                 else
                 {
@@ -561,6 +562,8 @@ namespace VECTOR
                 {
                     MessageBox.Show("CmdSetParamsBeforeStart() failed", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     SoftClose();
+                    LoadForm.Close();
+                    return;
                 }
 
                 int valueRet = PNA4500DllInterface.PNA4500DllInterfaceClass.StartHwManagemt();
@@ -1029,7 +1032,7 @@ namespace VECTOR
                                         }
                                         else if (idx < 0)
                                         {
-                                            idx = TrigMEMbuffer.Length - 1 + idx;
+                                            idx = TrigMEMbuffer[Nbuffer].Length - 1 + idx;
                                             if (idx < Trig_index)
                                             {
                                                 noMakeMove = false;
