@@ -149,7 +149,7 @@ namespace VECTOR
             catch (Exception)
             {
                 SaveServiceStatus();
-                LoadServiceStatus();
+                returnStatus = false;
             }
             return returnStatus;
         }
@@ -168,7 +168,7 @@ namespace VECTOR
             catch (Exception)
             {
                 SaveServiceStatus();
-                LoadBatteryDebugStatus();
+                returnStatus = false;
             }
             return returnStatus;
         }
@@ -882,7 +882,7 @@ namespace VECTOR
                     }
                     break;
                 case 6:  //OffSet
-                    int temp = (int)(OffsetPWR.UiVal * 100.0);
+                    int temp = (int)Math.Round(OffsetPWR.UiVal * 100.0);
                     string result1 = temp.ToString();
                     if (result1.Length < digit)
                     {
@@ -1107,7 +1107,7 @@ namespace VECTOR
                     iRetValue = 1;
                     break;
                 case 1:  //Trigger level
-                    int temp = (int)(TrigLevel.UiVal * 100.0);
+                    int temp = (int)Math.Round(TrigLevel.UiVal * 100.0);
                     string result1 = temp.ToString();
                     if (result1.Length < digit)
                     {
