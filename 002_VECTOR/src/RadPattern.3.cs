@@ -209,9 +209,8 @@ namespace VECTOR
 
             if (CalibrationS11Enabled)
             {
-                // Only Unassigned is coded as 1 here; a status of Uncal matches neither branch and
-                // stays 0.
-                if (plotterARP.CalStatusS11 == CalibrationStatus.Unassigned)
+                // Unassigned and Uncal are both coded as 1 here.
+                if (plotterARP.CalStatusS11 == CalibrationStatus.Unassigned || plotterARP.CalStatusS11 == CalibrationStatus.Uncal)
                 {
                     CalStatusByteS11 = 1; // uncal
                 }
@@ -222,7 +221,7 @@ namespace VECTOR
             }
             if (CalibrationS21Enabled)
             {
-                if (plotterARP.CalStatusS21 == CalibrationStatus.Unassigned)
+                if (plotterARP.CalStatusS21 == CalibrationStatus.Unassigned || plotterARP.CalStatusS21 == CalibrationStatus.Uncal)
                 {
                     CalStatusByteS21 = 1; // uncal
                 }
