@@ -94,8 +94,6 @@ namespace VECTOR
             // datamessa a punto per PNA110
             
             UInt32[] FreqTab = new UInt32[SweepPointN.UiVal];
-            // Division happens in the integer type of the UI values before scaling, so the step is
-            // truncated. A span of 1000 over 4 points gives 333, not 333.33.
             Double fDelta = FrequencySpan.UiVal / (SweepPointN.UiVal - 1) * freqDivisor;
             Double fL = StartFrequency.UiVal * freqDivisor;
             if (!UICalibMode)
@@ -141,9 +139,8 @@ namespace VECTOR
                         {
                             //adding 2 points
                             int iNewlen = FreqTab.Length;
-                            // The array grows by 2 even when only B-1 is written below. In that
-                            // case one slot stays zero and moves to the front after the sort.
-                            Array.Resize(ref FreqTab, iNewlen + 2);
+                            // The array grows by 2, or by 1 when only B-1 is written below.
+                            Array.Resize(ref FreqTab, iNewlen + ((tempFreqTab[i + 1] != (freqd + 1)) ? 2 : 1));
                             FreqTab[j] = freqd;
                             j++;
                             // check to avoid double freq 
@@ -165,8 +162,7 @@ namespace VECTOR
                         }
                     }
                 }
-                // The last base point closes the table. j equals its final index only if every
-                // resize was fully used.
+                // The last base point closes the table at index j, its last slot.
                 FreqTab[j] = tempFreqTab[tempFreqTab.Length - 1];
             }
 
@@ -830,15 +826,16 @@ namespace VECTOR
                 {
                     err = -1;
                 }
-
-                // The fields are parsed even when the command failed. The third read at offset 8
-                // needs the reply to have replaced the 8-byte buffer.
-                freq = BitConverter.ToInt32(CmdBuff, index);
-                index += 4;
-                level_db = BitConverter.ToSingle(CmdBuff, index);
-                index += 4;
-                freqTaratura = BitConverter.ToInt32(CmdBuff, index);
-                index += 4;                
+                else
+                {
+                    // The fields are parsed only when the command succeeded.
+                    freq = BitConverter.ToInt32(CmdBuff, index);
+                    index += 4;
+                    level_db = BitConverter.ToSingle(CmdBuff, index);
+                    index += 4;
+                    freqTaratura = BitConverter.ToInt32(CmdBuff, index);
+                    index += 4;
+                }
             }
             return err;
         }
