@@ -154,13 +154,13 @@ namespace VECTOR
             {
                 Xmlconfig KnobConf = new Xmlconfig(pathKnobSave, false);
                 // Any failure to read the file, including a missing file, rewrites it with
-                // USEKNOB=1 and reads it again, so the knob defaults to on.
+                // USEKNOB=1 and returns true, so the knob defaults to on.
                 status = (KnobConf.Settings["USEKNOB"].intValue == 1) ? true : false;
             }
             catch (Exception ex)
             {
                 SaveUseKeyboardStatus();
-                status = LoadUseKnobStatus();
+                status = true;
             }
             return status;
         }
@@ -180,7 +180,7 @@ namespace VECTOR
             catch (Exception ex)
             {
                 SaveUseHwStatus();
-                status = LoadUseHwStatus();
+                status = true;
             }
             return status;
         }
@@ -237,7 +237,7 @@ namespace VECTOR
             catch (Exception ex)
             {
                 SaveServiceStatus();
-                LoadDebugStatus();
+                status = false;
             }
             return status;
             
@@ -278,7 +278,7 @@ namespace VECTOR
             catch (Exception ex)
             {
                 SaveServiceStatus();
-                LoadBatteryDebugStatus();
+                status = false;
             }
             return status;
         }
@@ -345,7 +345,7 @@ namespace VECTOR
             catch (Exception ex)
             {
                 SaveServiceStatus();
-                LoadServiceStatus();
+                status = false;
             }
             return status;
         }
@@ -693,6 +693,8 @@ namespace VECTOR
                 {
                     MessageBox.Show("VNA_KnobOpenConnection() returns " + ret.ToString(), "Keyboard error");
                     Close();
+                    LoadForm.Close();
+                    return;
                 }
                 else
                     StartKnobThread();/*start the KNOB thread */
@@ -708,6 +710,8 @@ namespace VECTOR
                 {
                     MessageBox.Show("CmdSetParamsBeforeStart() failed", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                     SoftClose();
+                    LoadForm.Close();
+                    return;
                 }
                 ret =StartHwManagemt();
                 string msg = "VNA StartHwManagemt ";
