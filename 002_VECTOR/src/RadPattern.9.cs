@@ -227,7 +227,7 @@ namespace VECTOR
                     ret = ReadBatteryInfos(ref charge, ref level, ref batt, ref shutdownPC);
 
 
-                if (ret == 0)
+                if (ret == 1)
                 {
 
                     GestioneBatt(charge, level, batt);
