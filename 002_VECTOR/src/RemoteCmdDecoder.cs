@@ -1016,10 +1016,9 @@ namespace VECTOR
                         if (int.TryParse (p1, out p1Val))
                             {
                             // Drops everything before the '-' so int.TryParse accepts padded
-                            // input: "0-5" becomes "-5". If there is no '-', IndexOf returns -1
-                            // and Substring throws, so the reply is "???". A set therefore needs a
-                            // minus sign somewhere in the field.
-                            mk = mk.Substring (mk.IndexOf ('-'));
+                            // input: "0-5" becomes "-5". If there is no '-', the whole field is
+                            // parsed as it is, so "005" gives 5.
+                            mk = mk.Substring (Math.Max (0, mk.IndexOf ('-')));
                             if (int.TryParse (mk, out pwCode))
                                 {
                                 res = _iRemoteCmdList[0].RemoteCmdSetPw (p1Val, pwCode, out temp);
