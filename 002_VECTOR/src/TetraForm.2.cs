@@ -278,6 +278,7 @@ namespace VECTOR
                             if (!buttonPressed)
                             {
                                 buttonPressed = true;
+                                timeoutSw.Reset();
                                 timeoutSw.Start();
                             }
                         }
@@ -288,9 +289,9 @@ namespace VECTOR
                                 timeoutSw.Stop();
                                 Int64 delay = timeoutSw.ElapsedMilliseconds;
                                 // A release is handled as a key press only if the button was held
-                                // for more than 100 ms, which drops short bounces. Stop does not
-                                // reset the stopwatch, so ElapsedMilliseconds adds up over every
-                                // press.
+                                // for more than 100 ms, which drops short bounces. The stopwatch
+                                // is reset when each press begins, so ElapsedMilliseconds covers
+                                // only the current press.
                                 if (delay > 100)
                                 {
                                     CurrentMenu.KnobKeyFunction();
