@@ -782,9 +782,12 @@ namespace VECTOR
             if (UseHW)
             {
                 int dataBlockRefOut = 0;
-                // The fields below are parsed even when the command returns a negative result.
+                // The fields below are parsed only when the command does not return a negative result.
                 if (PNA4500DllInterface.PNA4500DllInterfaceClass.DecodeCmdVNALib((int)VNA_CMD_GET_IF1FREQ_GLBOFSLEV, ref dataBlockForGet, ref dataBlockRefOut) < 0)
+                {
                     ret = -1;
+                    return ret;
+                }
                 //
                 freq = System.BitConverter.ToInt32(dataBlockForGet, dataBlockForGetByteLength);
                 dataBlockForGetByteLength += sizeof(int);
