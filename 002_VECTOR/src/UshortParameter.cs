@@ -127,14 +127,14 @@ namespace VECTOR
             {
                 // Example: UiVal 65530 with step 10 and count 1 gives 65540. This is limited to
                 // 65535, and the setter then lowers it to MaxVal.
-                int newValue = this.UiVal + (ushort)(IncrCount * this.incrStep);
+                int newValue = this.UiVal + stepValue;
                 this.UiVal = (ushort)Math.Min(newValue, ushort.MaxValue);
             }
             else
             {
                 // Example: UiVal 10 with step 5 and count 3 gives -5. This becomes 0, and the
                 // setter then raises it to MinVal.
-                int newValue = this.UiVal - (ushort)(IncrCount * this.incrStep);
+                int newValue = this.UiVal - stepValue;
                 this.UiVal = (ushort)Math.Max(newValue, 0);
             }
 
