@@ -701,7 +701,7 @@ namespace VECTOR
             {
                 // If the file does not exist: write the xml
                 SaveUseKeyboardStatus();
-                UseKnob = LoadUseKnobStatus();
+                UseKnob = true;
             }
             return UseKnob;
         }
@@ -720,7 +720,7 @@ namespace VECTOR
             {
                 // If the file does not exist: write the xml
                 SaveUseHwStatus();
-                UseKnob = LoadUseHwStatus();
+                UseKnob = true;
             }
             return UseKnob;
         }
@@ -776,7 +776,7 @@ namespace VECTOR
             {
                 // If the file does not exist: write the xml
                 SaveServiceStatus();
-                LoadBatteryDebugStatus();
+                ret = false;
             }
 
             return ret;
@@ -798,7 +798,7 @@ namespace VECTOR
             {
                 // If the file does not exist: write the xml
                 SaveServiceStatus();
-                LoadServiceStatus();
+                ret = false;
             }
 
             return ret;
@@ -820,7 +820,7 @@ namespace VECTOR
             {
                 // If the file does not exist: write the xml
                 SaveServiceStatus();
-                LoadDebugStatus();
+                ret = false;
             }
 
             return ret;
@@ -841,7 +841,7 @@ namespace VECTOR
             catch (Exception)
             {
                 SaveServiceStatus();
-                LoadServiceStatus();
+                ret = false;
             }
 
             return ret;
