@@ -44,7 +44,7 @@ namespace VECTOR
             {
                 // Values are read in order, so idx always points at the real part of point i at
                 // the start of each pass.
-                for( i=0; i<curve.Length-1; i++ )
+                for( i=0; i<curve.Length; i++ )
                 {
                     curve[i].Real = Convert.ToDouble(splitted[idx]);
                     idx = idx + 1;
@@ -320,11 +320,12 @@ namespace VECTOR
                     {
                         string name = String.Format("DebugLog_{0}_{1}_{2}_{3}_{4}_{5}.txt", curtime.Year.ToString(), curtime.Month.ToString("00"), curtime.Day.ToString("00"),
                             curtime.Hour.ToString("00"), curtime.Minute.ToString("00"), curtime.Second.ToString("00"));
-                        // Logs go under Personal\Company\Product\Saves. That folder must already
-                        // exist here, because CheckSavesDirectory runs later in this method.
+                        // Logs go under Personal\Company\Product\Saves. CheckSavesDirectory runs
+                        // later in this method, so the folder is created here when missing.
                         LogDebugFile =  String.Format( "{0}\\{1}\\{2}\\Saves\\{3}",Environment.GetFolderPath(System.Environment.SpecialFolder.Personal),
                                 DeviceInfoHw.Company, DeviceInfoHw.NameProduct,name );
                     }
+                    Directory.CreateDirectory(Path.GetDirectoryName(LogDebugFile));
                     using (System.IO.TextWriter writer = new System.IO.StreamWriter(LogDebugFile, true))
                     {
                         writer.WriteLine(curtime.ToShortTimeString() + " " + curtime.ToShortDateString() + " Start Debug");
@@ -345,6 +346,7 @@ namespace VECTOR
                         LogDebugBatFile = String.Format( "{0}\\{1}\\{2}\\Saves\\{3}",Environment.GetFolderPath(System.Environment.SpecialFolder.Personal),
                                 DeviceInfoHw.Company, DeviceInfoHw.NameProduct,name );
                     }
+                    Directory.CreateDirectory(Path.GetDirectoryName(LogDebugBatFile));
                     using (System.IO.TextWriter writer = new System.IO.StreamWriter(LogDebugBatFile, true))
                     {
                         writer.WriteLine( curtime.ToShortTimeString() + " " + curtime.ToShortDateString() + " Start BATTERY Log..." + System.Environment.NewLine);
@@ -388,14 +390,16 @@ namespace VECTOR
                 LoadForm.SetLblMsg(DeviceInfoHw.NameProduct, "Start UI Management", DeviceInfoHw.Company);
                 if (LoadUseKnobStatus())
                 {
-                    // A return value of 0 means the knob connected. Any other code is shown and
-                    // the form is closed, but Close here does not stop the code that follows.
+                    // A return value of 0 means the knob connected. Any other code is shown, the
+                    // form is closed and loading ends.
                     int ret = PNA4500EncoderInterface.PNA4500EncoderInterfaceClass.OpenKnobConnection();
                     this.KnobConnected = (ret == 0);
                     if (this.KnobConnected == false)
                     {
                         MessageBox.Show("VNA_KnobOpenConnection() returns " + ret.ToString(), "Keyboard error");
                         this.Close();
+                        this.LoadForm.Close();
+                        return;
                     }
                     else
                     {
@@ -409,14 +413,15 @@ namespace VECTOR
                 this.UseHW = this.LoadUseHwStatus();
                 if (this.UseHW == true )
                 {
-                    // If parameters fail to set, SoftClose is called but execution continues, so
-                    // StartHwManagemt is still attempted.
+                    // If parameters fail to set, SoftClose is called and loading ends.
                     int ret = CmdSetParamsBeforeStart((uint)this.MeasurementConfig, HwFpgaConfig, 0);
                     if (ret != 0)
                     {
                         MessageBox.Show("CmdSetParamsBeforeStart() failed", "Error",
                                         MessageBoxButtons.OK, MessageBoxIcon.Error);
                         SoftClose();
+                        this.LoadForm.Close();
+                        return;
                     }
                     // The hardware error text is built from the return code by
                     // DeviceInfoHw.DecodingDeviceInfoHwError.
