@@ -859,7 +859,7 @@ namespace VECTOR
                 }
                 catch (Exception ex)
                 {
-
+                    evt.Set();
                 }
                 finally
                 {
