@@ -1191,9 +1191,10 @@ namespace VECTOR
             }
             else                           //at least one trace is On
             {
-                // The selected trace keeps its state and every other trace is switched off, so the
+                // The selected trace is switched on and every other trace is switched off, so the
                 // calibration shows on a single trace.
                 SelIdx = (int)TraceSelected - 1;
+                TraceStateVector[SelIdx] = TraceState.ON;
                 for (int i = 0; i < TraceStateVector.Length; i++)
                 {
                     if (i != SelIdx)
