@@ -1202,8 +1202,10 @@ namespace VECTOR
             }
             catch (SystemException systemEx)
             {
-                // Errors are swallowed here; the message is kept only in a local.
+                // The message is kept only in a local; the wait flag is released so the sweep
+                // loop runs again.
                 string strMessage = systemEx.Message;
+                flagWaitLoad = false;
             }
         }
 
