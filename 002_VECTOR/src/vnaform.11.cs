@@ -324,10 +324,9 @@ namespace VECTOR
                             if (!buttonPressed)
                             {
                                 buttonPressed = true;
-                                // The stopwatch is never reset. Start resumes from the time
-                                // already on it, so ElapsedMilliseconds keeps adding up across
-                                // presses.
-                                buttonPressStepWatch.Start();
+                                // The stopwatch is restarted from zero, so ElapsedMilliseconds
+                                // measures only the current press.
+                                buttonPressStepWatch.Restart();
                             }
                         }
                         else
