@@ -38,9 +38,11 @@ public sealed class GradientProgressBar : System.Windows.Forms.ProgressBar
                 {
                     rectangle.Width = 1;
                 }
-                LinearGradientBrush brush = new LinearGradientBrush(rectangle, this.ForeColor, this.BackColor, LinearGradientMode.Vertical);
-                // The 2,2 offset matches the two-pixel inset made by Inflate.
-                graphics.FillRectangle(brush, 2, 2, rectangle.Width, rectangle.Height);
+                using (LinearGradientBrush brush = new LinearGradientBrush(rectangle, this.ForeColor, this.BackColor, LinearGradientMode.Vertical))
+                {
+                    // The 2,2 offset matches the two-pixel inset made by Inflate.
+                    graphics.FillRectangle(brush, 2, 2, rectangle.Width, rectangle.Height);
+                }
                 e.Graphics.DrawImage(image, 0, 0);
                 image.Dispose();
             }
