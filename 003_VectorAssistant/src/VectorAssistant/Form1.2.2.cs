@@ -87,7 +87,7 @@ namespace VectorAssistant
 
         private IntParameter pm_time = new IntParameter(0, 0, 1, 8, 0, 1, 1);
         private int[] Scale_time = new int[] { 100, 250, 500, 1000, 2500, 5000, 10000, 25000, 50000 };
-        private string[] Scale_time_str = new string[] { "100", "250", "500", "1", "1.5", "5", "10", "25", "50" };
+        private string[] Scale_time_str = new string[] { "100", "250", "500", "1", "2.5", "5", "10", "25", "50" };
 
         private IntParameter pm_offset = new IntParameter(0, 0, 1, 50, -50, 1, 1);
 
