@@ -622,6 +622,18 @@ namespace VectorAssistant
             }
             catch (Exception)
             {
+                if (string.IsNullOrEmpty(IPaddress))
+                {
+                    IPaddress = DefaultIP;
+                }
+                if (string.IsNullOrEmpty(IPPort))
+                {
+                    IPPort = DefaultPORT;
+                }
+                if (string.IsNullOrEmpty(language))
+                {
+                    language = langDef;
+                }
                 SwSettingsSave(SettingFilePath);
             }
         }
