@@ -71,9 +71,9 @@ namespace VectorAssistant
                 try
                 {
                     double Offset = Convert.ToDouble(val);
-                    // The cast truncates rather than rounds, so the offset keeps two decimals.
+                    // The value is rounded to a whole count of hundredths, so the offset keeps two decimals.
                     // Example: 12.3 gives 1230, padded to "01230", sent as "PT601230;".
-                    int temp = (int)(Offset * 100);
+                    int temp = (int)Math.Round(Offset * 100);
                     string cmd = temp.ToString();
                     // Padding to five digits keeps the command at the nine characters recorded in
                     // length_cmd_out.
