@@ -56,13 +56,13 @@ namespace VectorAssistant {
 
         public exListBox(Font titleFont, Font detailsFont, Size imageSize, StringAlignment aligment, StringAlignment lineAligment) {
             _titleFont = titleFont;
-            // With the default 3-px margins rows are 6 px high.
-            ItemHeight = Margin.Vertical;
+            // Rows fit the font height plus the vertical margins.
+            ItemHeight = Font.Height + Margin.Vertical;
             _titleFont = titleFont;
         }
         public exListBox() {
             InitializeComponent();
-            ItemHeight = Margin.Vertical;
+            ItemHeight = Font.Height + Margin.Vertical;
         }
         #region Overrides of Control
 
