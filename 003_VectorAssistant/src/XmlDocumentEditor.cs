@@ -89,9 +89,9 @@ public sealed class XmlDocumentEditor : IDisposable
         }
         catch
         {
-            // Any load failure ends up here, so with createOnMissing an unreadable existing file
-            // is overwritten with the template.
-            if (!createOnMissing)
+            // Any load failure ends up here; with createOnMissing only a file that does not exist
+            // is replaced with the template.
+            if (!createOnMissing || System.IO.File.Exists(path))
                 throw new Exception("Specified file does not exist or is otherwise unreadable.");
 
             _xmlDocument.LoadXml(_normalDocumentValues);
@@ -124,7 +124,7 @@ public sealed class XmlDocumentEditor : IDisposable
         if (GetAutoSave()) 
             Flush();
 
-        this.LoadFromXml(String.Format("<fonts><font face=\"{0}\"><glyph unicode=\"A\" horiz-adv-x=\"0\"><desc>Invalid Glyph</desc></glyph></font></fonts>", faceName));
+        this.LoadFromXml(String.Format("<fonts><font face=\"{0}\"><glyph unicode=\"A\" horiz-adv-x=\"0\"><desc>Invalid Glyph</desc></glyph></font></fonts>", System.Security.SecurityElement.Escape(faceName)));
     }
 
     public void SaveAs(String path)
@@ -165,7 +165,16 @@ public sealed class XmlDocumentEditor : IDisposable
         if (_filePath != null)
         {
             // Rereads the last file with createOnMissing false, so a missing file throws.
-            LoadFile(_filePath);
+            Boolean autoSave = GetAutoSave();
+            SetAutoSave(false);
+            try
+            {
+                LoadFile(_filePath);
+            }
+            finally
+            {
+                SetAutoSave(autoSave);
+            }
             return true;
         }
         return false;
