@@ -140,7 +140,7 @@ namespace VECTOR
                           if (!stopwactchActivated)
                           {
                               stopwactchActivated = true;
-                              sw.Start();
+                              sw.Restart();
                           }
                       }
                       else
