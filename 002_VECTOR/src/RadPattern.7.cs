@@ -420,7 +420,7 @@ namespace VECTOR
                         if (!swStart)
                         {
                             swStart = true;
-                            sw.Start();
+                            sw.Restart();
                         }
                     }
                     else
@@ -797,7 +797,7 @@ namespace VECTOR
             }
             else if ((PointIdx >= 3 * FreqTable.Length) && (PointIdx < 4 * FreqTable.Length))
             {
-                meas = TraceMeas.S22;
+                meas = TraceMeas.S12;
                 idx = PointIdx - 3 * FreqTable.Length;
             }
 
