@@ -656,8 +656,8 @@ namespace VECTOR
 		}
 		
 		/// <summary>
-		/// A missing or unreadable Kn00.xml is recreated with USEKNOB=1 and read again. If the save
-		/// keeps failing, this recursion does not end.
+		/// A missing or unreadable Kn00.xml is recreated with USEKNOB=1 and true is returned, the value
+		/// the new file holds; true is also returned when the save fails.
 		/// </summary>
 		private bool LoadUseKnobStatus()
 		{
@@ -671,7 +671,7 @@ namespace VECTOR
 			catch (Exception)
 			{
 				SaveUseKeyboardStatus();
-				result = LoadUseKnobStatus();
+				result = true;
 			}
 			return result;
 		}
@@ -688,7 +688,7 @@ namespace VECTOR
 			catch (Exception)
 			{
 				SaveUseHwStatus();
-				result = LoadUseHwStatus();
+				result = true;
 			}
 			return result;
 		}
@@ -730,13 +730,13 @@ namespace VECTOR
 			string filePath = Path.Combine(folderPath, "Srv01.xml");
 			try {
 				Xmlconfig config = new Xmlconfig(filePath, false);
-				// A freshly created file holds "None", so service mode is off by default. The
-				// result of the retry is discarded, so after a failure this returns false.
+				// A freshly created file holds "None", so service mode is off by default; after a read
+				// failure the file is rewritten and false is returned.
 				result = config.Settings["ServiceStatus"].Value == "SERVICE_PASSWORD_PLACEHOLDER";
 			}
 			catch (Exception) {
 				SaveServiceStatus();
-				LoadServiceStatus();
+				result = false;
 			}
 			return result;
 		}
@@ -752,7 +752,7 @@ namespace VECTOR
 			}
 			catch (Exception) {
 				SaveServiceStatus();
-				LoadBatteryDebugStatus();
+				result = false;
 			}
 			return result;
 		}
