@@ -961,6 +961,7 @@ namespace VECTOR
                 if (PNA4500DllInterfaceClass.DecodeCmdVNALib(VNA_CMD_GET_IF1FREQ_GLBOFSLEV, ref p, ref length) < 0)
                 {
                     Status = -1;
+                    return Status;
                 }
             
                 freq = System.BitConverter.ToInt32(p, BufLength);
