@@ -448,9 +448,8 @@ namespace VECTOR
                 int risVEM = PNA4500DllInterface.PNA4500DllInterfaceClass.DecodeCmdVNALib(VNA_CMD_GET_IF1FREQ_GLBOFSLEV, ref MsgTx, ref RxSize);
                 if (risVEM < 0) {
                     status = -1;
+                    return status;
                 }
-                // The reply fields are parsed even when the call failed, so they hold whatever the
-                // buffer contains.
                 freq = BitConverter.ToInt32(MsgTx, MsgIdx);
                 MsgIdx += 4;
 
