@@ -272,12 +272,14 @@ namespace VECTOR
                                 {
                                     SerialVEM = comportVEMauto;
                                     ForceSendSweepTable = true;
-                                    CmdGetIF1FreqAndGlbOffsetLevel(ref val,
+                                    if (CmdGetIF1FreqAndGlbOffsetLevel(ref val,
                                         ref DemodOutputPowerdBm,
-                                        ref FrequenzaTaratura);
-                                    FreqValue728dll.UiVal = val;
-                                    OffsetLevdll.UiVal = DemodOutputPowerdBm;
-                                    TaraturaLoad = true;
+                                        ref FrequenzaTaratura) >= 0)
+                                    {
+                                        FreqValue728dll.UiVal = val;
+                                        OffsetLevdll.UiVal = DemodOutputPowerdBm;
+                                        TaraturaLoad = true;
+                                    }
                                     TaraturaError = 0;
                                     s = "PAN500:" + SerialVEM;
                                     UpdateVemSerialCb(s);
@@ -642,6 +644,7 @@ namespace VECTOR
                                             {
                                                 plotter_scan.YdataMaxH = new double[PointDiv[SpectrumPoint.UiVal]];
                                                 YDemodDataMaxH = new double[PointDiv[SpectrumPoint.UiVal]];
+                                                ResetMaxHoldFlag_Demod = true;
                                             }
 
                                             if ((plotter_scan.PowerValuesMaxHold == null) ||
@@ -702,6 +705,7 @@ namespace VECTOR
                                             {
                                                 plotter_scan.YdataMinH = new double[PointDiv[SpectrumPoint.UiVal]];
                                                 YDemodDataMinH = new double[PointDiv[SpectrumPoint.UiVal]];
+                                                ResetMinHoldFlag_Demod = true;
                                             }
 
                                             if ((plotter_scan.PowerValuesMinHold == null) ||
