@@ -1076,6 +1076,7 @@ namespace VECTOR
                     this.lblParamName.Text = string.Format("SPC/WTF");
                     txtParamEdit.Text = Convert.ToString(ViewPercentuale[PlotPercentuale.UiVal]) + "%";
                     CurrentMenu.KnobFunction = SetPercentualeIncr;
+                    CurrentMenu.EnterFunction = Fnull;
                     CurrentMenu.UpArrFunction = SetWTFUpFunc;
                     CurrentMenu.DownArrFunction = SetWTFDownFunc;
                     SetButtonUnderline(SelectedParameter);
