@@ -376,6 +376,7 @@ namespace VECTOR
                         this.ActiveControl = txtParamEdit;
                         if (txtParamEdit.SelectionLength == 0) txtParamEdit.SelectAll();
                         CurrentMenu.EnterFunction = SetOffsetLev;
+                        CurrentMenu.KnobFunction = Fnull;
                         SetButtonUnderline(4);
                     }
                     break;
