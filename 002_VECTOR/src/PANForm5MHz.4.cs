@@ -154,6 +154,7 @@ namespace VECTOR
 
                         // Imposta la funzione associata al pulsante di conferma
                         CurrentMenu.EnterFunction = SetOffsetLev;
+                        CurrentMenu.KnobFunction = Fnull;
 
                         // Sottolinea il pulsante
                         SetButtonUnderline(5);
