@@ -422,7 +422,7 @@ namespace VectorAssistant
             // queued.
             if (ExtractNumFromString(this.txt_trigLev.Text, out num))
             {
-                int num2 = (int) (Convert.ToDouble(num) * 100.0);
+                int num2 = (int) Math.Round(Convert.ToDouble(num) * 100.0);
                 string str3 = num2.ToString();
                 string str2 = (str3.Length < 5) ? str3.PadLeft(5, '0') : str3;
                 this.cmd_out[this.pnt_out] = "PS1" + str2 + ";";
@@ -553,7 +553,7 @@ namespace VectorAssistant
                     // Same scaling as the trigger level: an offset text of "3.5" gives 350, padded
                     // to "00350", giving "PT600350;". A parse failure is swallowed and only PT6 is
                     // skipped.
-                    int num2 = (int) (Convert.ToDouble(num) * 100.0);
+                    int num2 = (int) Math.Round(Convert.ToDouble(num) * 100.0);
                     string str3 = num2.ToString();
                     if (str3.Length < 5)
                     {
