@@ -25,8 +25,9 @@ namespace Tests
         {
             public readonly RemoteCmdHost Host = new RemoteCmdHost(0);
             public readonly Thread Loop;
+            public readonly string Folder;
 
-            public StartedProgram()
+            public StartedProgram(string emptyFile = null)
             {
                 // The settings folder of the instrument, as the installation leaves it.
                 byte[] identity = new byte[0];
@@ -34,7 +35,12 @@ namespace Tests
                 PNA4500DllInterfaceClass.DecodeCmdVNALib(0x10, ref identity, ref length);
                 DeviceInfoHwClass device = new DeviceInfoHwClass();
                 device.InitializeDeviceInfoHw(identity, length);
-                Directory.CreateDirectory(device.FolderPath);
+                Folder = device.FolderPath;
+                Directory.CreateDirectory(Folder);
+                if (emptyFile != null)
+                {
+                    File.WriteAllText(Path.Combine(Folder, emptyFile), "");
+                }
 
                 Loop = new Thread(() => Program.RunModes(Host)) { IsBackground = true };
                 Loop.SetApartmentState(ApartmentState.STA);
@@ -129,6 +135,36 @@ namespace Tests
                 Assert.True(run.Loop.Join(30000));
                 Assert.False(sensor.IsAlive);
                 File.Delete(Path.Combine(pm.DeviceInfoHw.FolderPath, "Settings.xml"));
+            }
+        }
+
+        [Fact]
+        public void EmptyKnobFileAtStartShowsOneErrorAndTheWindowOpens()
+        {
+            // A power cut left Kn00.xml empty: it can be neither read nor rewritten. The user
+            // answers the one error box and the VNA window opens (knob on, as by default).
+            using (StartedProgram run = new StartedProgram("Kn00.xml"))
+            {
+                try
+                {
+                    Func<Form> box = () =>
+                    {
+                        try { return Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && !(f is VnaForm)); }
+                        catch (InvalidOperationException) { return null; }
+                    };
+                    Assert.True(SpinWait.SpinUntil(() => box() != null, 30000));
+                    Form shown = box();
+                    shown.Invoke(new Action(() => shown.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick()));
+                    VnaForm form = run.WaitForVna(null);
+                    FieldInfo loaded = typeof(VnaForm).GetField("FormLoaded", BindingFlags.Instance | BindingFlags.NonPublic);
+                    Assert.True(SpinWait.SpinUntil(() => (bool)loaded.GetValue(form), 30000));
+                    Assert.Null(box());
+                    run.PressF12(form);
+                }
+                finally
+                {
+                    File.Delete(Path.Combine(run.Folder, "Kn00.xml"));
+                }
             }
         }
 
