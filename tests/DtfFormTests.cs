@@ -309,6 +309,18 @@ namespace Tests
             f.Dialogs(() => f.Get<Button>("btn5").PerformClick(), d => DtfFixture.Answer(d, file));
             Assert.Equal("FromFile", f.Get<object>("DtfMode").ToString());
             Assert.InRange(f.PeakDistance(), 14.7, 15.3);
+
+            // The same file with a blank line between two samples and one at its end loads the
+            // same trace, over a live one whose fault has moved to 30 m.
+            string blank = Home("cable-blank.s1p");
+            File.WriteAllLines(blank, lines.Take(data + 1).Concat(new[] { "" }).Concat(lines.Skip(data + 1)).Concat(new[] { "" }));
+            f.Soft(6);
+            f.Soft(6);
+            Environment.SetEnvironmentVariable("VECTOR_SIM_FAULT_M", "30");
+            f.WaitFor(() => Math.Abs(f.PeakDistance() - 30) < 0.3, 30);
+            f.Dialogs(() => f.Get<Button>("btn5").PerformClick(), d => DtfFixture.Answer(d, blank));
+            Assert.Equal("FromFile", f.Get<object>("DtfMode").ToString());
+            Assert.InRange(f.PeakDistance(), 14.7, 15.3);
         }
 
         [Fact]

@@ -168,6 +168,14 @@ namespace Tests
             Assert.Equal("MW04;", f.Remote("MW0;"));
         }
 
+        /// <summary>The battery display shows the stand-in's charge (80 %).</summary>
+        [Fact]
+        public void BatteryLevelIsShown()
+        {
+            f.WaitFor(() => f.Text("labelLevelBatt") == "80%", 10);
+            Assert.True(f.Ui(() => f.Get<Label>("labelLevelBatt").Visible));
+        }
+
         [Fact]
         public void FreqMenuSetsCentreSpanModeAndTetraChannel()
         {

@@ -205,6 +205,14 @@ namespace Tests
             Assert.Equal("MW16;MW01;", arp.ReplyWithoutOption);
         }
 
+        /// <summary>The battery display shows the stand-in's charge (80 %).</summary>
+        [Fact]
+        public void BatteryLevelIsShown()
+        {
+            ArpProgram.WaitFor(() => (string)arp.Ui(() => arp.Get<Label>("labelLevelBatt").Text) == "80%");
+            Assert.True((bool)arp.Ui(() => arp.Get<Label>("labelLevelBatt").Visible));
+        }
+
         [Fact]
         public void FrequencyMenuSetsTheSweep()
         {
