@@ -277,11 +277,13 @@ namespace Tests
                 Assert.Equal("tabPM_2", app.Page());
                 app.Click("btnNext_PM2_Click");
                 Assert.Equal("tabPM_3", app.Page());
+                // A typed offset of 0.29 dB goes out as 29 hundredths, not truncated to 28.
+                app.SetText("txt_PMoffset", "0.29");
                 app.Click("btnGOPM_Click");
                 // The instrument's PS0 reply closes the assistant.
                 Assert.True(app.Closed(30000));
                 Sent(app, "MW03;", "SF000400000000;", "MF001;", "SC000010;", "SC010010;", "PT000100;",
-                                 "PT200001;", "PT100002;", "PS200001;", "PT500001;", "PS000001;");
+                                 "PT200001;", "PT100002;", "PS200001;", "PT500001;", "PT600029;", "PS000001;");
             }
         }
 

@@ -144,6 +144,9 @@ namespace Tests
             Assert.Equal("UPM-SIM 50 MHz - 3 GHz", pm.Get<string>("SensModel").Trim());
             foreach (string view in new[] { "PT200001;", "PT300001;", "PT400001;" })
                 pm.Host.Execute(view);
+            // An offset of 0.29 dB reads back as set, not truncated to 0.28.
+            pm.Host.Execute("PT600029;");
+            Assert.Equal("PT600029;", pm.Host.Execute("PT6;"));
             pm.Host.Execute("PT600350;");
             Assert.Equal("PT600350;", pm.Host.Execute("PT6;"));
             WaitFor(() => Math.Abs(Number(pm.Text("lblPower")) + 20) < 0.06, "reading with the 3.5 dB offset");
@@ -311,6 +314,11 @@ namespace Tests
             units.SetValue(form, TracePwrUnits.Watt);
             Stream(form, "PW+1000;");
             Assert.Equal("0.0100", power());
+            // A reading below 0.1 mW shows LOW and is plotted in W too: -20 dBm is 1e-5 W.
+            Stream(form, "PW-2000;");
+            Assert.Equal("LOW", power());
+            double[] plotted = ((EVRIVEX_PwrPlotterControl)typeof(PMForm).GetField("plotterPM", Members).GetValue(form)).Ydata;
+            Assert.Equal(1e-5, plotted[plotted.Length - 1], 9);
 
             // dBm with an offset, then relative to a reference; a word split over two reads.
             units.SetValue(form, TracePwrUnits.dBm);
