@@ -249,6 +249,9 @@ namespace Tests
             VnaWindow.Until(() => w.Remote("PW0;") == "PW0-11;");
             Assert.Equal("PW00-5;", w.Remote("PW0-05;"));
             Assert.Equal(-5, w.Ui("OutputPower"));
+            // A power of 0 (the stand-in's most) is set without a sign, as the query answers it.
+            Assert.Equal("PW0000;", w.Remote("PW0000;"));
+            Assert.Equal(0, w.Ui("OutputPower"));
         }
 
         [Fact]
@@ -678,6 +681,42 @@ namespace Tests
                 Button key = f.Get<Button>("btnTrace" + i);
                 return (key.ForeColor == System.Drawing.Color.Black ? key.BackColor : key.ForeColor).ToArgb() == f.Get<EVRIVEX_FastPlotterControl>("plotter1").DataDrawColorVector[i - 1].ToArgb();
             })));
+        }
+    }
+
+    /// <summary>
+    /// The first start of the program (no Saves folder yet) with the battery log on in Srv01.xml.
+    /// </summary>
+    public class VnaFirstStartTests
+    {
+        [Fact]
+        public void BatteryLogOnAFirstStartIsOpenedAndTheWindowLoads()
+        {
+            byte[] identity = new byte[0];
+            int length = 0;
+            PNA4500DllInterfaceClass.DecodeCmdVNALib(0x10, ref identity, ref length);
+            DeviceInfoHwClass device = new DeviceInfoHwClass();
+            device.InitializeDeviceInfoHw(identity, length);
+            string folder = device.FolderPath.Replace('\\', '/');
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "Srv01.xml"),
+                "<Settings><ServiceStatus>None</ServiceStatus><ServiceStatusBat>enable</ServiceStatusBat></Settings>");
+            using (RemoteCmdHost host = new RemoteCmdHost(0))
+            {
+                Thread loop = new Thread(() => Program.RunModes(host)) { IsBackground = true };
+                loop.SetApartmentState(ApartmentState.STA);
+                loop.Start();
+                VnaForm form = null;
+                VnaWindow.Until(() =>
+                {
+                    try { form = Application.OpenForms.OfType<VnaForm>().FirstOrDefault(); }
+                    catch (InvalidOperationException) { }
+                    return form != null && host.Execute("MW0;") == "MW01;" && form.Get<bool>("FormLoaded");
+                }, 30000);
+                Assert.Single(Directory.GetFiles(Path.Combine(folder, "Saves"), "BatteryLog_*.csv"));
+                form.Invoke(new Action(() => form.ManageKeyShortcut(Keys.F12)));
+                Assert.True(loop.Join(30000));
+            }
         }
     }
 }
