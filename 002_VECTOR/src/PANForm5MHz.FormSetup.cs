@@ -138,7 +138,7 @@ namespace VECTOR
         // Pan Measurement
         private int MeasurementConfig = (int)MeasurementConfiguration.Spectrum; //Spectrum Analyzer mode
         private int WinType = (int)WindowType.Flat_Top;       // set RBW window
-#if false // repeats enums of PANForm5MHz.12.cs: left out of the build
+#if false // repeats enums of PANForm5MHz.RemoteCommands.cs: left out of the build
 
         public enum CP_View
         {

@@ -2,7 +2,7 @@ namespace VECTOR
 {
     /// <summary>
     /// Places of the four-byte float values in the second packet of the battery board's report
-    /// (the same offsets DTFForm.2.cs reads as numbers).
+    /// (the same offsets DTFForm.HwCommands.cs reads as numbers).
     /// </summary>
     public static class USBBattPacketIdx
     {

@@ -775,7 +775,7 @@ namespace VectorAssistant
 				}
 			}
 		}
-#if false // older copies of Form1.6.cs members: left out of the build
+#if false // older copies of Form1.PowerMeterPage.cs members: left out of the build
 		
 		//Watt
 		void check_Watt_Click(object sender, EventArgs e)

@@ -7,7 +7,7 @@ namespace VectorAssistant
 {
     public partial class Form1 : Form
     {
-#if false // older copies of Form1.5.cs members: left out of the build
+#if false // older copies of Form1.TraceMarkers.cs members: left out of the build
 		#region SMITHon
 
 		/// <summary>
@@ -447,7 +447,7 @@ namespace VectorAssistant
 
 #endif
 		#region GotoPage2_3
-#if false // older copies of Form1.5.cs members: left out of the build
+#if false // older copies of Form1.TraceMarkers.cs members: left out of the build
 		private void InitializeS21_2()
 		{
 			// Each s21 marker box is filled from the matching shared marker box only when it is
