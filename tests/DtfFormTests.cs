@@ -241,6 +241,17 @@ namespace Tests
         public void LiveSweepShowsTheFaultAtItsDistance()
         {
             f.WaitFor(() => Math.Abs(f.PeakDistance() - 15) < 0.3, 30);
+            // The DTF of a trace in the Phase format takes the same pairs.
+            f.Call("MenuFormatButton", 2);
+            try
+            {
+                Thread.Sleep(2000);
+                f.WaitFor(() => Math.Abs(f.PeakDistance() - 15) < 0.3, 30);
+            }
+            finally
+            {
+                f.Call("MenuFormatButton", 1);
+            }
         }
 
         [Fact]
@@ -441,6 +452,10 @@ namespace Tests
             f.Soft(2);
             f.Dialogs(() => f.Get<Button>("btn1").PerformClick(), d => DtfFixture.Answer(d, png));
             Assert.Equal(0x89, File.ReadAllBytes(png)[0]);
+            // Into a folder that is not there: the error goes on and the plot keeps its size.
+            var size = f.Ui(() => f.Plotter.Size);
+            Assert.ThrowsAny<Exception>(() => f.Call("GenerateGraphics", Path.Combine(png, "x.png")));
+            Assert.Equal(size, f.Ui(() => f.Plotter.Size));
             f.Dialogs(() => f.Get<Button>("btn3").PerformClick(), d =>
             {
                 if (d is ReportViewerForm)

@@ -356,6 +356,17 @@ namespace Tests
             Assert.NotEqual(before, f.Get<bool>("ActiveAutoLog"));
             f.Remote("LP0" + "GpsTest".PadLeft(64, '0') + ";");
             Assert.Equal(before, f.Get<bool>("ActiveAutoLog"));
+            // Saved under the name offered, the next save offers another one.
+            string[] offered = new string[2];
+            for (int i = 0; i < 2; i++)
+            {
+                f.Form.BeginInvoke(new Action(() => f.Call("SavePreset")));
+                PresetNameForm save = null;
+                f.WaitFor(() => (save = f.Ui(() => Application.OpenForms.OfType<PresetNameForm>().FirstOrDefault(d => d.Visible))) != null, 10);
+                f.Ui(() => { offered[i] = save.Controls.OfType<TextBox>().First().Text; save.DialogResult = DialogResult.OK; });
+                f.WaitFor(() => !f.Ui(() => save.Visible), 10);
+            }
+            Assert.NotEqual(offered[0], offered[1]);
         }
 
         [Fact]
@@ -388,6 +399,12 @@ namespace Tests
             f.Call("GenerateGraphics", file);
             using (System.Drawing.Image png = System.Drawing.Image.FromFile(file))
                 Assert.Equal(1024, png.Width);
+            Assert.Equal(width, f.Ui(() => f.Get<Control>("plotter_scan").Width));
+            // Into a folder that is not there: the error is shown and the plot keeps its size.
+            f.Form.BeginInvoke(new Action(() => f.Call("GenerateGraphics", Path.Combine(file, "x.png"))));
+            Form box = null;
+            f.WaitFor(() => (box = f.Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(d => d.Modal && d.Visible && d != f.Form))) != null, 10);
+            f.Ui(() => box.Controls.OfType<Button>().First().PerformClick());
             Assert.Equal(width, f.Ui(() => f.Get<Control>("plotter_scan").Width));
         }
 

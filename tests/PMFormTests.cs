@@ -299,6 +299,40 @@ namespace Tests
             Assert.Equal(1, (int)typeof(PMForm).GetField("indexMEMtrigbuff", Members).GetValue(form));
         }
 
+        /// <summary>
+        /// In mW the capture's maximum is shown in mW; the sensor's RP reply is read with its
+        /// decimal point whatever the culture of the thread that reads it.
+        /// </summary>
+        [Fact]
+        public void CaptureInMilliwattAndPowerRepliesReadTheirValue()
+        {
+            PMForm form = Unshown(1);
+            Func<string> power = () => ((Label)typeof(PMForm).GetField("lblPower", Members).GetValue(form)).Text;
+            typeof(PMForm).GetField("TracePwrUnitsVector", Members).SetValue(form, TracePwrUnits.mWatt);
+            ((DoubleParameter)typeof(PMForm).GetField("TrigLevel", Members).GetValue(form)).UiVal = 10;
+            typeof(PMForm).GetMethod("StartTrig", Members).Invoke(form, null);
+            Stream(form, string.Concat(Enumerable.Repeat("PW+0000;", 300)) + string.Concat(Enumerable.Repeat("PW+2000;", 300)));
+            Assert.Equal("100.000", power());
+
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("it-IT");
+            try
+            {
+                Func<string, double> reply = rp =>
+                {
+                    typeof(PMForm).GetMethod("DecodeUSB_PM_Cmd", Members).Invoke(form, new object[] { rp });
+                    return ((EVRIVEX_PwrPlotterControl)typeof(PMForm).GetField("plotterPM", Members).GetValue(form)).Ydata.Last();
+                };
+                Assert.Equal(100, reply("RP+20.00,1.00E+002;"), 6);
+                typeof(PMForm).GetField("TracePwrUnitsVector", Members).SetValue(form, TracePwrUnits.dBm);
+                Assert.Equal(-12.34, reply("RP-12.34,5.90E-002;"), 6);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
         [Fact]
         public void StreamWordsBecomeReadingsInEachUnit()
         {

@@ -119,7 +119,7 @@ namespace Tests
         private T Dialog<T>() where T : Form
         {
             T dlg = null;
-            Until(() => (dlg = Ui(() => Application.OpenForms.OfType<T>().FirstOrDefault())) != null);
+            Until(() => (dlg = Ui(() => Application.OpenForms.OfType<T>().FirstOrDefault(d => d.Visible))) != null);
             return dlg;
         }
 
@@ -428,6 +428,16 @@ namespace Tests
             PresetNameForm save = Dialog<PresetNameForm>();
             Do(() => { save.Controls.OfType<TextBox>().First().Text = "PanTest"; save.DialogResult = DialogResult.OK; });
             Until(() => Ui(() => !save.Visible));
+            // Saved under the name offered, the next save offers another one.
+            string[] offered = new string[2];
+            for (int i = 0; i < 2; i++)
+            {
+                form.BeginInvoke(new Action(() => Get<Button>("btn2").PerformClick()));
+                PresetNameForm next = Dialog<PresetNameForm>();
+                Do(() => { offered[i] = next.Controls.OfType<TextBox>().First().Text; next.DialogResult = DialogResult.OK; });
+                Until(() => Ui(() => !next.Visible));
+            }
+            Assert.NotEqual(offered[0], offered[1]);
             Key(Keys.F2);
             Soft(1);
             Enter("394");
@@ -453,6 +463,16 @@ namespace Tests
             Do(() => { polar.BorderTop = 7; polar.BorderLeft = 9; });
             Call("GenerateGraphicsDegree", png);
             Assert.Equal(new[] { 7, borders[1], 9, borders[3] }, Ui(() => new[] { polar.BorderTop, polar.BorderBottom, polar.BorderLeft, polar.BorderRight }));
+            // Into a folder that is not there: the error is shown and both plots keep their size.
+            Size[] sizes = Ui(() => new[] { Get<Control>("plotter_scan").Size, polar.Size });
+            foreach (string method in new[] { "GenerateGraphics", "GenerateGraphicsDegree" })
+            {
+                form.BeginInvoke(new Action(() => Call(method, Path.Combine(png, "x.png"))));
+                Form box = null;
+                Until(() => (box = Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(d => d.Modal && d.Visible && d != form))) != null);
+                Do(() => box.Controls.OfType<Button>().First().PerformClick());
+            }
+            Assert.Equal(sizes, Ui(() => new[] { Get<Control>("plotter_scan").Size, polar.Size }));
             File.Delete(png);
             Key(Keys.F6);
             Soft(2);

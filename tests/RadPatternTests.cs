@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -348,6 +349,17 @@ namespace Tests
             arp.Enter("9");
             Assert.Equal("LP00;", arp.Host.Execute("LP0" + name + ";"));
             Assert.Equal(7.0, arp.Get<DoubleParameter>("StartFrequency").UiVal, 6);
+            // Saved under the name offered, the next save offers another one.
+            string[] offered = new string[2];
+            for (int i = 0; i < 2; i++)
+            {
+                arp.Form.BeginInvoke(new Action(() => arp.Call("SavePreset")));
+                PresetNameForm save = null;
+                ArpProgram.WaitFor(() => (save = (PresetNameForm)arp.Ui(() => Application.OpenForms.OfType<PresetNameForm>().FirstOrDefault(d => d.Visible))) != null);
+                arp.Ui(() => { offered[i] = save.Controls.OfType<TextBox>().First().Text; save.DialogResult = DialogResult.OK; return null; });
+                ArpProgram.WaitFor(() => !(bool)arp.Ui(() => save.Visible));
+            }
+            Assert.NotEqual(offered[0], offered[1]);
         }
 
         /// <summary>The report takes the names typed in its dialog, the plot image and the save time in seconds.</summary>
@@ -356,6 +368,14 @@ namespace Tests
         {
             string shot = arp.Host.Execute("SS0;");
             Assert.StartsWith("SS089504E47", shot);
+            // Into a folder that is not there: the error is shown and the plot keeps its size.
+            Size size = (Size)arp.Ui(() => arp.Get<Control>("plotRad").Size);
+            string missing = Path.Combine(arp.AntennaFile, "x.png");
+            arp.Form.BeginInvoke(new Action(() => arp.Call("GenerateGraphics", missing)));
+            Form box = null;
+            ArpProgram.WaitFor(() => (box = (Form)arp.Ui(() => Application.OpenForms.Cast<Form>().FirstOrDefault(d => d.Modal && d.Visible && d != arp.Form))) != null);
+            arp.Ui(() => { box.Controls.OfType<Button>().First().PerformClick(); return null; });
+            Assert.Equal(size, (Size)arp.Ui(() => arp.Get<Control>("plotRad").Size));
 
             arp.Key(Keys.F6);
             arp.SoftKey(2);

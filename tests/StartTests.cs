@@ -169,6 +169,34 @@ namespace Tests
         }
 
         [Fact]
+        public void StartThatFailsShowsTheErrorAndEnds()
+        {
+            // A file stands where the Saves folder goes, so the start cannot make its folders.
+            string saves = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "StandIn", "VECTOR", "Saves");
+            if (Directory.Exists(saves)) Directory.Delete(saves, true);
+            using (StartedProgram run = new StartedProgram("Saves"))
+            {
+                try
+                {
+                    Form box = null;
+                    Assert.True(SpinWait.SpinUntil(() =>
+                    {
+                        try { box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible && !(f is VnaForm)); }
+                        catch (InvalidOperationException) { }
+                        return box != null;
+                    }, 30000));
+                    Assert.Equal("Error", box.Invoke(new Func<string>(() => box.Text)));
+                    box.Invoke(new Action(() => box.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick()));
+                    Assert.True(run.Loop.Join(30000));
+                }
+                finally
+                {
+                    File.Delete(Path.Combine(run.Folder, "Saves"));
+                }
+            }
+        }
+
+        [Fact]
         public void RemoteCommandOverTcpReachesTheShownForm()
         {
             using (StartedProgram run = new StartedProgram())

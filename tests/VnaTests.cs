@@ -586,6 +586,10 @@ namespace Tests
             string png = Path.Combine(saves, "vna-test.png");
             w.WithDialogs(f => w.Press(1), png);
             Assert.True(new FileInfo(png).Length > 0);
+            // Into a folder that is not there: the error goes on and the plot keeps its size.
+            var size = w.On(f => f.Get<Control>("plotter1").Size);
+            Assert.ThrowsAny<Exception>(() => w.Call("GenerateGraphics", Path.Combine(png, "x.png")));
+            Assert.Equal(size, w.On(f => f.Get<Control>("plotter1").Size));
             w.WithDialogs(f => w.Press(3), "OK", "");
             Assert.True(File.Exists(Path.Combine(w.Folder, "g00.png")));
 

@@ -1232,24 +1232,30 @@ namespace VECTOR
             Bitmap img = new Bitmap(plotterPrint.Width, plotterPrint.Height);
             plotterPrint.DrawToBitmap(img, plotterPrint.ClientRectangle);
             // Written through a file stream, so the path resolves as every other file of the form.
-            using (FileStream file = File.Create(ImgPath))
-                img.Save(file, System.Drawing.Imaging.ImageFormat.Png);
+            // A failed save still restores the plotter before the error goes on to the caller.
+            try
+            {
+                using (FileStream file = File.Create(ImgPath))
+                    img.Save(file, System.Drawing.Imaging.ImageFormat.Png);
+            }
+            finally
+            {
+                // restore
+                plotter1.BorderTop = ptop;
+                plotter1.Width = pw;
+                plotter1.Height = ph;
+                plotter1.DisplayRefMarkers = refmark;
+                plotter1.DisplayTraceLegend = legnd;
+                plotter1.DisplayDateTime = dattim;
+                plotter1.LabelBorder = lbord;
+                plotter1.DisplayBorderRectangle = brect;
+                RestorePlotterColor(plotter1, backupColor);
 
-            // restore
-            plotter1.BorderTop = ptop;
-            plotter1.Width = pw;
-            plotter1.Height = ph;
-            plotter1.DisplayRefMarkers = refmark;
-            plotter1.DisplayTraceLegend = legnd;
-            plotter1.DisplayDateTime = dattim;
-            plotter1.LabelBorder = lbord;
-            plotter1.DisplayBorderRectangle = brect;
-            RestorePlotterColor(plotter1, backupColor);
+                plotter1.RedrawGrid();
+                plotter1.Refresh();
 
-            plotter1.RedrawGrid();
-            plotter1.Refresh();
-
-            // end restore
+                // end restore
+            }
         }
 
 

@@ -173,8 +173,8 @@ namespace VECTOR
 						
 						if (TraceFormatVector[settingId] == TraceFormat.Phase) {
 							// Phase reads the second float of each pair, so it starts one slot
-							// after the block offset.
-							UserBufferOfsN = FunctionOffsetN + 1;
+							// after the block offset; the DTF takes whole pairs from the offset.
+							UserBufferOfsN = EnableDTFalgorithm ? FunctionOffsetN : FunctionOffsetN + 1;
 						}
 						
 						try

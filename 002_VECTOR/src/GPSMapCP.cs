@@ -608,35 +608,40 @@ namespace VECTOR
                 g.DrawString(SpanGraph, new Font("Tahoma", 10), Brushes.Black, labelSpanPosition);
                 
                 g.Flush();
-                // If saving throws, the catch below skips the restore steps and the live plotter
-                // keeps its print size and colours.
+                // If saving throws, the plotter is still restored, then the catch below shows the
+                // error.
                 // Written through a file stream, which takes the program's backslash paths on Mono too.
-                using (FileStream png = File.Create(ImgPath))
-                    bmp.Save(png, System.Drawing.Imaging.ImageFormat.Png);
-                
-                // ripristino le informazioni del plotter originale modificate per la stampa
-                plotter_scan.BorderTop = BorderTop;
-                plotter_scan.Width = (int)plotter_Original_Width;
-                plotter_scan.Height = plotter_Original_Height;
-                plotter_scan.DisplayDateTime = plotter_Original_DisplayDateTime;
-                plotter_scan.LabelBorder = plotter_Original_LabelBorder;
-                RestorePlotterColor(plotter_scan, plotter_Original_Info);// ripristino i colori originali del plotter
-
-                // Restoring relies on the array length being unchanged since the backup;
-                // coordXPower has only one element when the array was null at backup time.
-                if (plotter_scan.CoordXPowerVal != null)
+                try
                 {
-                    for (int i = 0; i < plotter_scan.CoordXPowerVal.Length; i++)
-                    {
-                        plotter_scan.CoordXPowerVal[i] = coordXPower[i];
-                    }
+                    using (FileStream png = File.Create(ImgPath))
+                        bmp.Save(png, System.Drawing.Imaging.ImageFormat.Png);
                 }
+                finally
+                {
+                    // ripristino le informazioni del plotter originale modificate per la stampa
+                    plotter_scan.BorderTop = BorderTop;
+                    plotter_scan.Width = (int)plotter_Original_Width;
+                    plotter_scan.Height = plotter_Original_Height;
+                    plotter_scan.DisplayDateTime = plotter_Original_DisplayDateTime;
+                    plotter_scan.LabelBorder = plotter_Original_LabelBorder;
+                    RestorePlotterColor(plotter_scan, plotter_Original_Info);// ripristino i colori originali del plotter
 
-                plotter_scan.RedrawGrid();
-                plotter_scan.Refresh();
+                    // Restoring relies on the array length being unchanged since the backup;
+                    // coordXPower has only one element when the array was null at backup time.
+                    if (plotter_scan.CoordXPowerVal != null)
+                    {
+                        for (int i = 0; i < plotter_scan.CoordXPowerVal.Length; i++)
+                        {
+                            plotter_scan.CoordXPowerVal[i] = coordXPower[i];
+                        }
+                    }
+
+                    plotter_scan.RedrawGrid();
+                    plotter_scan.Refresh();
+                }
             }
             catch (SystemException ex)
-            { string error = ex.Message; }
+            { MessageBox.Show(ex.Message, "SaveGraphics", MessageBoxButtons.OK); }
         }
 
         private void GenerateGraphicsCb(string ImgPath)

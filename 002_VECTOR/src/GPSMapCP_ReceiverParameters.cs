@@ -255,14 +255,14 @@ namespace VECTOR {
             }
         }
         /// <summary>
-        /// Counts only .xml files whose name begins with "Preset". Other .xml files in the folder
-        /// are not counted.
+        /// Counts only .xml files whose name begins with "GPS_Preset", the names SavePreset builds.
+        /// Other .xml files in the folder are not counted.
         /// </summary>
         private int GetPresetCount() {
             int count = 0;
             System.IO.DirectoryInfo dinfo = new System.IO.DirectoryInfo(DefaultPresetDir);
             foreach (System.IO.FileInfo fi in dinfo.EnumerateFiles("*.xml")) {
-                if (fi.Name.StartsWith("Preset")) {
+                if (fi.Name.StartsWith("GPS_Preset")) {
                     count++;
                 }
             }

@@ -33,8 +33,7 @@ namespace VECTOR
         }
 
         /// <summary>
-        /// Counts only .xml files whose names begin with "Preset". Names built by SavePreset begin
-        /// with "PAN_Preset", so they are not counted here.
+        /// Counts the .xml files whose names begin with "PAN_Preset", the names SavePreset builds.
         /// </summary>
         private int GetPresetCount()
         {
@@ -43,7 +42,7 @@ namespace VECTOR
             var xmlFiles = d.EnumerateFiles("*.xml");
             foreach (FileInfo file in xmlFiles)
             {
-                if (file.Name.StartsWith("Preset"))
+                if (file.Name.StartsWith("PAN_Preset"))
                 {
                     count++;
                 }
@@ -257,34 +256,41 @@ namespace VECTOR
                 g.DrawString(CenterFreq, new Font("Tahoma", 10), Brushes.Black, boxFreq);
                 g.DrawString(SpanLimit, new Font("Tahoma", 10), Brushes.Black, boxSpan);
                 g.Flush();
-                using (FileStream png = File.Create(ImgPath)) bmp.Save(png, System.Drawing.Imaging.ImageFormat.Png);
-
-                // Restore SA-DISTANCE values
-                plotter_scan.BorderTop = backup_distance;
-                plotter_scan.Width = (int)backup_width;
-                plotter_scan.Height = backup_height;
-                plotter_scan.DisplayDateTime = DateCatch_TM;
-                plotter_scan.LabelBorder = backup_DefaultTraceName;
-
-                //Restore Color Info
-                RestorePlotterColor(plotter_scan, PlotColorInfo);
-
-                // If CoordXPowerVal was null when backed up but has been allocated during the
-                // redraw, this loop indexes past the one-element backup.
-                if (plotter_scan.CoordXPowerVal != null)
+                // A failed save still restores the plotter; the catch below shows the error.
+                try
                 {
-                    for (int i = 0; i < plotter_scan.CoordXPowerVal.Length; i++)
-                    {
-                        plotter_scan.CoordXPowerVal[i] = backup_Xpower[i];
-                    }
+                    using (FileStream png = File.Create(ImgPath)) bmp.Save(png, System.Drawing.Imaging.ImageFormat.Png);
                 }
+                finally
+                {
+                    // Restore SA-DISTANCE values
+                    plotter_scan.BorderTop = backup_distance;
+                    plotter_scan.Width = (int)backup_width;
+                    plotter_scan.Height = backup_height;
+                    plotter_scan.DisplayDateTime = DateCatch_TM;
+                    plotter_scan.LabelBorder = backup_DefaultTraceName;
 
-                plotter_scan.RedrawGrid();
-                plotter_scan.Refresh();
+                    //Restore Color Info
+                    RestorePlotterColor(plotter_scan, PlotColorInfo);
+
+                    // If CoordXPowerVal was null when backed up but has been allocated during the
+                    // redraw, this loop indexes past the one-element backup.
+                    if (plotter_scan.CoordXPowerVal != null)
+                    {
+                        for (int i = 0; i < plotter_scan.CoordXPowerVal.Length; i++)
+                        {
+                            plotter_scan.CoordXPowerVal[i] = backup_Xpower[i];
+                        }
+                    }
+
+                    plotter_scan.RedrawGrid();
+                    plotter_scan.Refresh();
+                }
             }
             catch (SystemException SaveGraphicsFail)
             {
                 string errorlogstring = "GraphicsSAVE error " + SaveGraphicsFail.Message + Environment.NewLine;
+                MessageBox.Show(errorlogstring, "SaveGraphics", MessageBoxButtons.OK);
             }
         }
         private void GenerateGraphicsDegree(string ImgPath)
@@ -331,29 +337,35 @@ namespace VECTOR
                 // Draw bitmap file
                 Bitmap bmp = new Bitmap(plotDump.Width, plotDump.Height);
                 plotDump.DrawToBitmap(bmp, plotDump.ClientRectangle);
-                using (FileStream png = File.Create(ImgPath)) bmp.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+                try
+                {
+                    using (FileStream png = File.Create(ImgPath)) bmp.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+                }
+                finally
+                {
+                    // Restore values
+                    plotDeg.Width = W;
+                    plotDeg.Height = H;
+                    plotDeg.BackColor = BkgColor;
+                    plotDeg.GridColor = GridColor;
+                    plotDeg.Color1 = DataDrawColor1;
+                    plotDeg.Color2 = DataDrawColor2;
+                    plotDeg.Color3 = RefLineColor;
+                    plotDeg.NoteColor = NoteColor;
+                    plotDeg.FontAxis = AxisFont;
+                    plotDeg.GridFont = GridFont;
+                    plotDeg.BorderBottom = B;
+                    plotDeg.BorderTop = BT;
+                    plotDeg.BorderRight = BR;
+                    plotDeg.BorderLeft = BL;
 
-                // Restore values
-                plotDeg.Width = W;
-                plotDeg.Height = H;
-                plotDeg.BackColor = BkgColor;
-                plotDeg.GridColor = GridColor;
-                plotDeg.Color1 = DataDrawColor1;
-                plotDeg.Color2 = DataDrawColor2;
-                plotDeg.Color3 = RefLineColor;
-                plotDeg.NoteColor = NoteColor;
-                plotDeg.FontAxis = AxisFont;
-                plotDeg.GridFont = GridFont;
-                plotDeg.BorderBottom = B;
-                plotDeg.BorderTop = BT;
-                plotDeg.BorderRight = BR;
-                plotDeg.BorderLeft = BL;
-
-                plotDeg.Refresh();
+                    plotDeg.Refresh();
+                }
             }
             catch (SystemException SaveGraphicsFail)
             {
                 string errorlogstring = "GraphicsSAVE error " + SaveGraphicsFail.Message + Environment.NewLine;
+                MessageBox.Show(errorlogstring, "SaveGraphics", MessageBoxButtons.OK);
             }
         }
 

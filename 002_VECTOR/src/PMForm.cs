@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using FTD2XX_NET;
 
 using System.Text;
+using System.Globalization;
 
 using System.Media;
 
@@ -213,7 +214,7 @@ namespace VECTOR
         /// <summary>
         /// After a capture, marker 0 is moved to the trace maximum and made the only selected
         /// marker. Its value is then shown as the main reading. The value is in the trace units;
-        /// for the watt units it is converted again, from dBm, before display.
+        /// for the watt units it is taken to mW for display.
         /// </summary>
         private void TrovaMaxDopoTrigger()
         {
@@ -238,7 +239,7 @@ namespace VECTOR
             }
             else if (TracePwrUnitsVector == TracePwrUnits.mWatt || TracePwrUnitsVector == TracePwrUnits.Watt)
             {
-                power_mW = ConvertTomW(power_mW);
+                if (TracePwrUnitsVector == TracePwrUnits.Watt) power_mW *= 1000.0;
                 if (AutoSetWscale) VerifyAutoscale(power_mW);
                 AddPowerWatt(ref power_mW);
             }
@@ -413,21 +414,21 @@ namespace VECTOR
                         case "RP":
                             // RP reply: the dBm text is at characters 2..7 and the power text at
                             // 9..17. Only the field that matches the current units is parsed,
-                            // using the current culture's number format.
+                            // with the decimal point the sensor sends.
                             if (words[i].Length == VNA_GET_VEM_HW)
                             {
                                 powdbm = 0.0;
                                 if (TracePwrUnitsVector == TracePwrUnits.dBm || TracePwrUnitsVector == TracePwrUnits.dB) // dBm
                                 {
                                     string sVal = words[i].Substring(2, 6);
-                                    powdbm = Convert.ToDouble(sVal);
+                                    powdbm = Convert.ToDouble(sVal, CultureInfo.InvariantCulture);
                                     // A parse failure here is not caught inside this method.
                                     AddPowerdBm(powdbm);
                                 }
                                 else if (TracePwrUnitsVector == TracePwrUnits.mWatt || TracePwrUnitsVector == TracePwrUnits.Watt)
                                 {
                                     string sVal = words[i].Substring(9, 9);
-                                    powdbm = Convert.ToSingle(sVal);
+                                    powdbm = Convert.ToSingle(sVal, CultureInfo.InvariantCulture);
                                     if (AutoSetWscale) VerifyAutoscale(powdbm);
                                     AddPowerWatt(ref powdbm);
                                 }

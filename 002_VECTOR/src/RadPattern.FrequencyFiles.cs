@@ -447,8 +447,8 @@ namespace VECTOR
         }
 
         /// <summary>
-        /// Counts only .xml files whose name starts with "Preset", while GetPresetFileList returns
-        /// every .xml file.
+        /// Counts only .xml files whose name starts with "ARP_Preset", the names SavePreset builds,
+        /// while GetPresetFileList returns every .xml file.
         /// </summary>
         private int GetPresetCount()
         {
@@ -456,7 +456,7 @@ namespace VECTOR
             DirectoryInfo di = new DirectoryInfo(DefaultPresetDir);
             foreach (var fi in di.EnumerateFiles("*.xml"))
             {
-                if (fi.Name.StartsWith("Preset"))
+                if (fi.Name.StartsWith("ARP_Preset"))
                 {
                     numpreset++;
                 }

@@ -460,24 +460,29 @@ namespace VECTOR
                 Bitmap bmp = new Bitmap(plotter.Width, plotter.Height);
                 plotter.DrawToBitmap(bmp, plotter.ClientRectangle);
                 // Written through a stream, which opens the (backslash) path like the program's
-                // other files do.
-                using (FileStream file = File.Create(ImgPath))
-                    bmp.Save(file, ImageFormat.Png);
+                // other files do. A failed save still restores the plot; the catch shows the error.
+                try
+                {
+                    using (FileStream file = File.Create(ImgPath))
+                        bmp.Save(file, ImageFormat.Png);
+                }
+                finally
+                {
+                    plotRad.BorderTop = BorderTop;
+                    plotRad.Width = origW;
+                    plotRad.Height = origH;
 
-                plotRad.BorderTop = BorderTop;
-                plotRad.Width = origW;
-                plotRad.Height = origH;
-
-                plotRad.FontDeg = origFontDeg;
-                plotRad.FontAxis = origFontAxis;
-                RestorePlotterColor(plotRad, colInfo);
-                // Repaint so the screen shows the restored size and colours again.
-                plotRad.Refresh();
-              
+                    plotRad.FontDeg = origFontDeg;
+                    plotRad.FontAxis = origFontAxis;
+                    RestorePlotterColor(plotRad, colInfo);
+                    // Repaint so the screen shows the restored size and colours again.
+                    plotRad.Refresh();
+                }
             }
             catch (System.SystemException e)
             {
                 string dbgMsg = e.Message;
+                MessageBox.Show(dbgMsg, "SaveGraphics", MessageBoxButtons.OK);
             }
         }
 
@@ -532,34 +537,39 @@ namespace VECTOR
 
                 Bitmap bmp = new Bitmap(plotter.Width, plotter.Height);
                 plotter.DrawToBitmap(bmp, plotter.ClientRectangle);
-                bmp.Save(ImgPath, ImageFormat.Png);
+                try
+                {
+                    bmp.Save(ImgPath, ImageFormat.Png);
+                }
+                finally
+                {
+                    plotRad.Width = origW;
+                    plotRad.Height = origH;
 
-                plotRad.Width = origW;
-                plotRad.Height = origH;
+                    plotRad.BackColor = backcolor;
 
-                plotRad.BackColor = backcolor;
-
-                plotRad.GridColor = gridcolor;
-                plotRad.Color1 = color1;
-                plotRad.Color2 = color2;
-                plotRad.Color3 = color3;
-                plotRad.NoteColor = notecolor;
+                    plotRad.GridColor = gridcolor;
+                    plotRad.Color1 = color1;
+                    plotRad.Color2 = color2;
+                    plotRad.Color3 = color3;
+                    plotRad.NoteColor = notecolor;
 
 
-                plotRad.FontAxis = fontaxis;
-                plotRad.GridFont = gridfont;
+                    plotRad.FontAxis = fontaxis;
+                    plotRad.GridFont = gridfont;
 
-                plotRad.BorderBottom = origBBorder;
-                plotRad.BorderTop = origBBorder;
-                plotRad.BorderRight = origBBorder;
-                plotRad.BorderLeft = origBBorder;
+                    plotRad.BorderBottom = origBBorder;
+                    plotRad.BorderTop = origBBorder;
+                    plotRad.BorderRight = origBBorder;
+                    plotRad.BorderLeft = origBBorder;
                 
-                plotRad.Refresh();
-
+                    plotRad.Refresh();
+                }
             }
             catch (System.SystemException e)
             {
                 string dbgMsg = e.Message;
+                MessageBox.Show(dbgMsg, "SaveGraphics", MessageBoxButtons.OK);
             }
         }
 

@@ -249,7 +249,7 @@ namespace VECTOR
         /// <summary>
         /// Startup sequence. The order matters: settings load after hardware parameters, plotting
         /// after settings, and the remote server after the sweep thread. Any SystemException stops
-        /// the rest of startup and leaves FormLoaded false, which keeps keyboard handling disabled.
+        /// the rest of startup: it is shown and the program closes, as on a hardware set-up failure.
         /// </summary>
         private void Form1_Load(object sender, EventArgs e)
         {
@@ -563,6 +563,10 @@ namespace VECTOR
             catch (SystemException excp)
             {
                 WriteDebug("LOAD Error: " + excp.Message);
+                MessageBox.Show("LOAD Error: " + excp.Message, "Error",
+                                MessageBoxButtons.OK, MessageBoxIcon.Error);
+                SoftClose();
+                this.LoadForm?.Close();
             }
         }
         /// <summary>

@@ -601,6 +601,7 @@ namespace VECTOR
                         SetPlotGridType();
                     }
                     UpdateTraceButtonText();
+                    SetMeasFlag = true;
                     LoadMenuMeasure(0);
                     InitPlot(false);
                     break;

@@ -379,24 +379,30 @@ namespace VECTOR
             plotter1.Refresh();
 
             // Saved through a file stream, which takes the program's Windows paths on every host.
-            using (Bitmap img = new Bitmap(plotter1.Width, plotter1.Height))
-            using (FileStream png = File.Create(ImgPath))
+            // A failed save still puts the plot back before the error goes on to the caller.
+            try
             {
-                plotter1.DrawToBitmap(img, plotter1.ClientRectangle);
-                img.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+                using (Bitmap img = new Bitmap(plotter1.Width, plotter1.Height))
+                using (FileStream png = File.Create(ImgPath))
+                {
+                    plotter1.DrawToBitmap(img, plotter1.ClientRectangle);
+                    img.Save(png, System.Drawing.Imaging.ImageFormat.Png);
+                }
             }
-
-            plotter1.BorderTop = ptop;
-            plotter1.Width = pw;
-            plotter1.Height = ph;
-            plotter1.DisplayRefMarkers = refmark;
-            plotter1.DisplayTraceLegend = legnd;
-            plotter1.DisplayDateTime = dattim;
-            plotter1.LabelBorder = lbord;
-            plotter1.DisplayBorderRectangle = brect;
-            RestorePlotterColor(plotter1, backupColor);
-            plotter1.RedrawGrid();
-            plotter1.Refresh();
+            finally
+            {
+                plotter1.BorderTop = ptop;
+                plotter1.Width = pw;
+                plotter1.Height = ph;
+                plotter1.DisplayRefMarkers = refmark;
+                plotter1.DisplayTraceLegend = legnd;
+                plotter1.DisplayDateTime = dattim;
+                plotter1.LabelBorder = lbord;
+                plotter1.DisplayBorderRectangle = brect;
+                RestorePlotterColor(plotter1, backupColor);
+                plotter1.RedrawGrid();
+                plotter1.Refresh();
+            }
         }
     }
 }
